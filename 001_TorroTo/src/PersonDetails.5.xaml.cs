@@ -1,0 +1,1560 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Text;
+using Xamarin.Forms;
+using System.Threading.Tasks;
+using System.Linq;
+using System.Net.Http;
+using Newtonsoft.Json;
+using System.Net;
+using System.Globalization;
+using Xamarin.Essentials;
+using SQLite;
+
+
+namespace TorroTo
+{
+    [DesignTimeVisible(false)]
+    public partial class PersonDetails : ContentPage
+    {
+        String Staff_id = "", Stat_ID;
+
+        private StackLayout Custom_Navigation;
+        private Label Lbl_Header;
+        private ScrollView Scroll_View;
+        private Label Lbl_FormID;
+        private Label Lbl_Lock;
+        private Entry Entry_Name;
+        private Entry Entry_Mobile_Phone;
+        private Button GetOTPBtn;
+        private StackLayout StackConfirmOTP;
+        private Entry Entry_OTP;
+        private Button ConfirmOTPBtn;
+        private Button SkipOTPBtn;
+        private StackLayout Stack_WhenConfiormOTP;
+        private Entry Entry_F_Name;
+        private Label Btn_ChangeState;
+        private Picker Picker_State;
+        private Picker Picker_District;
+        private Editor Entry_address;
+        private Entry Entry_PINCode;
+        private Picker Picker_Country;
+        private Picker Picker_Gender;
+        private Entry Entry_Age;
+        private Picker Picker_AgeIn;
+        private Label Lbl_Location;
+        private Button Next_Btn;
+        private ContentView Loading_activity;
+        private Label Lbl_PleaseWait;
+        private ContentView popupDetails;
+        private Label Popup_Lbl_SampleID;
+        private Label Popup_Lbl_Name;
+        private Label Popup_Lbl_Mobile;
+        private Button PopupUpdateResultBtn;
+        private ContentView popupI_am_authorized;
+        private Button Btn_Auth_Cancel;
+        private Button Btn_Auth_Accept;
+
+        public PersonDetails()
+        {
+            InitializeComponent();
+            Connectivity.ConnectivityChanged += Connectivity_ConnectivityChanged;
+        }
+        private void Connectivity_ConnectivityChanged(object sender, ConnectivityChangedEventArgs e)
+        {
+            Current_connect();
+        }
+        public async void Current_connect()
+        {
+            if (Connectivity.NetworkAccess != NetworkAccess.Internet)
+            {
+                Device.BeginInvokeOnMainThread(() => {
+                    DisplayAlert("InCompleted", "Please Check Your Internet Connection \nConnection Status :" + Connectivity.ConnectionProfiles.Count() + ".", "OK");
+                });
+                return;
+            }
+        }
+
+        // listing codes for country and state and district
+        public string Country_id { get; set; }
+        public string State_id { get; set; }
+
+        public string State_val { get; set; }
+        public string District_id { get; set; }
+        public class StateSelection
+        {
+            public string STATE_ID { get; set; }
+        }
+
+        // List Lab_result API calls and generate results
+        public class Data
+        {
+            public string sample_barcode_number { get; set; }
+            public string sample_received_date { get; set; }
+            public string sample_accepted_date { get; set; }
+            public string comments { get; set; }
+            public string labResultStatus { get; set; }
+            public string labResultStatusValue { get; set; }
+            public string labCode { get; set; }
+            public string unique_code_id { get; set; }
+            public string uhidcode { get; set; }
+            public string patientName { get; set; }
+            public string mobileNumber { get; set; }
+            public string result_dateandtime { get; set; }
+            public string Result { get; set; }
+        }
+
+        async void Sync_db()
+        {
+            var db = new SQLiteConnection(App.FilePath);
+            Loading_activity.IsVisible = true;
+            App.dbinit();
+
+            foreach (var reso in db.Query<Results>("SELECT * FROM tbl_Posted Where IS_Posted='N' OR IS_Posted='F'"))
+            {
+                try
+                {
+                    var client = new HttpClient();
+                    var uri = new Uri("http://lab-portal.example/api_test_status");
+                    var json = JsonConvert.SerializeObject(reso);
+                    var content = new StringContent(json, Encoding.UTF8, "application/json");
+                    Console.WriteLine("API-Call(List_Lab_result) >> ");
+                    var response = await client.PostAsync(uri, content);
+                    Console.WriteLine("response >> " + response.StatusCode);
+                    if (response.StatusCode == System.Net.HttpStatusCode.OK)
+                    {
+                        string return_result = response.Content.ReadAsStringAsync().Result;
+                        var Lab_result = JsonConvert.DeserializeObject<List_Lab_result>(return_result);
+                        if (Lab_result != null)
+                        {
+                            if (Lab_result.Data != null)
+                            {
+                                if (Lab_result.Data.Count() == 0)
+                                {
+                                    App.dbinit();
+                                    Console.WriteLine(reso.SAMPLE_BARCODE_NUMBER + "API-Call(List_Data) >> No Data(0) ");
+                                }
+                                else
+                                {
+                                    var Data = Lab_result.Data;
+                                    Console.WriteLine(reso.SAMPLE_BARCODE_NUMBER + "Success API-Call(List_Lab_result) >> update ");
+                                    var Final_result = Data.ToList()[0];
+                                    App.dbinit();
+                                    db.Execute("UPDATE tbl_Posted SET RESULT=?, IS_Posted=? WHERE SAMPLE_BARCODE_NUMBER=?", Final_result.Result, 'Y', reso.SAMPLE_BARCODE_NUMBER);
+                                }
+                            }
+                        }
+                    }
+                }
+                catch (Exception ex)
+                {
+                    App.dbinit();
+                    Console.WriteLine(reso.SAMPLE_BARCODE_NUMBER + "Failed API-Call(List_Lab_result) >> " + ex.ToString());
+                }
+            }
+            Loading_activity.IsVisible = false;
+        }
+
+        public class Sta
+        {
+            public string Staff_id { get; set; }
+            public string SAMPLE_BARCODE_NUMBER { get; set; }
+        }
+
+        // List Staff_name API calls and generate results
+        void Staff_name()
+        {
+            Loading_activity.IsVisible = true;
+            App.dbinit();
+            var db = new SQLiteConnection(App.FilePath);
+            Sta F_works = new Sta();
+            foreach (var reso in db.Query<Results>("SELECT * FROM tbl_Posted Where IS_Posted='Y' AND IS_Staff_ID='N'"))
+            {
+                try
+                {
+                    F_works.SAMPLE_BARCODE_NUMBER = reso.SAMPLE_BARCODE_NUMBER;
+                    F_works.Staff_id = reso.Staff_ID;
+                    var client = new HttpClient();
+                    var uri = new Uri("http://lab-portal.example/get_staff_name");
+                    var json = JsonConvert.SerializeObject(F_works);
+                    var content = new StringContent(json, Encoding.UTF8, "application/json");
+                    Console.WriteLine("API-Call(get_staff_name) >> ");
+                    var response = client.PostAsync(uri, content).Result;
+                    Console.WriteLine("response >> " + response.StatusCode);
+                    if (response.StatusCode == System.Net.HttpStatusCode.OK)
+                    {
+                        string return_result = response.Content.ReadAsStringAsync().Result;
+                        var Data = JsonConvert.DeserializeObject<get_staff_name_re>(return_result).staff_name;
+                        if (Data != null)
+                        {
+                            Console.WriteLine("Success API-Call(get_staff_name) >> update ");
+                            App.dbinit();
+                            Console.WriteLine(" { STAFF NAME :" + Data + " BARCODE (" + reso.SAMPLE_BARCODE_NUMBER + ")");
+                            db.Execute("UPDATE tbl_Posted SET STAFF_NAME=?, IS_Staff_ID=? WHERE SAMPLE_BARCODE_NUMBER=?", Data, 'Y', reso.SAMPLE_BARCODE_NUMBER);
+                        }
+                    }
+                }
+                catch (Exception ex)
+                {
+                    App.dbinit();
+                    Console.WriteLine(reso.SAMPLE_BARCODE_NUMBER + "Failed API-Call(get_staff_name) >> " + ex.ToString());
+                }
+            }
+            Loading_activity.IsVisible = false;
+        }
+
+        // List State API calls and generate results
+        public class get_composition_re
+        {
+            public string uhidcode { get; set; }
+            public string satff_id { get; set; }
+            public string stff_name { get; set; }
+            public string selected_type { get; set; }
+            public string Institution_code { get; set; }
+            public string result_status { get; set; }
+            public string Status { get; set; }
+        }
+        public class StateList
+        {
+            public string Id { get; set; }
+            public string Name { get; set; }
+            public string countryId { get; set; }
+        }
+
+        // List District API calls and generate results
+        public class DistList
+        {
+            public string DistrictID { get; set; }
+            public string DistrictName { get; set; }
+            public string stateId { get; set; }
+        }
+        public class Countrylist
+        {
+            public string countryId { get; set; }
+            public string countryname { get; set; }
+        }
+        public class List_Lab_result_re
+        {
+            public string result { get; set; }
+            public string status { get; set; }
+            public string countryMasterlist { get; set; }
+            public string State_Master_list { get; set; }
+            public string District_list { get; set; }
+            public List<Data> Data { get; set; }
+            public string array { get; set; }
+        }
+
+        public async void Btn_ChangeState_Clicked(System.Object sender, System.EventArgs e)
+        {
+            Picker_State.IsEnabled = true;
+        }
+        private async void Next_Btn_Clicked(object sender, EventArgs e)
+        {
+            if (String.IsNullOrEmpty(Entry_Name.Text))
+            {
+                await DisplayAlert("Alert", "Patient Name is required", "OK");
+                return;
+            }
+            if (!String.IsNullOrEmpty(Entry_Name.Text))
+            {
+                if (Entry_Name.Text.Length < 5)
+                {
+                    await DisplayAlert("Alert", "Patient Name should contain minimum of 4 letters", "OK");
+                    return;
+                }
+            }
+            int vaule_m_pin = 0;
+            if (String.IsNullOrEmpty(Entry_PINCode.Text))
+            {
+                await DisplayAlert("Alert", "Please Enter Post code", "OK");
+                return;
+            }
+            if (!String.IsNullOrEmpty(Entry_PINCode.Text))
+            {
+                if (Entry_PINCode.Text.Length < 5)
+                {
+                    await DisplayAlert("Alert", "Please Enter Post code with corrcet format - 000000", "OK");
+                    return;
+                }
+            }
+            if (!String.IsNullOrEmpty(Entry_PINCode.Text))
+            {
+                if (Entry_PINCode.Text.Length > 5)
+                {
+                    int.TryParse(Entry_PINCode.Text, out vaule_m_pin);
+                    if (vaule_m_pin < 100000)
+                    {
+                        await DisplayAlert("Alert", "Please Enter Post code with corrcet format - 000000 - Given value " + Entry_PINCode.Text, "OK");
+                        return;
+                    }
+                    if (vaule_m_pin > 999999)
+                    {
+                        await DisplayAlert("Alert", "Please Enter Post code with corrcet format - 000000 - Given value 'greater than six'", "OK");
+                        return;
+                    }
+                }
+            }
+            if (String.IsNullOrEmpty(Entry_address.Text))
+            {
+                await DisplayAlert("Alert", "Present Patient Address is required", "OK");
+                return;
+            }
+            if (!String.IsNullOrEmpty(Entry_address.Text))
+            {
+                if (Entry_address.Text.Length < 10)
+                {
+                    await DisplayAlert("Alert", "Present Patient Address should contain minimum of 10 letters", "OK");
+                    return;
+                }
+            }
+            long value_mobile = 0;
+            if (String.IsNullOrEmpty(Entry_Mobile_Phone.Text))
+            {
+                await DisplayAlert("Alert", "Please Enter Your Mobile Number", "OK");
+                return;
+            }
+            if (!String.IsNullOrEmpty(Entry_Mobile_Phone.Text))
+            {
+                if (Entry_Mobile_Phone.Text.Length < 10)
+                {
+                    await DisplayAlert("Alert", "Mobile Number is incorrect, Please Check your number", "OK");
+                    return;
+                }
+            }
+            if (!String.IsNullOrEmpty(Entry_Mobile_Phone.Text))
+            {
+                if (!(Entry_Mobile_Phone.Text.StartsWith("5", StringComparison.Ordinal) || Entry_Mobile_Phone.Text.StartsWith("6", StringComparison.Ordinal) || Entry_Mobile_Phone.Text.StartsWith("7", StringComparison.Ordinal) || Entry_Mobile_Phone.Text.StartsWith("8", StringComparison.Ordinal) || Entry_Mobile_Phone.Text.StartsWith("9", StringComparison.Ordinal)))
+                {
+                    await DisplayAlert("Alert", "Mobile Number is incorrect, Please Check your number", "OK");
+                    return;
+                }
+            }
+            if (!String.IsNullOrEmpty(Entry_PINCode.Text))
+            {
+                if (Entry_PINCode.Text.Length > 5)
+                {
+                    int.TryParse(Entry_PINCode.Text, out vaule_m_pin);
+                    if (vaule_m_pin < 100000)
+                    {
+                        await DisplayAlert("Alert", "Please Enter Post code with corrcet format - 000000 - Given value " + Entry_PINCode.Text, "OK");
+                        return;
+                    }
+                    if (vaule_m_pin > 999999)
+                    {
+                        await DisplayAlert("Alert", "Please Enter Post code with corrcet format - 000000 - Given value 'greater than six'", "OK");
+                        return;
+                    }
+                }
+            }
+            if (!String.IsNullOrEmpty(Entry_Mobile_Phone.Text))
+            {
+                long.TryParse(Entry_Mobile_Phone.Text, out value_mobile);
+                if (value_mobile < 5000000000)
+                {
+                    await DisplayAlert("Alert", "Please Enter Correct Mobile Number - Given Number " + Entry_Mobile_Phone.Text, "OK");
+                    return;
+                }
+            }
+            if (String.IsNullOrEmpty(Picker_State.SelectedIndex.ToString()))
+            {
+                await DisplayAlert("Alert", "Please Select patient's present state", "OK");
+                return;
+            }
+            if (String.IsNullOrEmpty(Picker_District.SelectedIndex.ToString()))
+            {
+                await DisplayAlert("Alert", "Please Select patient's present district", "OK");
+                return;
+            }
+            if (Picker_Gender.SelectedIndex.ToString() == "-1")
+            {
+                await DisplayAlert("Alert", "Please Select patient's Gender", "OK");
+                return;
+            }
+            if (Picker_Country.SelectedIndex.ToString() == "-1")
+            {
+                await DisplayAlert("Alert", "Please Select patient's Nationality", "OK");
+                return;
+            }
+            popupDetails.IsVisible = true;
+        }
+        private async void StudentList1_ItemSelected(object sender, SelectedItemChangedEventArgs e)
+        {
+        }
+        private async void Picker_AgeIn_SelectedIndexChanged(System.Object sender, System.EventArgs e)
+        {
+        }
+
+        // Get District List from API calls and generate results
+        public class DistRoot
+        {
+            public string result { get; set; }
+            public string status { get; set; }
+            public List<DistList> countryMasterlist { get; set; }
+            public List<DistList> District_list { get; set; }
+        }
+        public async void LoadDistrict(string stat_id)
+        {
+            try
+            {
+                StateSelection sele = new StateSelection();
+                sele.STATE_ID = stat_id;
+                var client = new HttpClient();
+                var uri = new Uri("http://lab-portal.example/api_district");
+                var json = JsonConvert.SerializeObject(sele);
+                var content = new StringContent(json, Encoding.UTF8, "application/json");
+                Console.WriteLine("API-Call(LoadDistrict) >> ");
+                var response = await client.PostAsync(uri, content);
+                Console.WriteLine("response >> " + response.StatusCode);
+                if (response.StatusCode == System.Net.HttpStatusCode.OK)
+                {
+                    string return_result = response.Content.ReadAsStringAsync().Result;
+                    var Data = JsonConvert.DeserializeObject<DistRoot>(return_result);
+                    var data = Data.District_list;
+                    if (data.Count != 0)
+                    {
+                        foreach (var c in data)
+                        {
+                            Picker_District.Items.Add(c.DistrictName);
+                        }
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine("Failed API-Call(LoadDistrict) >> " + ex.ToString());
+            }
+        }
+
+        // Get Country List from API calls and generate results
+        public class CountryRoot
+        {
+            public string result { get; set; }
+            public string status { get; set; }
+            public List<Countrylist> countryMasterlist { get; set; }
+            public List<Countrylist> State_Master_list { get; set; }
+        }
+        public async void LoadCountry()
+        {
+            try
+            {
+                Picker_Country.Items.Clear();
+                var client = new HttpClient();
+                var uri = new Uri("http://lab-portal.example/api_country");
+                var json = JsonConvert.SerializeObject("");
+                var content = new StringContent(json, Encoding.UTF8, "application/json");
+                Console.WriteLine("API-Call(LoadCountry) >> ");
+                var response = await client.PostAsync(uri, content);
+                Console.WriteLine("response >> " + response.StatusCode);
+                if (response.StatusCode == System.Net.HttpStatusCode.OK)
+                {
+                    string return_result = response.Content.ReadAsStringAsync().Result;
+
+                    var Data = JsonConvert.DeserializeObject<CountryRoot>(return_result);
+                    var data = Data.countryMasterlist;
+                    if (data.Count != 0)
+                    {
+                        foreach (var c in data)
+                        {
+                            Picker_Country.Items.Add(c.countryname);
+                        }
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine("Failed API-Call(LoadCountry); >> " + ex.ToString());
+            }
+        }
+
+        // Get State List from API calls and generate results
+        public class StateRoot
+        {
+            public string result { get; set; }
+            public string status { get; set; }
+            public List<StateList> countryMasterlist { get; set; }
+            public List<StateList> State_Master_list { get; set; }
+            public List<StateList> District_list { get; set; }
+        }
+        public async void LoadState()
+        {
+            try
+            {
+                Picker_State.Items.Clear();
+                var client = new HttpClient();
+                var uri = new Uri("http://lab-portal.example/api_states");
+                var json = JsonConvert.SerializeObject(Convert.ToInt32(Country_id));
+                var content = new StringContent(json, Encoding.UTF8, "application/json");
+                Console.WriteLine("API-Call(LoadState) >> ");
+                var response = await client.PostAsync(uri, content);
+                Console.WriteLine("response >> " + response.StatusCode);
+                if (response.StatusCode == System.Net.HttpStatusCode.OK)
+                {
+                    string return_result = response.Content.ReadAsStringAsync().Result;
+                    var Data = JsonConvert.DeserializeObject<StateRoot>(return_result);
+                    var data = Data.State_Master_list;
+                    if (data.Count != 0)
+                    {
+                        foreach (var c in data)
+                        {
+                            Picker_State.Items.Add(c.Name);
+                        }
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine("Failed API-Call(LoadState) >> " + ex.ToString());
+            }
+        }
+
+        // Country select option in picker
+        private async void Picker_Country_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            if (Picker_Country.SelectedIndex == -1)
+            {
+                Console.WriteLine("No country selected");
+            }
+            else
+            {
+                Country_id = Picker_Country.SelectedIndex.ToString();
+                if (Picker_Country.SelectedIndex == 0)
+                {
+                    Picker_State.Title = "Select State/UT";
+                    Picker_District.IsEnabled = true;
+                    Picker_State.IsEnabled = false;
+                    LoadState();
+                }
+                else
+                {
+                    Picker_State.Title = "Select State";
+                    Picker_District.IsEnabled = false;
+                    Picker_State.IsEnabled = true;
+                    LoadState();
+                }
+            }
+        }
+
+        // State selected option in picker
+        AllFunctions ALLFunc = new AllFunctions();
+        private async void Picker_State_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            if (Picker_State.SelectedIndex == -1)
+            {
+                Console.WriteLine("No state selected");
+            }
+            else
+            {
+                State_id = Picker_State.SelectedIndex.ToString();
+                Picker_District.Items.Clear();
+                LoadDistrict(State_id);
+                CheckConnection();
+            }
+        }
+
+        // District selected option in picker
+        private async void Picker_District_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            if (Picker_District.SelectedIndex == -1)
+            {
+                Console.WriteLine("No district selected");
+            }
+            else
+            {
+                District_id = Picker_District.SelectedIndex.ToString();
+                CheckConnection();
+            }
+        }
+        public async void TapGestureRecognizer_Tapped(System.Object sender, System.EventArgs e)
+        {
+        }
+        private async void Btn_Sync_Clicked(object sender, EventArgs e)
+        {
+            Loading_activity.IsVisible = true;
+            if (Connectivity.NetworkAccess == NetworkAccess.Internet)
+            {
+                Sync_db();
+                Staff_name();
+                CheckConnection();
+            }
+            else
+            {
+                await App.Current.MainPage.DisplayAlert("Alert!!!", "Internet Connection Not Available !!!", "OK");
+            };
+            Loading_activity.IsVisible = false;
+        }
+
+        // State id select API call and generate results
+        private async Task CheckConnection()
+        {
+            try
+            {
+                StateSelection sele = new StateSelection();
+                sele.STATE_ID = State_id;
+                var client = new HttpClient();
+                var uri = new Uri("http://lab-portal.example/api_state");
+                var json = JsonConvert.SerializeObject(sele);
+                var content = new StringContent(json, Encoding.UTF8, "application/json");
+                Console.WriteLine("API-Call(CheckConnection) >> ");
+                var response = await client.PostAsync(uri, content);
+                Console.WriteLine("response >> " + response.StatusCode);
+                if (response.StatusCode == System.Net.HttpStatusCode.OK)
+                {
+                    string return_result = response.Content.ReadAsStringAsync().Result;
+                    var Data = JsonConvert.DeserializeObject<CountryRoot>(return_result);
+                    var data = Data.countryMasterlist;
+                    if (data.Count != 0)
+                    {
+                        foreach (var c in data)
+                        {
+                            State_val = c.countryname;
+                        }
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine("Failed API-Call(StateList) >> " + ex.ToString());
+            }
+        }
+
+        // Get OTP call API and verify status
+        public class GET_OTP_REQ
+        {
+            public string mobileNumber { get; set; }
+            public string otp { get; set; }
+            public int Type { get; set; }
+        }
+        public class OTP_DATA
+        {
+            public string Status { get; set; }
+            public string Msg { get; set; }
+        }
+        public async void GetOTPBtn_Clicked(System.Object sender, System.EventArgs e)
+        {
+            if (Entry_Mobile_Phone.Text == null)
+            {
+                await DisplayAlert("Alert", "Please Check Your Mobile Number", "OK");
+            }
+            else if (Entry_Mobile_Phone.Text == "")
+            {
+                await DisplayAlert("Alert", "Please Check Your Mobile Number", "OK");
+            }
+            else if (Entry_Mobile_Phone.Text.Length < 10)
+            {
+                await DisplayAlert("Alert", "Please Check Your Mobile Number", "OK");
+            }
+            else
+            {
+                Loading_activity.IsVisible = true;
+                try
+                {
+                    GET_OTP_REQ GET_OTP = new GET_OTP_REQ();
+                    GET_OTP.mobileNumber = Entry_Mobile_Phone.Text;
+                    GET_OTP.Type = 1;
+                    var client = new HttpClient();
+                    var uri = new Uri("http://lab-portal.example/api_samplecollental_get_otp");
+                    var json = JsonConvert.SerializeObject(GET_OTP);
+                    var content = new StringContent(json, Encoding.UTF8, "application/json");
+                    Console.WriteLine("API-Call(GetOTPBtn_Clicked) >> ");
+                    var response = await client.PostAsync(uri, content);
+                    Console.WriteLine("response >> " + response.StatusCode);
+                    if (response.StatusCode == System.Net.HttpStatusCode.OK)
+                    {
+                        string return_result = response.Content.ReadAsStringAsync().Result;
+                        var Data = JsonConvert.DeserializeObject<OTP_DATA>(return_result);
+                        var status = Data.Status;
+                        var msg = Data.Msg;
+                        if (status == "0")
+                        {
+                            Entry_Mobile_Phone.IsEnabled = false;
+                            StackConfirmOTP.IsVisible = true;
+                            await DisplayAlert("Alert", msg, "OK");
+                        }
+                        else
+                        {
+                            await DisplayAlert("Alert", msg, "OK");
+                        }
+                    }
+                }
+                catch (Exception ex)
+                {
+                    Console.WriteLine("Failed API-Call(GetOTPBtn_Clicked) >> " + ex.ToString());
+                }
+                Loading_activity.IsVisible = false;
+            }
+        }
+
+        // Open dialog and hide , unhide dialog contents
+        private async void Button_Clicked(object sender, EventArgs e)
+        {
+            popupDetails.IsVisible = false;
+        }
+
+        // Verify OTP button 
+        private async void ConfirmOTPBtn_Clicked(System.Object sender, System.EventArgs e)
+        {
+            if (Entry_OTP.Text == null)
+            {
+                await DisplayAlert("Alert", "Please Check Your OTP", "OK");
+            }
+            else if (Entry_OTP.Text == "")
+            {
+                await DisplayAlert("Alert", "Please Check Your OTP", "OK");
+            }
+            else if (Entry_OTP.Text.Length < 6)
+            {
+                await DisplayAlert("Alert", "Please Check Your OTP", "OK");
+            }
+            else
+            {
+                Loading_activity.IsVisible = true;
+                try
+                {
+                    GET_OTP_REQ GET_OTP = new GET_OTP_REQ();
+                    GET_OTP.mobileNumber = Entry_Mobile_Phone.Text;
+                    GET_OTP.otp = Entry_OTP.Text;
+                    GET_OTP.Type = 2;
+                    var client = new HttpClient();
+                    var uri = new Uri("http://lab-portal.example/api_samplecollental_get_otp");
+                    var json = JsonConvert.SerializeObject(GET_OTP);
+                    var content = new StringContent(json, Encoding.UTF8, "application/json");
+                    Console.WriteLine("API-Call(ConfirmOTPBtn_Clicked) >> ");
+                    var response = await client.PostAsync(uri, content);
+                    Console.WriteLine("response >> " + response.StatusCode);
+                    if (response.StatusCode == System.Net.HttpStatusCode.OK)
+                    {
+                        string return_result = response.Content.ReadAsStringAsync().Result;
+                        var Data = JsonConvert.DeserializeObject<OTP_DATA>(return_result);
+                        var status = Data.Status;
+                        var msg = Data.Msg;
+                        if (status == "0")
+                        {
+                            Entry_OTP.IsEnabled = false;
+                            Stack_WhenConfiormOTP.IsVisible = true;
+                            StackConfirmOTP.IsVisible = false;
+                            await DisplayAlert("Alert", msg, "OK");
+                        }
+                        else
+                        {
+                            await DisplayAlert("Alert", msg, "OK");
+                        }
+                    }
+                }
+                catch (Exception ex)
+                {
+                    Console.WriteLine("Failed API-Call(ConfirmOTPBtn_Clicked) >> " + ex.ToString());
+                }
+                Loading_activity.IsVisible = false;
+            }
+        }
+
+        // Skip OTP button API call 
+        private async void ConfirmBtn_Clicked(object sender, EventArgs e)
+        {
+            if (StackConfirmOTP.IsVisible)
+            {
+                return;
+            }
+            else
+            {
+                Loading_activity.IsVisible = true;
+                try
+                {
+                    Results SQL_db_op = new Results();
+                    var db = new SQLiteConnection(App.FilePath);
+                    App.dbinit();
+                    StateList Sel_state = (StateList)Picker_State.SelectedItem;
+                    DistList Sel_district = (DistList)Picker_District.SelectedItem;
+                    SQL_db_op.PK_ID = db.Table<Results>().Count() + 1;
+                    SQL_db_op.SAMPLE_BARCODE_NUMBER = "RN" + (db.Table<Results>().Count() + 1);
+                    SQL_db_op.SAMPLE_RECEIVED_DATE_AND_TIME = Convert.ToString(DateTime.Now);
+                    SQL_db_op.SAMPLE_ACCEPTED_DATE_AND_TIME = Convert.ToString(DateTime.Now);
+                    SQL_db_op.COMMENTS = "NA";
+                    SQL_db_op.LAB_RESULT_STATUS = "Pending";
+                    SQL_db_op.LAB_RESULT_STATUS_VALUE = "0";
+                    SQL_db_op.LAB_CODE = "IND001";
+                    SQL_db_op.UNIQUE_CODE_ID = "IND001" + "RN" + (db.Table<Results>().Count() + 1);
+                    SQL_db_op.PATIENT_NAME = Entry_Name.Text;
+                    if (Stack_WhenConfiormOTP.IsVisible)
+                    {
+                        SQL_db_op.PATIENT_MOBILE_NUMBER = Entry_Mobile_Phone.Text;
+                    }
+                    else
+                    {
+                        SQL_db_op.PATIENT_MOBILE_NUMBER = Entry_Mobile_Phone.Text + "-OTP";
+                    }
+                    SQL_db_op.POSTING_DATE_AND_TIME = Convert.ToString(DateTime.Now);
+                    SQL_db_op.RESULT = "Pending at Lab";
+                    SQL_db_op.IS_Posted = "N";
+                    SQL_db_op.ADDRESS = Entry_address.Text;
+                    SQL_db_op.PIN_CODE = Entry_PINCode.Text;
+                    SQL_db_op.F_NAME = "NA";
+                    SQL_db_op.Staff_ID = "456";
+                    SQL_db_op.STAFF_NAME = "NA";
+                    SQL_db_op.IS_Staff_ID = "N";
+
+                    int rowcount = db.Table<Results>().Count();
+                    SQL_db_op.LastItemcount = rowcount;
+
+                    db.Insert(SQL_db_op);
+
+                    Sync_db();
+                    CheckConnection();
+                    Connectivity.ConnectivityChanged += OnConnectivityChanged;
+
+                    DismissActivity();
+                }
+                catch (Exception ex)
+                {
+                    Console.WriteLine("Failed API-Call(ConfirmBtn_Clicked) >> " + ex.ToString());
+                }
+                Loading_activity.IsVisible = false;
+            }
+        }
+
+        // Skip OTP button
+        private async void SkipOTPBtn_Clicked(System.Object sender, System.EventArgs e)
+        {
+            ConfirmBtn_Clicked(sender, e);
+        }
+        async void SearchBar_TextChanged(System.Object sender, Xamarin.Forms.TextChangedEventArgs e)
+        {
+        }
+
+        // Search bar generation
+        public class StudentGroups : List<StateList>
+        {
+            public StudentGroups(string name, List<StateList> students) : base(students)
+            {
+                Name = name;
+            }
+            public string Name { get; private set; }
+        }
+        private async void Entry_Age_TextChanged(object sender, TextChangedEventArgs e)
+        {
+            try
+            {
+                double AgeText = Convert.ToDouble(Entry_Age.Text);
+                if (AgeText > 130)
+                {
+                    await DisplayAlert("Age Alert", "Please Enter value less than 130", "OK");
+                    Entry_Age.Text = "";
+                }
+            }
+            catch (Exception ex) { }
+        }
+        public async void Btn_Auth_Cancel_Clicked(System.Object sender, System.EventArgs e)
+        {
+            DismissActivity_lock();
+        }
+        public async void Btn_Auth_Accept_Clicked(System.Object sender, System.EventArgs e)
+        {
+            Loading_activity.IsVisible = true;
+            try
+            {
+                Results SQL_db_op = new Results();
+                var db = new SQLiteConnection(App.FilePath);
+                App.dbinit();
+                StateList Sel_state = (StateList)Picker_State.SelectedItem;
+                DistList Sel_District = (DistList)Picker_District.SelectedItem;
+                SQL_db_op.PK_ID = db.Table<Results>().Count() + 1;
+                SQL_db_op.SAMPLE_BARCODE_NUMBER = "RN" + (db.Table<Results>().Count() + 1);
+                var yr = DateTime.Now.Year.ToString();
+                var mon = DateTime.Now.Month.ToString();
+                var da = DateTime.Now.Day.ToString();
+                var hr = DateTime.Now.Hour.ToString();
+                var min = DateTime.Now.Minute.ToString();
+                var sec = DateTime.Now.Second.ToString();
+                GregorianCalendar cal = new GregorianCalendar(GregorianCalendarTypes.Localized);
+                CalendarWeekRule cw = CalendarWeekRule.FirstDay;
+                int wknum = cal.GetWeekOfYear(cal.ToDateTime(Convert.ToInt32(yr), Convert.ToInt32(mon), Convert.ToInt32(da), Convert.ToInt32(hr), Convert.ToInt32(min), Convert.ToInt32(sec), 0), cw, DayOfWeek.Monday);
+                GC.Collect();
+                SQL_db_op.SAMPLE_RECEIVED_DATE_AND_TIME = (Convert.ToInt32(yr) + 1).ToString() + "-" + wknum.ToString() + " , " + mon + "-" + da + "-" + hr + "-" + min + "-" + sec + "-" + GetNumbersFromString(Device.RuntimePlatform.ToString()) + "-" + "2000";
+                SQL_db_op.SAMPLE_ACCEPTED_DATE_AND_TIME = (Convert.ToInt32(yr) + 1).ToString() + "-" + wknum.ToString() + " , " + mon + "-" + da + "-" + hr + "-" + min + "-" + sec + "-" + GetNumbersFromString(Device.RuntimePlatform.ToString()) + "-" + "2000";
+                SQL_db_op.COMMENTS = "NA";
+                SQL_db_op.LAB_RESULT_STATUS = "Pending";
+                SQL_db_op.LAB_RESULT_STATUS_VALUE = "0";
+                SQL_db_op.LAB_CODE = "IND001";
+                SQL_db_op.UNIQUE_CODE_ID = "IND001" + "RN" + (db.Table<Results>().Count() + 1);
+                SQL_db_op.PATIENT_NAME = Entry_Name.Text.ToUpper();
+                SQL_db_op.PATIENT_MOBILE_NUMBER = Entry_Mobile_Phone.Text;
+                SQL_db_op.POSTING_DATE_AND_TIME = (Convert.ToInt32(yr) + 1).ToString() + "-" + wknum.ToString() + " , " + mon + "-" + da + "-" + hr + "-" + min + "-" + sec + "-" + GetNumbersFromString(Device.RuntimePlatform.ToString()) + "-" + "2000";
+                SQL_db_op.RESULT = "Pending at Lab";
+                SQL_db_op.IS_Posted = "N";
+                SQL_db_op.ADDRESS = Entry_address.Text.ToUpper();
+                SQL_db_op.PIN_CODE = Entry_PINCode.Text;
+                SQL_db_op.F_NAME = Entry_F_Name.Text.ToUpper();
+                SQL_db_op.Staff_ID = "456";
+                SQL_db_op.STAFF_NAME = "NA";
+                SQL_db_op.IS_Staff_ID = "N";
+                int rowcount = db.Table<Results>().Count();
+                SQL_db_op.LastItemcount = rowcount;
+
+                db.Insert(SQL_db_op);
+                foreach (var t in db.Table<Results>())
+                {
+                    Console.WriteLine("db Table : " + t.ToString());
+                }
+                Sync_db();
+                CheckConnection();
+                Connectivity.ConnectivityChanged += OnConnectivityChanged;
+                popupDetails.IsVisible = false;
+                DismissActivity();
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine("Failed btn accept (SQL insert) >> " + ex.ToString());
+            }
+            Loading_activity.IsVisible = false;
+        }
+        async void OnConnectivityChanged(object sender, ConnectivityChangedEventArgs e)
+        {
+            if (e.NetworkAccess == NetworkAccess.Internet)
+            {
+                // When Internet connection is active - Sync Database
+                Sync_db();
+                Staff_name();
+                CheckConnection();
+            }
+        }
+        public static string GetNumbersFromString(string valueString)
+        {
+            string ReturnValue = "";
+            ReturnValue = System.Text.RegularExpressions.Regex.Replace(valueString, @"[^0-9\.]", "");
+            return ReturnValue;
+        }
+        public async void PopupUpdateResultBtn_Clicked(System.Object sender, System.EventArgs e)
+        {
+            try
+            {
+                Loading_activity.IsVisible = true;
+                var db = new SQLiteConnection(App.FilePath);
+                App.dbinit();
+                String Stat, Dist, Contry;
+                StateList Sel_state = (StateList)Picker_State.SelectedItem;
+                DistList Sel_District = (DistList)Picker_District.SelectedItem;
+                Stat = Sel_state.Name;
+                Dist = Sel_District.DistrictName;
+                Contry = Picker_Country.SelectedItem.ToString();
+                var rowss = db.Query<countrytableorg>("SELECT * FROM countrytableorg Where countryname=?", Contry);
+                foreach (var a in rowss)
+                {
+                    Country_id = a.countryId;
+                }
+                String S_id = Sel_state.Id;
+                var rows = db.Query<statetableorg>("SELECT * FROM statetableorg Where Id=?", S_id);
+                foreach (var a in rows)
+                {
+                    Stat_ID = a.Id;
+                }
+                String D_id = Sel_District.DistrictID;
+                var rowsss = db.Query<districttableorg>("SELECT * FROM districttableorg Where DistrictID=?", D_id);
+                foreach (var aa in rowsss)
+                {
+                    District_id = "456";
+                }
+                Staff_id = Login.staff_id_value;
+                Results SQL_db_op = new Results();
+                App.dbinit();
+                SQL_db_op.PK_ID = db.Table<Results>().Count() + 1;
+                SQL_db_op.SAMPLE_BARCODE_NUMBER = "RN" + (db.Table<Results>().Count() + 1);
+                SQL_db_op.SAMPLE_RECEIVED_DATE_AND_TIME = Convert.ToString(DateTime.Now);
+                SQL_db_op.SAMPLE_ACCEPTED_DATE_AND_TIME = Convert.ToString(DateTime.Now);
+                SQL_db_op.COMMENTS = "NA";
+                SQL_db_op.LAB_RESULT_STATUS = "Pending";
+                SQL_db_op.LAB_RESULT_STATUS_VALUE = "0";
+                SQL_db_op.LAB_CODE = "IND001";
+                SQL_db_op.UNIQUE_CODE_ID = "IND001" + "RN" + (db.Table<Results>().Count() + 1);
+                SQL_db_op.PATIENT_NAME = Entry_Name.Text.ToUpper();
+                SQL_db_op.PATIENT_MOBILE_NUMBER = Entry_Mobile_Phone.Text;
+                SQL_db_op.POSTING_DATE_AND_TIME = Convert.ToString(DateTime.Now);
+                SQL_db_op.RESULT = "Pending at Lab";
+                SQL_db_op.IS_Posted = "N";
+                SQL_db_op.ADDRESS = Entry_address.Text.ToUpper();
+                SQL_db_op.PIN_CODE = Entry_PINCode.Text;
+                SQL_db_op.F_NAME = Entry_F_Name.Text.ToUpper();
+                SQL_db_op.Staff_ID = Login.staff_id_value;
+                SQL_db_op.STAFF_NAME = "NA";
+                SQL_db_op.IS_Staff_ID = "N";
+                SQL_db_op.Entry_AGE = String.Format("{0} {1}", Entry_Age.Text, Picker_AgeIn.SelectedItem);
+                SQL_db_op.Picker_Gender = Picker_Gender.SelectedItem.ToString();
+                SQL_db_op.Picker_Country = Country_id;
+                SQL_db_op.Picker_State = Stat_ID;
+                SQL_db_op.Picker_District = District_id;
+                int rowcount = db.Table<Results>().Count();
+                SQL_db_op.LastItemcount = rowcount;
+                db.Insert(SQL_db_op);
+                foreach (var t in db.Table<Results>())
+                {
+                    Console.WriteLine("db Table : " + t.ToString());
+                }
+                Sync_db();
+                CheckConnection();
+                Connectivity.ConnectivityChanged += OnConnectivityChanged;
+                popupDetails.IsVisible = false;
+                DismissActivity();
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine("Failed btn accept (SQL insert) >> " + ex.ToString());
+            }
+            Loading_activity.IsVisible = false;
+        }
+
+        // Page layout
+        private void InitializeComponent()
+        {
+            Color accentColor = Color.FromRgb(0, 133, 178);
+            Color overlayColor = Color.FromRgba(128, 128, 128, 192);
+            Color bandColor = Color.FromRgb(245, 245, 245);
+            double defaultFontSize = Device.GetNamedSize(NamedSize.Default, typeof(Label));
+
+            BoxView Rule() => new BoxView
+            {
+                HeightRequest = 2,
+                BackgroundColor = accentColor,
+                HorizontalOptions = LayoutOptions.FillAndExpand
+            };
+            Label FieldLabel(string text) => new Label
+            {
+                Text = text,
+                FontSize = defaultFontSize,
+                FontAttributes = FontAttributes.Bold,
+                TextColor = Color.Black,
+                VerticalTextAlignment = TextAlignment.Center
+            };
+
+            SetValue(Xamarin.Forms.PlatformConfiguration.iOSSpecific.Page.UseSafeAreaProperty, true);
+            IconImageSource = "More.png";
+            BackgroundColor = Color.White;
+
+            // Title bar
+            Lbl_Header = new Label
+            {
+                Text = "RT-PCR Test of India",
+                TextColor = Color.Black,
+                FontSize = 14,
+                FontAttributes = FontAttributes.Bold,
+                HorizontalTextAlignment = TextAlignment.Center,
+                HorizontalOptions = LayoutOptions.FillAndExpand,
+                VerticalTextAlignment = TextAlignment.Center,
+                VerticalOptions = LayoutOptions.CenterAndExpand
+            };
+            Custom_Navigation = new StackLayout
+            {
+                Orientation = StackOrientation.Horizontal,
+                HorizontalOptions = LayoutOptions.FillAndExpand,
+                VerticalOptions = LayoutOptions.CenterAndExpand,
+                BackgroundColor = Color.Transparent,
+                Children =
+                {
+                    new Image { Source = "Govt_ico.png", VerticalOptions = LayoutOptions.CenterAndExpand },
+                    new StackLayout
+                    {
+                        BackgroundColor = Color.Transparent,
+                        Orientation = StackOrientation.Vertical,
+                        VerticalOptions = LayoutOptions.FillAndExpand,
+                        HorizontalOptions = LayoutOptions.FillAndExpand,
+                        Spacing = 0,
+                        Children = { Lbl_Header }
+                    }
+                }
+            };
+            NavigationPage.SetTitleView(this, Custom_Navigation);
+
+            var syncItem = new ToolbarItem { IconImageSource = "Refresh_icow.png", Text = "Sync" };
+            syncItem.Clicked += Btn_Sync_Clicked;
+            ToolbarItems.Add(syncItem);
+
+            // Patient details form
+            Lbl_FormID = new Label
+            {
+                Text = "",
+                FontSize = Device.GetNamedSize(NamedSize.Small, typeof(Label)),
+                HorizontalTextAlignment = TextAlignment.Center,
+                TextColor = Color.White,
+                BackgroundColor = accentColor
+            };
+            var formTitle = new Label
+            {
+                Text = "A.1 Test Initiation Details \nPatient Details",
+                FontAttributes = FontAttributes.Bold,
+                FontSize = defaultFontSize,
+                HorizontalTextAlignment = TextAlignment.Center,
+                TextColor = Color.Black
+            };
+
+            var selectiveEditSpan = new Span { Text = "Selective edit!", TextDecorations = TextDecorations.Underline, TextColor = Color.Blue };
+            var selectiveEditTap = new TapGestureRecognizer();
+            selectiveEditTap.Tapped += TapGestureRecognizer_Tapped;
+            selectiveEditSpan.GestureRecognizers.Add(selectiveEditTap);
+            Lbl_Lock = new Label
+            {
+                IsVisible = false,
+                HorizontalTextAlignment = TextAlignment.Center,
+                FontSize = defaultFontSize,
+                FontAttributes = FontAttributes.Bold,
+                TextColor = accentColor,
+                FormattedText = new FormattedString
+                {
+                    Spans =
+                    {
+                        new Span { Text = "Repeat Test - Preview / " },
+                        selectiveEditSpan
+                    }
+                }
+            };
+
+            Entry_Name = new Entry { Placeholder = "Enter Patient Name", IsTextPredictionEnabled = false, MaxLength = 50 };
+
+            Entry_Mobile_Phone = new Entry
+            {
+                Placeholder = "Do Not prefix 0",
+                MaxLength = 10,
+                Keyboard = Keyboard.Telephone,
+                HorizontalOptions = LayoutOptions.FillAndExpand
+            };
+            Grid.SetRow(Entry_Mobile_Phone, 8);
+            Grid.SetColumn(Entry_Mobile_Phone, 1);
+            GetOTPBtn = new Button { Text = "Get OTP", TextColor = Color.Black, BackgroundColor = Color.Silver, WidthRequest = 150 };
+            GetOTPBtn.Clicked += GetOTPBtn_Clicked;
+
+            Entry_OTP = new Entry
+            {
+                Placeholder = "_ _ _ _ _ _",
+                MaxLength = 6,
+                HorizontalOptions = LayoutOptions.FillAndExpand,
+                Keyboard = Keyboard.Telephone
+            };
+            ConfirmOTPBtn = new Button { Text = "Confirm OTP", TextColor = Color.Black, BackgroundColor = Color.Silver, WidthRequest = 150 };
+            ConfirmOTPBtn.Clicked += ConfirmOTPBtn_Clicked;
+            SkipOTPBtn = new Button { Text = "Skip OTP", TextColor = Color.White, BackgroundColor = Color.Green, HorizontalOptions = LayoutOptions.FillAndExpand };
+            SkipOTPBtn.Clicked += SkipOTPBtn_Clicked;
+            StackConfirmOTP = new StackLayout
+            {
+                Orientation = StackOrientation.Vertical,
+                Children =
+                {
+                    new StackLayout
+                    {
+                        Orientation = StackOrientation.Horizontal,
+                        HorizontalOptions = LayoutOptions.FillAndExpand,
+                        Children = { Entry_OTP, ConfirmOTPBtn }
+                    },
+                    SkipOTPBtn
+                }
+            };
+
+            Entry_F_Name = new Entry { Placeholder = "Enter Father's Name", IsTextPredictionEnabled = false, MaxLength = 50 };
+
+            Btn_ChangeState = new Label
+            {
+                Text = "🖋  Change",
+                Padding = new Thickness(3, 2, 10, 2),
+                FontAttributes = FontAttributes.Bold,
+                BackgroundColor = accentColor,
+                TextColor = Color.White
+            };
+            var changeStateTap = new TapGestureRecognizer();
+            changeStateTap.Tapped += Btn_ChangeState_Clicked;
+            Btn_ChangeState.GestureRecognizers.Add(changeStateTap);
+
+            Picker_State = new Picker { Title = "Select State/UT", IsEnabled = false };
+            Picker_State.SelectedIndexChanged += Picker_State_SelectedIndexChanged;
+            Picker_District = new Picker { Title = "Select District" };
+
+            Entry_address = new Editor
+            {
+                Placeholder = "Enter Patient Address",
+                AutoSize = EditorAutoSizeOption.TextChanges,
+                IsTextPredictionEnabled = false,
+                MaxLength = 250
+            };
+            Entry_PINCode = new Entry { Placeholder = "Pin Code", MaxLength = 6, Keyboard = Keyboard.Telephone };
+
+            var nationalityLabel = FieldLabel("Nationality *");
+            nationalityLabel.HorizontalTextAlignment = TextAlignment.Start;
+            Picker_Country = new Picker { Title = "Select Country", IsVisible = true, HorizontalOptions = LayoutOptions.FillAndExpand };
+            Picker_Country.SelectedIndexChanged += Picker_Country_SelectedIndexChanged;
+            Picker_Gender = new Picker { Title = "Gender", ItemsSource = new[] { "Male", "Female", "Transgender" } };
+            var nationalityGenderGrid = new Grid
+            {
+                RowDefinitions =
+                {
+                    new RowDefinition { Height = GridLength.Auto },
+                    new RowDefinition { Height = GridLength.Auto },
+                    new RowDefinition { Height = GridLength.Auto }
+                }
+            };
+            nationalityGenderGrid.Children.Add(nationalityLabel, 1, 0);
+            nationalityGenderGrid.Children.Add(FieldLabel("Gender *"), 0, 0);
+            nationalityGenderGrid.Children.Add(Picker_Country, 1, 1);
+            nationalityGenderGrid.Children.Add(Picker_Gender, 0, 1);
+
+            var ageLabel = FieldLabel("Age *");
+            ageLabel.HorizontalTextAlignment = TextAlignment.Start;
+            Entry_Age = new Entry { Placeholder = "Age", MaxLength = 3, Keyboard = Keyboard.Numeric };
+            Entry_Age.TextChanged += Entry_Age_TextChanged;
+            var ageInLabel = FieldLabel(" In ");
+            ageInLabel.HorizontalTextAlignment = TextAlignment.Start;
+            Picker_AgeIn = new Picker
+            {
+                Title = "Age In",
+                SelectedIndex = 0,
+                HorizontalOptions = LayoutOptions.FillAndExpand,
+                ItemsSource = new[] { "Years", "Months", "Days" }
+            };
+            Picker_AgeIn.SelectedIndexChanged += Picker_AgeIn_SelectedIndexChanged;
+
+            Stack_WhenConfiormOTP = new StackLayout
+            {
+                IsVisible = false,
+                Orientation = StackOrientation.Vertical,
+                Children =
+                {
+                    FieldLabel("Father's Name"),
+                    Entry_F_Name,
+                    Rule(),
+                    new Label
+                    {
+                        Text = "Person's present address",
+                        TextColor = Color.Black,
+                        HorizontalTextAlignment = TextAlignment.Center,
+                        BackgroundColor = bandColor,
+                        Padding = new Thickness(2)
+                    },
+                    Rule(),
+                    new StackLayout
+                    {
+                        Orientation = StackOrientation.Horizontal,
+                        Children =
+                        {
+                            new Label
+                            {
+                                Text = "State *",
+                                FontAttributes = FontAttributes.Bold,
+                                TextColor = Color.Black,
+                                HorizontalOptions = LayoutOptions.FillAndExpand
+                            },
+                            Btn_ChangeState
+                        }
+                    },
+                    Picker_State,
+                    new Label { Text = "District *", FontAttributes = FontAttributes.Bold, TextColor = Color.Black },
+                    Picker_District,
+                    FieldLabel("Present patient address: *"),
+                    Entry_address,
+                    FieldLabel("Pin Code: *"),
+                    Entry_PINCode,
+                    nationalityGenderGrid,
+                    new StackLayout
+                    {
+                        Orientation = StackOrientation.Horizontal,
+                        Children = { ageLabel, Entry_Age, ageInLabel, Picker_AgeIn }
+                    }
+                }
+            };
+
+            Scroll_View = new ScrollView
+            {
+                VerticalOptions = LayoutOptions.FillAndExpand,
+                HorizontalOptions = LayoutOptions.FillAndExpand,
+                Content = new StackLayout
+                {
+                    Orientation = StackOrientation.Vertical,
+                    Children =
+                    {
+                        Rule(),
+                        Lbl_FormID,
+                        Rule(),
+                        formTitle,
+                        Lbl_Lock,
+                        Rule(),
+                        FieldLabel("Name *"),
+                        Entry_Name,
+                        FieldLabel("Mobile Number *"),
+                        new StackLayout
+                        {
+                            Orientation = StackOrientation.Horizontal,
+                            Children = { Entry_Mobile_Phone, GetOTPBtn }
+                        },
+                        StackConfirmOTP,
+                        Stack_WhenConfiormOTP
+                    }
+                }
+            };
+
+            Lbl_Location = new Label
+            {
+                Text = "📍",
+                TextColor = Color.Black,
+                HorizontalTextAlignment = TextAlignment.Center,
+                BackgroundColor = bandColor,
+                Padding = new Thickness(2)
+            };
+            var cancelButton = new Button
+            {
+                Text = "❌ Cancel",
+                TextColor = Color.Black,
+                FontAttributes = FontAttributes.Bold,
+                BackgroundColor = Color.Silver,
+                HorizontalOptions = LayoutOptions.FillAndExpand
+            };
+            cancelButton.Clicked += Button_Clicked;
+            Next_Btn = new Button
+            {
+                Text = "Next >",
+                TextColor = Color.White,
+                FontAttributes = FontAttributes.Bold,
+                BackgroundColor = accentColor,
+                HorizontalOptions = LayoutOptions.FillAndExpand
+            };
+            Next_Btn.Clicked += Next_Btn_Clicked;
+
+            var formStack = new StackLayout
+            {
+                VerticalOptions = LayoutOptions.FillAndExpand,
+                HorizontalOptions = LayoutOptions.FillAndExpand,
+                Margin = new Thickness(3),
+                Children =
+                {
+                    Scroll_View,
+                    Rule(),
+                    Lbl_Location,
+                    Rule(),
+                    new StackLayout
+                    {
+                        Orientation = StackOrientation.Horizontal,
+                        HorizontalOptions = LayoutOptions.FillAndExpand,
+                        Children = { cancelButton, Next_Btn }
+                    }
+                }
+            };
+
+            // Loading overlay
+            Lbl_PleaseWait = new Label
+            {
+                Text = "Please Wait ...",
+                TextColor = Color.Black,
+                FontAttributes = FontAttributes.Bold,
+                HorizontalOptions = LayoutOptions.FillAndExpand,
+                WidthRequest = 600,
+                VerticalTextAlignment = TextAlignment.Center
+            };
+            Loading_activity = new ContentView
+            {
+                BackgroundColor = overlayColor,
+                Padding = new Thickness(20, 20),
+                IsVisible = false,
+                Content = new StackLayout
+                {
+                    VerticalOptions = LayoutOptions.Center,
+                    HorizontalOptions = LayoutOptions.Center,
+                    Children =
+                    {
+                        new Frame
+                        {
+                            BackgroundColor = Color.White,
+                            HorizontalOptions = LayoutOptions.FillAndExpand,
+                            Content = new StackLayout
+                            {
+                                Orientation = StackOrientation.Horizontal,
+                                Margin = new Thickness(6),
+                                HorizontalOptions = LayoutOptions.FillAndExpand,
+                                Children =
+                                {
+                                    new ActivityIndicator { IsVisible = true, IsRunning = true, Margin = new Thickness(5) },
+                                    Lbl_PleaseWait
+                                }
+                            }
+                        }
+                    }
+                }
+            };
+            AbsoluteLayout.SetLayoutBounds(Loading_activity, new Rectangle(0, 0, 1, 1));
+            AbsoluteLayout.SetLayoutFlags(Loading_activity, AbsoluteLayoutFlags.All);
+
+            // Details confirmation popup
+            Popup_Lbl_SampleID = new Label { TextColor = Color.Black, FontAttributes = FontAttributes.Bold };
+            Popup_Lbl_Name = new Label { TextColor = Color.Black, FontAttributes = FontAttributes.Bold };
+            Popup_Lbl_Mobile = new Label { TextColor = Color.Black, FontAttributes = FontAttributes.Bold };
+            PopupUpdateResultBtn = new Button
+            {
+                BackgroundColor = accentColor,
+                TextColor = Color.White,
+                HorizontalOptions = LayoutOptions.FillAndExpand,
+                Text = "✔ Continue"
+            };
+            PopupUpdateResultBtn.Clicked += PopupUpdateResultBtn_Clicked;
+            popupDetails = new ContentView
+            {
+                BackgroundColor = overlayColor,
+                Padding = new Thickness(20, 20),
+                IsVisible = false,
+                Content = new StackLayout
+                {
+                    VerticalOptions = LayoutOptions.Center,
+                    HorizontalOptions = LayoutOptions.Center,
+                    Children =
+                    {
+                        new Frame
+                        {
+                            BorderColor = accentColor,
+                            Padding = new Thickness(2),
+                            Content = new StackLayout
+                            {
+                                Orientation = StackOrientation.Vertical,
+                                BackgroundColor = Color.White,
+                                Spacing = 8,
+                                Padding = new Thickness(6),
+                                Children =
+                                {
+                                    new ScrollView
+                                    {
+                                        VerticalOptions = LayoutOptions.FillAndExpand,
+                                        HorizontalOptions = LayoutOptions.FillAndExpand,
+                                        Content = new StackLayout
+                                        {
+                                            Orientation = StackOrientation.Vertical,
+                                            Children =
+                                            {
+                                                new Image { Source = "Logo_ico.png", HeightRequest = 50, HorizontalOptions = LayoutOptions.CenterAndExpand },
+                                                new Label
+                                                {
+                                                    Text = "Please send the following details to lab in the format given below. If the labs do not receive this, they will not be able to enter information on the portal.",
+                                                    HorizontalTextAlignment = TextAlignment.Center,
+                                                    TextColor = Color.White,
+                                                    BackgroundColor = Color.OrangeRed,
+                                                    FontAttributes = FontAttributes.Bold
+                                                },
+                                                new Label { Text = "BRARODEX ID", TextColor = Color.Black },
+                                                Popup_Lbl_SampleID,
+                                                new Label { Text = "Patient Name", TextColor = Color.Black },
+                                                Popup_Lbl_Name,
+                                                new Label { Text = "Mobile Number", TextColor = Color.Black },
+                                                Popup_Lbl_Mobile,
+                                                new Image { Source = "Popupimage_mini_ico.png", HorizontalOptions = LayoutOptions.CenterAndExpand }
+                                            }
+                                        }
+                                    },
+                                    new StackLayout
+                                    {
+                                        Orientation = StackOrientation.Horizontal,
+                                        HorizontalOptions = LayoutOptions.FillAndExpand,
+                                        Children = { PopupUpdateResultBtn }
+                                    }
+                                }
+                            }
+                        }
+                    }
+                }
+            };
+            AbsoluteLayout.SetLayoutBounds(popupDetails, new Rectangle(0, 0, 1, 1));
+            AbsoluteLayout.SetLayoutFlags(popupDetails, AbsoluteLayoutFlags.All);
+
+            // Declaration popup
+            Btn_Auth_Cancel = new Button
+            {
+                BackgroundColor = Color.Silver,
+                TextColor = Color.Black,
+                FontAttributes = FontAttributes.Bold,
+                Text = "Cancel",
+                HorizontalOptions = LayoutOptions.FillAndExpand
+            };
+            Btn_Auth_Cancel.Clicked += Btn_Auth_Cancel_Clicked;
+            Btn_Auth_Accept = new Button
+            {
+                BackgroundColor = accentColor,
+                TextColor = Color.White,
+                FontAttributes = FontAttributes.Bold,
+                Text = "Accept",
+                HorizontalOptions = LayoutOptions.FillAndExpand
+            };
+            Btn_Auth_Accept.Clicked += Btn_Auth_Accept_Clicked;
+            popupI_am_authorized = new ContentView
+            {
+                BackgroundColor = overlayColor,
+                Padding = new Thickness(40, 40),
+                IsVisible = false,
+                Content = new StackLayout
+                {
+                    HorizontalOptions = LayoutOptions.Center,
+                    VerticalOptions = LayoutOptions.Center,
+                    Children =
+                    {
+                        new Frame
+                        {
+                            BorderColor = accentColor,
+                            Padding = new Thickness(2),
+                            VerticalOptions = LayoutOptions.FillAndExpand,
+                            Content = new StackLayout
+                            {
+                                Children =
+                                {
+                                    new ScrollView
+                                    {
+                                        Content = new StackLayout
+                                        {
+                                            Orientation = StackOrientation.Vertical,
+                                            VerticalOptions = LayoutOptions.FillAndExpand,
+                                            BackgroundColor = Color.White,
+                                            Spacing = 8,
+                                            Padding = new Thickness(6),
+                                            Children =
+                                            {
+                                                new Image { Source = "Logo_ico.png", HeightRequest = 40, Margin = new Thickness(2) },
+                                                new BoxView
+                                                {
+                                                    HeightRequest = 2,
+                                                    BackgroundColor = accentColor,
+                                                    WidthRequest = 1000,
+                                                    HorizontalOptions = LayoutOptions.FillAndExpand
+                                                },
+                                                new Label
+                                                {
+                                                    Text = "Declaration",
+                                                    TextColor = accentColor,
+                                                    HorizontalOptions = LayoutOptions.CenterAndExpand,
+                                                    FontAttributes = FontAttributes.Bold,
+                                                    FontSize = defaultFontSize
+                                                },
+                                                new BoxView
+                                                {
+                                                    HeightRequest = 2,
+                                                    BackgroundColor = accentColor,
+                                                    WidthRequest = 1000,
+                                                    HorizontalOptions = LayoutOptions.FillAndExpand
+                                                },
+                                                new Label
+                                                {
+                                                    Text = "I hereby inform that I am authorised to collect a biological sample along with personal data of the tested person (“patient”), voluntarily provided by him/her for the purpose of submission of the same to the laboratory through the Covid-19 Sample Collection Management System of ICMR and preparation of his/her test report by the testing laboratory.",
+                                                    HorizontalOptions = LayoutOptions.CenterAndExpand,
+                                                    TextColor = Color.Black,
+                                                    FontSize = defaultFontSize
+                                                }
+                                            }
+                                        }
+                                    },
+                                    new StackLayout
+                                    {
+                                        Orientation = StackOrientation.Horizontal,
+                                        HorizontalOptions = LayoutOptions.FillAndExpand,
+                                        Children = { Btn_Auth_Cancel, Btn_Auth_Accept }
+                                    }
+                                }
+                            }
+                        }
+                    }
+                }
+            };
+            AbsoluteLayout.SetLayoutBounds(popupI_am_authorized, new Rectangle(0, 0, 1, 1));
+            AbsoluteLayout.SetLayoutFlags(popupI_am_authorized, AbsoluteLayoutFlags.All);
+
+            Content = new Grid
+            {
+                Children = { formStack, Loading_activity, popupDetails, popupI_am_authorized }
+            };
+        }
+    }
+}
