@@ -8,7 +8,7 @@ using SQLite;
 
 namespace TorroTo
 {
-    public class LabListDatabase
+    public partial class LabListDatabase
     {
         string DefaultLablist;
 
@@ -88,6 +88,18 @@ namespace TorroTo
             conn.Query<LabList>(querry, Prm);
 
             return "success";
+        }
+
+        /// <summary>
+        /// Seeds the default labs; the server's lab list replaces them on the next refresh.
+        /// </summary>
+        public string InsertLabListDefault()
+        {
+            DefaultLablist = "('094','LAB0701','GOVT HOSPITAL LAB NEW DELHI','07','B'),('095','LAB0702','CENTRAL DELHI MEDICAL COLLEGE LAB','07','R'),('098','LAB0703','SOUTH DELHI DISTRICT LAB','07','A')," +
+                "('023','LAB0201','KULLU DISTRICT HOSPITAL LAB','02','A'),('030','LAB0202','SHIMLA MEDICAL COLLEGE LAB','02','B'),('572','LAB2901','BENGALURU MEDICAL COLLEGE LAB','29','B')," +
+                "('577','LAB2902','MYSURU DISTRICT LAB','29','R'),('519','LAB2701','MUMBAI CIVIC HOSPITAL LAB','27','B'),('603','LAB3301','CHENNAI MEDICAL COLLEGE LAB','33','B')";
+            DeleteLabList();
+            return InsertLabList("00", DefaultLablist);
         }
 
         public string CustomLabListFromServer(string querry)
