@@ -16,13 +16,9 @@ namespace TorroTo
             conn = DependencyService.Get<ISQLite>().GetConnection();
             conn.CreateTable<ExceptionLogs>();
         }
-        /// <summary>
-        /// The cast passes the whole array as one bound argument rather than spreading its items
-        /// across placeholders.
-        /// </summary>
         public IEnumerable<ExceptionLogs> GetExceptionLogs(string Querryhere, int[] array)
         {
-            var exceptionLogs = conn.Query<ExceptionLogs>(Querryhere, (object)array).ToList();
+            var exceptionLogs = conn.Query<ExceptionLogs>(Querryhere, array.Cast<object>().ToArray()).ToList();
             return exceptionLogs;
         }
         public IEnumerable<ExceptionLogs> GetLogs(string Querryhere)

@@ -146,7 +146,7 @@ namespace TorroTo
                         DefaultRequestHeaders = { Accept = { new MediaTypeWithQualityHeaderValue("application/json") } },
                     };
                     var byteArray = Encoding.ASCII.GetBytes("API_USER:API_PASSWORD");
-                    _client.BaseAddress = new Uri("https://status-api.example/api/patients/brarodex_repeat_patient.php");
+                    _client.BaseAddress = new Uri(Preferences.Get("RegistryAddress", App.ServerAddress) + "/api/patients/brarodex_repeat_patient.php");
                     _client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Basic", Convert.ToBase64String(byteArray));
                     HttpContent _Content = new StringContent(Parm, Encoding.UTF8, "application/json");
                     HttpResponseMessage _response1 = await _client.PostAsync(_client.BaseAddress, _Content);
