@@ -1,7 +1,3 @@
-using TorroTo.AppLogsDB;
-using TorroTo.CategoryMasterDB;
-using TorroTo.PatientMasterDB;
-using TorroTo.SampleCollectedFromDB;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,5 +1,4 @@
 using Newtonsoft.Json;
-using TorroTo.database;
 using System;
 using System.Diagnostics;
 using System.Linq;

@@ -1,10 +1,4 @@
 using Newtonsoft.Json;
-using TorroTo.AlertMessages;
-using TorroTo.Models_Class.ApiDataModel;
-using TorroTo.Models_Class.Patient;
-using TorroTo.Models_Class.TableClass;
-using TorroTo.New_Feature;
-using TorroTo.Services;
 using System;
 using System.Collections.Generic;
 using System.Linq;

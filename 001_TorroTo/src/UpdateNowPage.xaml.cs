@@ -1,6 +1,5 @@
 using System;
 using Xamarin.Forms;
-using TKFunc;
 using Xamarin.Essentials;
 
 namespace TorroTo

@@ -13,7 +13,6 @@ using Xamarin.Forms.Xaml;
 
 namespace TorroTo
 {
-    [XamlFilePath("ViewSummaryPage.xaml")]
     public partial class ViewSummaryPage : ContentPage
     {
         List<ViewFormDateWise> PatientList = null;

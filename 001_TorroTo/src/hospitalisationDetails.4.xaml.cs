@@ -1,6 +1,4 @@
 using Newtonsoft.Json;
-using TorroTo.EDCDBServiceReference;
-using TorroTo.view_models;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -1,8 +1,6 @@
-using TorroTo.ViewModels;
 using System;
 using System.Net.Http;
 using System.Net.Http.Headers;
-using System.Web.Services.Description;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

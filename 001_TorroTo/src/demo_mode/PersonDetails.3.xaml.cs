@@ -1,5 +1,3 @@
-using TorroTo.coreForms;
-using TorroTo.Interfaces;
 using System;
 using System.Linq;
 using System.Net.Http;
