@@ -15,7 +15,7 @@ namespace TorroTo.demo_mode
 {
     public partial class PersonDetails : ContentPage
     {
-        async void Next_Btn_Clicked(object sender, EventArgs e)
+        async void ConfirmOTPBtn_Clicked(object sender, EventArgs e)
         {
             // The whole flow requires internet access; when offline, only the alert below is
             // shown.
