@@ -8,11 +8,62 @@ namespace TorroTo
 {
     public partial class hospitalisationDetails : ContentPage
     {
-        public hospitalisationDetails()
-        {
-            
-            InitializeComponent();
-        }
+        private StackLayout Custom_Navigation;
+        private Label Lbl_Header;
+        private Label Lbl_FormID;
+        private StackLayout Stack_Hospital_Title;
+        private StackLayout Stack_HospitalisationYes;
+        private RadioButton Rdo_Hospatilized_Yes;
+        private RadioButton Rdo_Hospatilized_No;
+        private StackLayout Stack_HospitalConfirmYes;
+        private Entry Entry_HospID;
+        private Label B5_Lbl_Hospitalisation_Date;
+        private Entry Entry_Date_of_Hospitalisation;
+        private DatePicker B5_picker_Date_of_Hospitalisation;
+        private Picker B5_Picker_Hospital_State;
+        private Picker B5_Picker_Hospital_District;
+        private Entry B5_HospitalAddress;
+        private ListView TestDetailsList;
+        private StackLayout Stack_RAT;
+        private Editor Kitname;
+        private Entry Entry_SampleID;
+        private Entry Entry_RATPatientID;
+        private Picker Picker_Result;
+        private DatePicker DatePicker_TestDate;
+        private TimePicker TimePicker_TestTime;
+        private StackLayout Stack_RTPCR;
+        private Editor Labname;
+        private Label Lbl_Location;
+        private Button SubmitBtn;
+        private ContentView popupLabs;
+        private Button Btn_RefreshLab;
+        private SearchBar searchBar;
+        private ListView DetailedList;
+        private Button Cancel;
+        private ContentView popupKitType;
+        private Button RefreshKitType;
+        private SearchBar Kit_SearchBar;
+        private ListView Kit_DetailedList;
+        private Button Kit_Cancel;
+        private ContentView popupDetails;
+        private Label Popup_Lbl_SampleID;
+        private Label Popup_Lbl_Name;
+        private Label Popup_Lbl_Mobile;
+        private Label popup_Lbl_labname;
+        private Button PopupEditBtn;
+        private Button PopupSubmitBtn;
+        private ContentView popupRATDetails;
+        private Label popup_Lbl_RAT_Result;
+        private Label Popup_Lbl_RAT_SampleID;
+        private Label Popup_Lbl_RAT_Name;
+        private Label Popup_Lbl_RAT_Mobile;
+        private Label popup_Lbl_RAT_KitType;
+        private Label popup_Lbl_RAT_labname;
+        private Button PopupRATEditBtn;
+        private Button PopupRATSubmitBtn;
+        private ContentView Loading_activity;
+        private Label Lbl_PleaseWait;
+        private ContentView Labs_Loading_activity;
 
         /// <summary>
         /// Builds the page in code; rootGrid children added later draw above earlier overlays.
@@ -247,10 +298,7 @@ namespace TorroTo
                 SeparatorColor = themeColor
             };
             TestDetailsList.ItemTapped += TestDetailsList_ItemTapped;
-            var testTemplateLoader = new dk { root = this };
-            var testTemplate = new DataTemplate(testTemplateLoader.LoadDataTemplate);
-            testTemplateLoader.parentValues = new object[] { testTemplate, TestDetailsList, formStack, formScroll, mainStack, rootGrid, this };
-            TestDetailsList.ItemTemplate = testTemplate;
+            TestDetailsList.ItemTemplate = CreateTestTypeTemplate();
             formStack.Children.Add(TestDetailsList);
             formStack.Children.Add(Divider());
 
@@ -386,10 +434,7 @@ namespace TorroTo
             labsStack.Children.Add(searchBar);
             DetailedList = new ListView { HasUnevenRows = true, SeparatorColor = themeColor };
             DetailedList.ItemTapped += DetailedList_ItemTapped;
-            var labsTemplateLoader = new dl { root = this };
-            var labsTemplate = new DataTemplate(labsTemplateLoader.LoadDataTemplate);
-            labsTemplateLoader.parentValues = new object[] { labsTemplate, DetailedList, labsStack, popupLabs, rootGrid, this };
-            DetailedList.ItemTemplate = labsTemplate;
+            DetailedList.ItemTemplate = CreateLabTemplate();
             labsStack.Children.Add(DetailedList);
             Cancel = new Button
             {
@@ -441,10 +486,7 @@ namespace TorroTo
             kitStack.Children.Add(Kit_SearchBar);
             Kit_DetailedList = new ListView { HasUnevenRows = true, SeparatorColor = themeColor };
             Kit_DetailedList.ItemTapped += Kit_DetailedList_ItemTapped;
-            var kitTemplateLoader = new dm { root = this };
-            var kitTemplate = new DataTemplate(kitTemplateLoader.LoadDataTemplate);
-            kitTemplateLoader.parentValues = new object[] { kitTemplate, Kit_DetailedList, kitStack, popupKitType, rootGrid, this };
-            Kit_DetailedList.ItemTemplate = kitTemplate;
+            Kit_DetailedList.ItemTemplate = CreateKitTemplate();
             kitStack.Children.Add(Kit_DetailedList);
             Kit_Cancel = new Button
             {

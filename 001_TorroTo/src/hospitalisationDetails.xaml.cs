@@ -7,6 +7,15 @@ namespace TorroTo
 {
     public partial class hospitalisationDetails : ContentPage
     {
+        PatientMasterNewDatabase patientMasterNewDatabase;
+        DistrictMasterDatabase DistrictMasterDatabase;
+        LabListDatabase labListDatabase;
+        RATKitTypeDatabase rATKitTypeDatabase;
+        RATResultTypeDatabase rATResultTypeDatabase;
+        RT_PCR_TestTypeDatabase rT_PCR_TestTypeDatabase;
+        string TestTypeId_;
+        System.Collections.Generic.List<DistrictMaster> DistrictOfHospital;
+
         /// <summary>
         /// Builds the screen, loads reference lists from the local store and restores any details
         /// already saved for App.FormID. Lab_List is filled with the initial TestTypeId_, before
