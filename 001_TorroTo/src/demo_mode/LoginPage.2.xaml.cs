@@ -9,6 +9,39 @@ namespace TorroTo.demo_mode {
 	
 	
 	public partial class LoginPage : global::Xamarin.Forms.ContentPage {
+		private global::Xamarin.Forms.StackLayout Custom_Navigation;
+		private global::Xamarin.Forms.Label Lbl_Header;
+		private global::Xamarin.Forms.ToolbarItem Btn_Sync;
+		private global::Xamarin.Forms.Label Lbl_AppName;
+		private global::Xamarin.Forms.Entry Entry_Mobile;
+		private global::Xamarin.Forms.Frame Stack_GenerateOTP;
+		private global::Xamarin.Forms.Label Lbl_OPT;
+		private global::Xamarin.Forms.Entry Entry_OTP;
+		private global::Xamarin.Forms.Frame Stack_Login;
+		private global::Xamarin.Forms.Label Lbl_Login;
+		private global::Xamarin.Forms.Label Lbl_Exit;
+		private global::Xamarin.Forms.StackLayout Stack_remberme;
+		private global::Xamarin.Forms.CheckBox CheckBtn;
+		private global::Xamarin.Forms.Label Lbl_RememberMe;
+		private global::Xamarin.Forms.Frame Stack_ResendOTP;
+		private global::Xamarin.Forms.Label Lbl_ResendOTP;
+		private global::Xamarin.Forms.ContentView popupDetails;
+		private global::Xamarin.Forms.Label Lbl_Message;
+		private global::Xamarin.Forms.Button TryAgainBtn;
+		private global::Xamarin.Forms.ContentView popupDetails_Verified;
+		private global::Xamarin.Forms.Label Lbl_Username;
+		private global::Xamarin.Forms.Label Lbl_StateName;
+		private global::Xamarin.Forms.Label Lbl_DisName;
+		private global::Xamarin.Forms.Label Lbl_CC;
+		private global::Xamarin.Forms.Button Btn_NotMe;
+		private global::Xamarin.Forms.Button Btn_Continue;
+		private global::Xamarin.Forms.ContentView popupAlreadyLogin;
+		private global::Xamarin.Forms.Label Lbl_AlreadyLogin;
+		private global::Xamarin.Forms.ContentView popupUnauthorized;
+		private global::Xamarin.Forms.ContentView popupIncompleteForms;
+		private global::Xamarin.Forms.Label Lbl_IncompleteCountstring;
+		private global::Xamarin.Forms.ContentView Loading_activity;
+		private global::Xamarin.Forms.Label Lbl_PleaseWait;
 		
 		[System.CodeDom.Compiler.GeneratedCodeAttribute("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
 		private void InitializeComponent() {
@@ -26,6 +59,12 @@ namespace TorroTo.demo_mode {
 				__InitComponentRuntime();
 				return;
 			}
+			__InitComponentRuntime();
+		}
+		
+		// No demo_mode/LoginPage.xaml ships with the app: the runtime path builds the page
+		// with the same compiled code, so nothing is loaded from XAML.
+		private void __InitComponentRuntime() {
 			Xamarin.Forms.Image Govt_iconImage = new global::Xamarin.Forms.Image();
 			Xamarin.Forms.Xaml.Diagnostics.VisualDiagnostics.RegisterSourceInfo(Govt_iconImage,
 				new global::System.Uri("demo_mode/LoginPage.xaml" + ";assembly=TorroTo",
