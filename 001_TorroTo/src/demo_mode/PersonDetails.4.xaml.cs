@@ -3,6 +3,42 @@ using Xamarin.Forms;
 
 namespace TorroTo.demo_mode {
     public partial class PersonDetails : ContentPage {
+        private StackLayout Custom_Navigation;
+        private Label Lbl_Header;
+        private ScrollView Scroll_View;
+        private Label Lbl_FormID;
+        private Label Lbl_Lock;
+        private Entry Entry_Name;
+        private Entry Entry_Mobile_Phone;
+        private Button GetOTPBtn;
+        private StackLayout StackConfirmOTP;
+        private Entry Entry_OTP;
+        private Button ConfirmOTPBtn;
+        private Button SkipOTPBtn;
+        private StackLayout Stack_WhenConfiormOTP;
+        private Entry Entry_F_Name;
+        private Label Btn_ChangeState;
+        private Picker Picker_State;
+        private Picker Picker_District;
+        private Editor Entry_address;
+        private Entry Entry_PINCode;
+        private Picker Picker_Country;
+        private Picker Picker_Gender;
+        private Entry Entry_Age;
+        private Picker Picker_AgeIn;
+        private Label Lbl_Location;
+        private Button Next_Btn;
+        private ContentView Loading_activity;
+        private Label Lbl_PleaseWait;
+        private ContentView popupDetails;
+        private Label Popup_Lbl_SampleID;
+        private Label Popup_Lbl_Name;
+        private Label Popup_Lbl_Mobile;
+        private Button PopupUpdateResultBtn;
+        private ContentView popupI_am_authorized;
+        private Button Btn_Auth_Cancel;
+        private Button Btn_Auth_Accept;
+
         /// <summary>
         /// Later rootGrid children draw on top, so popupI_am_authorized covers popupDetails, which
         /// covers Loading_activity.
