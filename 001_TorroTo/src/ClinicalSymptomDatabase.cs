@@ -13,7 +13,7 @@ namespace TorroTo
             conn = DependencyService.Get<ISQLite>().GetConnection();
             conn.CreateTable<ClinicalSymptom>();
         }
-        public IEnumerable<ClinicalSymptom> GetClinicalSymptom(string Querryhere, string[] array)
+        public IEnumerable<ClinicalSymptom> GetClinicalSymptom(string Querryhere, params string[] array)
         {
             return conn.Query<ClinicalSymptom>(Querryhere, array).ToList();
         }
@@ -33,7 +33,7 @@ namespace TorroTo
             conn.Query<ClinicalSymptom>("delete from ClinicalSymptom");
             return "success";
         }
-        public string CustomClinicalSymptom(string query,string[] array)
+        public string CustomClinicalSymptom(string query,params string[] array)
         {
             conn.Query<ClinicalSymptom>(query, array);
             return "success";

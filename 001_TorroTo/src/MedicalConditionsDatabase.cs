@@ -27,12 +27,12 @@ namespace TorroTo
             conn.CreateTable<MedicalConditions>();
         }
 
-        public IEnumerable<MedicalConditions> GetMedicalConditions(string Querryhere, string[] array)
+        public IEnumerable<MedicalConditions> GetMedicalConditions(string Querryhere, params string[] array)
         {
             return conn.Query<MedicalConditions>(Querryhere, array);
         }
 
-        public IEnumerable<MedicalConditions> FillMedicalConditions()
+        public List<MedicalConditions> FillMedicalConditions()
         {
             return conn.Query<MedicalConditions>("select *,(case ifnull(Extra1,'false') when 'false' then 'false' else 'true' END)Extra1 from MedicalConditions order by SeqNo");
         }
@@ -50,7 +50,7 @@ namespace TorroTo
             return "success";
         }
         
-        public string CustomMedicalConditions(string query, string[] array)
+        public string CustomMedicalConditions(string query, params string[] array)
         {
             conn.Query<MedicalConditions>(query, array);
             return "success";

@@ -27,7 +27,7 @@ namespace TorroTo
             conn.CreateTable<OccupationMaster>();
         }
 
-        public IEnumerable<OccupationMaster> GetOccupationMaster(string Querryhere, string[] array)
+        public IEnumerable<OccupationMaster> GetOccupationMaster(string Querryhere, params string[] array)
         {
             return conn.Query<OccupationMaster>(Querryhere, array);
         }

@@ -55,7 +55,7 @@ namespace TorroTo
             conn.Query<PatientMasterNew>("delete from PatientMasterNew where SenderMobile <> ?", Phone);
             return "success";
         }
-        public string UpdateFormID(string query, string[] array)
+        public string UpdateFormID(string query, params string[] array)
         {
             conn.Query<PatientMasterNew>(query, array);
             return "success";

@@ -12,7 +12,7 @@ namespace TorroTo
             conn = DependencyService.Get<ISQLite>().GetConnection();
             conn.CreateTable<RATKitType>();
         }
-        public IEnumerable<RATKitType> GetRATKitType(string Querryhere,string [] array)
+        public IEnumerable<RATKitType> GetRATKitType(string Querryhere,params string [] array)
         {
             return (from t in conn.Query<RATKitType>(Querryhere, array) select t).ToList();
         }

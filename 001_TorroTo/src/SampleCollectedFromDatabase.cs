@@ -15,7 +15,7 @@ namespace TorroTo
             conn = DependencyService.Get<ISQLite>().GetConnection();
             conn.CreateTable<SampleCollectedFrom>();
         }
-        public System.Collections.Generic.IEnumerable<SampleCollectedFrom> GetSampleCollectedFrom(string Querryhere, string[] array)
+        public System.Collections.Generic.IEnumerable<SampleCollectedFrom> GetSampleCollectedFrom(string Querryhere, params string[] array)
         {
             return (conn.Query<SampleCollectedFrom>(Querryhere, array)).ToList();
         }

@@ -15,7 +15,7 @@ namespace TorroTo
             conn = DependencyService.Get<ISQLite>().GetConnection();
             conn.CreateTable<SpecimenMaster>();
         }
-        public System.Collections.Generic.IEnumerable<SpecimenMaster> GetSpecimenMaster(string Querryhere, string[] array)
+        public System.Collections.Generic.IEnumerable<SpecimenMaster> GetSpecimenMaster(string Querryhere, params string[] array)
         {
             return (conn.Query<SpecimenMaster>(Querryhere, array)).ToList();
         }

@@ -29,7 +29,7 @@ namespace TorroTo
             conn.CreateTable<StateMaster>();
         }
 
-        public System.Collections.Generic.IEnumerable<StateMaster> GetStateMaster(string Querryhere, string[] array)
+        public System.Collections.Generic.IEnumerable<StateMaster> GetStateMaster(string Querryhere, params string[] array)
         {
             return (conn.Query<StateMaster>(Querryhere, array)).ToList();
         }
