@@ -117,6 +117,7 @@ namespace AndroidHost
             {
                 while (true)
                 {
+                    int seen = OutstandingOperations;
                     Step(AfterStep);
                     if (conditionFirst && done()) return;
                     if (RunDueTimer() || RunPost()) continue;
@@ -131,10 +132,12 @@ namespace AndroidHost
                     var left = deadline - DateTime.UtcNow;
                     if (left <= TimeSpan.Zero)
                         throw new TimeoutException((conditionFirst ? "The condition was not met" : "The main loop did not become idle") + $" within {timeout.TotalSeconds:0.#} s. " + Describe());
+                    // Sleep until a post or an operation's end (they pulse), the next timer, or 50 ms
+                    // (a condition may change on another thread without telling).
                     lock (gate)
                     {
-                        if (posts.Count > 0) continue;
-                        var wait = left;
+                        if (posts.Count > 0 || outstanding != seen) continue;
+                        var wait = left < TimeSpan.FromMilliseconds(50) ? left : TimeSpan.FromMilliseconds(50);
                         foreach (var t in timers) { var d = t.Due - Now; if (d < wait) wait = d; }
                         if (wait > TimeSpan.Zero) Monitor.Wait(gate, wait < TimeSpan.FromMilliseconds(1) ? TimeSpan.FromMilliseconds(1) : wait);
                     }

@@ -126,22 +126,29 @@ namespace AndroidHost
         {
             MessagingCenter.Unsubscribe<Page, AlertArguments>(subscriber, "Xamarin.SendAlert");
             MessagingCenter.Unsubscribe<Page, ActionSheetArguments>(subscriber, "Xamarin.ShowActionSheet");
-            MessagingCenter.Subscribe<Page, AlertArguments>(subscriber, "Xamarin.SendAlert", (page, args) => Alerts.Add(new Alert
+            MessagingCenter.Subscribe<Page, AlertArguments>(subscriber, "Xamarin.SendAlert", (page, args) => Show(new Alert
             {
                 Title = args.Title, Message = args.Message, AlertArgs = args,
                 Buttons = new[] { args.Accept, args.Cancel }.Where(b => b != null).ToList(),
             }));
-            MessagingCenter.Subscribe<Page, ActionSheetArguments>(subscriber, "Xamarin.ShowActionSheet", (page, args) => Alerts.Add(new Alert
+            MessagingCenter.Subscribe<Page, ActionSheetArguments>(subscriber, "Xamarin.ShowActionSheet", (page, args) => Show(new Alert
             {
                 IsActionSheet = true, Title = args.Title, SheetArgs = args,
                 Buttons = (args.Buttons ?? Enumerable.Empty<string>()).Concat(new[] { args.Destruction, args.Cancel }).Where(b => b != null).ToList(),
             }));
         }
 
+        // The dialog is shown by the main thread, whichever thread asked for it.
+        static void Show(Alert alert)
+        {
+            if (Loop.IsMainThread) Alerts.Add(alert);
+            else Loop.Post(_ => Alerts.Add(alert), null);
+        }
+
         static void Report(Exception e)
         {
             Errors.Add(e);
-            var frames = (e.StackTrace ?? "").Split('\n').Select(l => l.TrimEnd()).Where(l => l.Length > 0).Take(6);
+            var frames = (e.StackTrace ?? "").Split('\n').Select(l => l.Trim()).Where(l => l.StartsWith("at ")).Take(5);
             Log($"!! app exception {e.GetType().FullName}: {e.Message}" + string.Concat(frames.Select(f => "\n!!   " + f.Trim())));
         }
 
@@ -274,7 +281,10 @@ namespace AndroidHost
                 for (var type = page.GetType(); type != null && type.Assembly != typeof(Page).Assembly; type = type.BaseType)
                     if (type.GetField(name, InstanceFields)?.GetValue(page) is BindableObject found) return found;
             foreach (var page in chain)
-                if (page.FindByName(name) is BindableObject found) return found;
+            {
+                try { if (page.FindByName(name) is BindableObject found) return found; }
+                catch (InvalidOperationException) { } // a page without a name scope (not from XAML)
+            }
             return null;
         }
 
@@ -299,7 +309,7 @@ namespace AndroidHost
                 yield return new Hit { Target = item, Text = item.Text };
             var leaf = chain.LastOrDefault();
             if (leaf == null) yield break;
-            foreach (var e in chain.Select(NavigationPage.GetTitleView).Where(v => v != null).SelectMany(v => Walk(v, true)).Concat(Walk(leaf, true)))
+            foreach (var e in TitleViews(chain).SelectMany(v => Walk(v, true)).Concat(Walk(leaf, true)))
             {
                 switch (e)
                 {
@@ -319,6 +329,10 @@ namespace AndroidHost
                 }
             }
         }
+
+        /// <summary>The title bar views shown: those of the pages that navigation pages show.</summary>
+        static IEnumerable<View> TitleViews(List<Page> chain) =>
+            chain.Where((p, i) => i > 0 && chain[i - 1] is NavigationPage).Select(NavigationPage.GetTitleView).Where(v => v != null);
 
         static object Resolve(string target, Func<object, bool> fits, string what, Func<object, bool> prefer = null)
         {
@@ -351,9 +365,7 @@ namespace AndroidHost
         /// <summary>The element's children as the walk sees them: ListView rows are its templated cells.</summary>
         static IEnumerable<Element> Children(Element e)
         {
-            IEnumerable<Element> kids = e.LogicalChildren;
-            if (e is ListView lv) kids = kids.Concat(Rows(lv));
-            return kids;
+            return e is ListView lv ? e.LogicalChildren.Where(c => !(c is Cell)).Concat(Rows(lv)) : e.LogicalChildren;
         }
 
         static IEnumerable<Cell> Rows(ListView lv) => ((ITemplatedItemsView<Cell>)lv).TemplatedItems;
@@ -520,7 +532,7 @@ namespace AndroidHost
                 ?? throw new InvalidOperationException($"\"{target}\" is not a date picker.");
             Usable(picker, target, false);
             if (date.Date < picker.MinimumDate || date.Date > picker.MaximumDate)
-                throw new InvalidOperationException($"{date:dd/MM/yyyy} is outside {picker.MinimumDate:dd/MM/yyyy}..{picker.MaximumDate:dd/MM/yyyy} of \"{target}\".");
+                throw new InvalidOperationException($"{Day(date)} is outside {Day(picker.MinimumDate)}..{Day(picker.MaximumDate)} of \"{target}\".");
             Act("pick a date in " + target, () => { FocusOn(picker); picker.Date = date.Date; SetFocus(picker, false); });
         }
 
@@ -579,12 +591,14 @@ namespace AndroidHost
             var lines = new List<string>();
             var leaf = chain.Last();
             var title = Enumerable.Reverse(chain).Select(p => p.Title).FirstOrDefault(t => !string.IsNullOrEmpty(t));
-            lines.Add($"== {title ?? ""} ({leaf.GetType().Name}) ==");
+            lines.Add(title == null ? $"== ({leaf.GetType().Name}) ==" : $"== {title} ({leaf.GetType().Name}) ==");
             foreach (var tabs in chain.OfType<TabbedPage>())
                 lines.Add("tabs: " + string.Join(" | ", tabs.Children.Select(p => p == tabs.CurrentPage ? "[" + p.Title + "]" : p.Title)));
             var toolbar = chain.SelectMany(p => p.ToolbarItems).ToList();
-            if (toolbar.Count > 0) lines.Add("toolbar: " + string.Join(" ", toolbar.Select(t => "<" + t.Text + ">" + (t.IsEnabled ? "" : " (disabled)"))));
-            foreach (var view in chain.Select(NavigationPage.GetTitleView).Where(v => v != null)) RenderTree(view, names, lines);
+            if (toolbar.Count > 0)
+                lines.Add("toolbar: " + string.Join(" ", toolbar.Select(t => (names.TryGetValue(t, out var n) ? "[" + n + "] " : "") +
+                    "<" + (string.IsNullOrEmpty(t.Text) ? (t.IconImageSource as FileImageSource)?.File : t.Text) + ">" + (t.IsEnabled ? "" : " (disabled)"))));
+            foreach (var view in TitleViews(chain)) RenderTree(view, names, lines);
             RenderTree(leaf, names, lines);
             foreach (var alert in PendingAlerts)
             {
@@ -604,7 +618,7 @@ namespace AndroidHost
             {
                 int n = 0;
                 foreach (var cell in Rows(lv)) lines.Add($"  {++n}. {RowText(cell)}");
-                foreach (var child in e.LogicalChildren) RenderTree(child, names, lines);
+                foreach (var child in e.LogicalChildren.Where(c => !(c is Cell))) RenderTree(child, names, lines);
                 return;
             }
             foreach (var child in Children(e)) RenderTree(child, names, lines);
@@ -650,7 +664,7 @@ namespace AndroidHost
                 case Editor ed: return $"{name}{Field(ed.Text, false)} ({ed.Placeholder}){off}";
                 case SearchBar sb: return $"{name}search {Field(sb.Text, false)} ({sb.Placeholder}){off}";
                 case Picker p: return $"{name}{p.Title}: [{(p.SelectedIndex >= 0 && p.SelectedIndex < p.Items.Count ? p.Items[p.SelectedIndex] : "---")} v]{off}";
-                case DatePicker d: return $"{name}date [{d.Date:dd/MM/yyyy}]{off}";
+                case DatePicker d: return $"{name}date [{Day(d.Date)}]{off}";
                 case TimePicker t: return $"{name}time [{t.Time:hh\\:mm}]{off}";
                 case CheckBox c: return $"{name}[{(c.IsChecked ? "x" : " ")}]{off}";
                 case RadioButton r: return $"{name}({(r.IsChecked ? "o" : " ")}) {r.Content}{off}";
@@ -663,6 +677,8 @@ namespace AndroidHost
                 default: return null;
             }
         }
+
+        static string Day(DateTime date) => date.ToString("dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture);
 
         static string Field(string text, bool password) =>
             string.IsNullOrEmpty(text) ? "___" : "_" + (password ? new string('*', text.Length) : text) + "_";

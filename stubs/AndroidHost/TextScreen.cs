@@ -39,6 +39,7 @@ namespace AndroidHost
                 if (Console.IsInputRedirected) Console.WriteLine("> " + line);
                 Step(() => Execute(line));
             }
+            Console.WriteLine("[phone] end of input: open alerts are cancelled");
             Phone.Interactive = false;
             Step(() => Phone.RunUntilIdle());
             Console.Out.Flush();
@@ -80,7 +81,10 @@ namespace AndroidHost
                 case "untick": Phone.Tick(Need(Unquote(rest), "target"), false); break;
                 case "tab": Phone.SelectTab(Need(Unquote(rest), "title")); break;
                 case "back": Phone.Back(); break;
-                case "answer": Phone.Answer(Need(Unquote(rest), "button")); break;
+                case "answer":
+                    if (Phone.PendingAlerts.Count == 0) throw new InvalidOperationException("No alert is open.");
+                    Phone.Answer(Need(Unquote(rest), "button"));
+                    break;
                 case "wait":
                     if (!double.TryParse(rest, NumberStyles.Float, CultureInfo.InvariantCulture, out var seconds) || seconds < 0)
                         throw new FormatException($"\"{rest}\" is not a number of seconds.");

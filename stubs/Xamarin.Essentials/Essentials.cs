@@ -200,21 +200,23 @@ namespace Xamarin.Essentials
     }
 
     /// <summary>
-    /// The stand-in device's position comes from the DEVICE_LOCATION setting ("latitude,longitude");
-    /// with none, the device has no fix and the request fails as a refused location would.
+    /// The stand-in device's position comes from the DEVICE_LOCATION setting ("latitude,longitude",
+    /// by default a point in New Delhi); a setting that is not a position, e.g. "off", means the
+    /// device has no fix, as a refused location would.
     /// </summary>
     public static class Geolocation
     {
         public static Task<Location> GetLocationAsync(GeolocationRequest request)
         {
-            var setting = Environment.GetEnvironmentVariable("DEVICE_LOCATION");
-            if (string.IsNullOrEmpty(setting))
+            var parts = (Environment.GetEnvironmentVariable("DEVICE_LOCATION") ?? "28.6139,77.2090").Split(',');
+            var style = System.Globalization.NumberStyles.Float;
+            var culture = System.Globalization.CultureInfo.InvariantCulture;
+            if (parts.Length != 2 || !double.TryParse(parts[0], style, culture, out var latitude) || !double.TryParse(parts[1], style, culture, out var longitude))
                 return Task.FromResult<Location>(null);
-            var parts = setting.Split(',');
             return Task.FromResult(new Location
             {
-                Latitude = double.Parse(parts[0], System.Globalization.CultureInfo.InvariantCulture),
-                Longitude = double.Parse(parts[1], System.Globalization.CultureInfo.InvariantCulture),
+                Latitude = latitude,
+                Longitude = longitude,
                 Accuracy = 10,
                 Timestamp = DateTimeOffset.Now
             });
