@@ -1,0 +1,23 @@
+using System.Linq;
+using AndroidHost;
+using Xunit;
+
+namespace TorroTo.Tests
+{
+    public class StartTests : PhoneTest
+    {
+        [Fact]
+        public void FreshDeviceOpensEulaAndRememberedLoginOpensTabs()
+        {
+            Start();
+            Page<EULAPage>();
+
+            LogIn(remember: true);
+            Start();
+
+            var tabs = Assert.IsType<TabViewPage>(Phone.Chain().OfType<TabViewPage>().Single());
+            Assert.Equal(new[] { typeof(HomePage), typeof(HelpPage), typeof(AboutusPage) }, tabs.Children.Select(c => c.GetType()));
+            Assert.Empty(Phone.Errors);
+        }
+    }
+}
