@@ -66,7 +66,7 @@ namespace TorroTo.Tests
             Phone.Tick("CheckBtn", remember);
             Phone.Tap("Login");
             Phone.Tap("Btn_Continue");
-            if (Visible("popupIncompleteForms"))
+            if (Phone.CurrentPage is LoginPage && Visible("popupIncompleteForms"))
                 Phone.Tap(importAnswer);
         }
 
