@@ -95,6 +95,7 @@ namespace TorroTo
         public string PatientID { get; set; }
         public string SetuApp { get; set; }
         public string ICMRID { get; set; }
+        public string ICMRPatientID { get; set; }
         public string DALRIVEXPatientID { get; set; }
         public string HospitalStateCode { get; set; }
         public string HospitalDistrictCode { get; set; }
