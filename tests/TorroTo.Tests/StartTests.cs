@@ -19,5 +19,17 @@ namespace TorroTo.Tests
             Assert.Equal(new[] { typeof(HomePage), typeof(HelpPage), typeof(AboutusPage) }, tabs.Children.Select(c => c.GetType()));
             Assert.Empty(Phone.Errors);
         }
+
+        [Fact]
+        public void LoginNotRememberedStartsAtEulaAgain()
+        {
+            LogIn(remember: false);
+            Assert.Null(new LoginStatusDatabase().GetLoginStatus("select * from LoginStatus").Single().AutoLogin_Status);
+
+            Start();
+
+            Page<EULAPage>();
+            Assert.Empty(new LoginStatusDatabase().GetLoginStatus("select * from LoginStatus"));
+        }
     }
 }
