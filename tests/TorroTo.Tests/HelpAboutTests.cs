@@ -6,16 +6,9 @@ using Xunit;
 
 namespace TorroTo.Tests
 {
-    public class HelpAboutTests : PhoneTest, IDisposable
+    public class HelpAboutTests : PhoneTest
     {
         const string StoreLink = "https://play.example/store/apps/details?id=com.torroto.rtpcr";
-
-        // PhoneTest's reset of App's statics does not reach fields declared with their default value.
-        void IDisposable.Dispose()
-        {
-            App.AppUpdateHits = 0;
-            Dispose();
-        }
 
         [Fact]
         public void NewerVersionPutsUpdatePageFirstAndHelpAndAboutLinksOpen()

@@ -1,6 +1,9 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using AndroidHost;
 using Microsoft.AspNetCore.Builder;
 using TorroTo.Droid;
@@ -20,6 +23,8 @@ namespace TorroTo.Tests
         protected readonly WebApplication Server;
         protected readonly Store Store;
         readonly string device = Directory.CreateTempSubdirectory("torroto-").FullName;
+        static readonly Dictionary<FieldInfo, object> Declared = typeof(App).GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)
+            .Where(f => !f.IsLiteral).ToDictionary(f => f, f => f.GetValue(null));
 
         protected PhoneTest()
         {
@@ -30,7 +35,8 @@ namespace TorroTo.Tests
             Phone.Start(device);
             Preferences.Set("ServerAddress", Server.GetAddress());
             // A new process starts with App's statics as declared.
-            typeof(App).TypeInitializer.Invoke(null, null);
+            foreach (var field in Declared)
+                field.Key.SetValue(null, field.Value is ICollection ? Activator.CreateInstance(field.Key.FieldType) : field.Value is DateTime ? DateTime.Now : field.Value);
             Connectivity.NetworkAccess = NetworkAccess.Internet;
             Launcher.Opened.Clear();
             Share.Requests.Clear();
