@@ -279,15 +279,13 @@ internal static class GetDataService
         if (store.Keys.Find(Wire.Field(body, "input2")) == null) return Wire.KeyErr("202");
         var name = Wire.Field(body, "MasterName");
         if (name == null) return Wire.BadRequest("MasterName");
-        // protocol.md names the lab master "Labs"; App.GetLabList asks for "LabList": both work.
-        if (name == "LabList") name = "Labs";
         var state = Wire.Field(body, "StateCode");
         lock (store.Sync)
         {
             var master = store.Master(name);
             if (master == null) return Wire.Encrypted(store, Array.Empty<object>());
             IEnumerable<JsonObject> rows = master.Rows;
-            if (name == "Labs")
+            if (name == "LabList")
             {
                 var off = store.DeactivatedLabCodes();
                 rows = rows.Where(r => !off.Contains(Store.Str(r, "LabCode")));

@@ -126,7 +126,7 @@ internal static class PdfService
             ("Test", new()
             {
                 ("Test type", L("TestTypes", "TestTypeId", f.TestTypeCode, "TestTypeName")),
-                ("Lab", L("Labs", "LabCode", f.LabCode, "LabName")),
+                ("Lab", L("LabList", "LabCode", f.LabCode, "LabName")),
                 ("RAT kit", L("RATKit", "KitId", f.RAT_KitCode, "KitDesc")),
                 ("RAT result", L("RATResult", "RATResultCode", f.RAT_Result, "RATResultDesc")),
                 ("RAT date and time", f.RAT_Date_Time ?? ""),
