@@ -151,9 +151,9 @@ namespace TorroTo
                         result = JsonConvert.DeserializeObject(result).ToString();
                         JObject KeyError = JObject.Parse(result);
                         await Application.Current.MainPage.DisplayAlert("RT-PCR", KeyError["KeyMessage"].ToString(), "OK");
-                        // keyID "202" sends the app back to the EULA page, replacing the whole
-                        // navigation stack.
-                        if ((KeyError["keyID"].ToString() == "202") || (KeyError["keyID"].ToString() == "202"))
+                        // keyID "000" or "202" sends the app back to the EULA page, replacing the
+                        // whole navigation stack.
+                        if ((KeyError["keyID"].ToString() == "000") || (KeyError["keyID"].ToString() == "202"))
                         {
                             Application.Current.MainPage = new NavigationPage(new EULAPage());
                         }
