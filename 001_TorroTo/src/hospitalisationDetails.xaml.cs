@@ -18,8 +18,8 @@ namespace TorroTo
 
         /// <summary>
         /// Builds the screen, loads reference lists from the local store and restores any details
-        /// already saved for App.FormID. Lab_List is filled with the initial TestTypeId_, before
-        /// any saved test type is read.
+        /// already saved for App.FormID. Lab_List is filled with the initial TestTypeId_, and again
+        /// with the saved test type's once that is read.
         /// </summary>
         public hospitalisationDetails()
         {
@@ -247,8 +247,7 @@ namespace TorroTo
                                 from RT_PCR_TestType").ToList();
                                     Stack_RAT.IsVisible = true;
                                     // "A" marks the rapid antigen path and "R" marks the other
-                                    // path. This is set after Lab_List has already been filled
-                                    // with "B".
+                                    // path; Lab_List is filled for it below.
                                     TestTypeId_ = "A";
 
                                     try
@@ -298,11 +297,14 @@ namespace TorroTo
                                         }
                                         try
                                         {
+                                            Picker_Result.SelectedIndex = App.rATResultTypes.FindIndex(x => x.RATResultCode == App.Patient_Master_List.ElementAt(0).RAT_Result);
+                                        }
+                                        catch { }
+                                        try
+                                        {
                                             // The saved test date and time are restored only when
-                                            // a result is already selected. This check runs before
-                                            // the result picker is restored below, so on first
-                                            // load it sees -1 unless something earlier selected a
-                                            // result.
+                                            // a result is selected, i.e. the saved result restored
+                                            // just above.
                                             if (Picker_Result.SelectedIndex != -1)
                                             {
                                                 // Reads the same yyyy-MM-dd HH:mm:ss format that the
@@ -315,11 +317,6 @@ namespace TorroTo
                                         catch
                                         {
                                         }
-                                        try
-                                        {
-                                            Picker_Result.SelectedIndex = App.rATResultTypes.FindIndex(x => x.RATResultCode == App.Patient_Master_List.ElementAt(0).RAT_Result);
-                                        }
-                                        catch { }
                                     }
                                     catch
                                     {
@@ -339,8 +336,9 @@ namespace TorroTo
                                 }
                             }
 
-                            // If no lab matches, FirstOrDefault returns null and the outer catch
-                            // leaves the lab name blank.
+                            // The labs of the saved test type. If no lab matches, FirstOrDefault
+                            // returns null and the outer catch leaves the lab name blank.
+                            App.Lab_List = labListDatabase.FillLabList(App.LoginValues.ElementAt(0).StateCode, TestTypeId_).ToList();
                             Labname.Text = App.Lab_List.FindAll(x => x.LabCode == App.Patient_Master_List.FirstOrDefault().LabCode).FirstOrDefault().LabName;
                         }
                         catch { }
