@@ -72,7 +72,11 @@ namespace TorroTo
 
             // EULAPage clears the login when it is built, so a remembered login is decided first.
             if (LoginValues.Any(l => l.AutoLogin_Status == "Y" && l.EULA_Status == "Accepted"))
+            {
+                // The state list a login loads (LoginPage), its state first: the pages pick states from it.
+                State_List = new StateMasterDatabase().GetStateMaster("Select statecode, upper(statename)StateName from statemaster order by case when statecode  = ? then 0 else 1 end, Statename", LoginValues[0].StateCode).ToList();
                 MainPage = new NavigationPage(new TabViewPage());
+            }
             else
                 MainPage = new NavigationPage(new EULAPage());
         }
@@ -433,6 +437,9 @@ namespace TorroTo
                 invalid.AppendLine("Age");
             if (string.IsNullOrEmpty(form.SpecimenCode))
                 invalid.AppendLine("Specimen Type");
+            // Symptomatic (A.2) needs B.1: a symptom or other symptoms, and the onset date.
+            if (form.PatientSignCode == "1" && ((string.IsNullOrEmpty(form.ClinicalSymptoms) && string.IsNullOrEmpty(form.ClinicalSymptoms_Others)) || string.IsNullOrEmpty(form.ClinicalSymptoms_Onset_Date)))
+                invalid.AppendLine("Clinical Symptoms");
             if (string.IsNullOrEmpty(form.TestTypeCode))
                 invalid.AppendLine("Test Type");
             if (string.IsNullOrEmpty(form.LabCode))
