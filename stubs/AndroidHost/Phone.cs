@@ -211,7 +211,11 @@ namespace AndroidHost
             var old = shownChain;
             shownChain = chain;
             foreach (var page in Enumerable.Reverse(old).Where(p => !chain.Contains(p))) Safely(page.SendDisappearing);
-            foreach (var page in chain.Where(p => !old.Contains(p))) Safely(page.SendAppearing);
+            foreach (var page in chain.Where(p => !old.Contains(p)))
+            {
+                foreach (var picker in Walk(page, false).OfType<Picker>()) HookFocus(picker);
+                Safely(page.SendAppearing);
+            }
         }
 
         static void Safely(Action action)
@@ -436,9 +440,16 @@ namespace AndroidHost
         static void FocusOn(VisualElement view)
         {
             if (focused != null && focused != view) SetFocus(focused, false);
+            HookFocus(view);
+            SetFocus(view, true);
+        }
+
+        /// <summary>Focus()/Unfocus() by the app reach the view; a picker's Focus() opens its dialog, as
+        /// Android's picker renderer does even for a disabled picker (Pick then works on it).</summary>
+        static void HookFocus(VisualElement view)
+        {
             if (focusHooked.Add(view))
                 view.FocusChangeRequested += (s, args) => { SetFocus(view, args.Focus); args.Result = true; };
-            SetFocus(view, true);
         }
 
         static void SetFocus(VisualElement view, bool on)
@@ -515,7 +526,7 @@ namespace AndroidHost
         {
             var picker = Resolve(target, o => o is Picker, "picker") as Picker
                 ?? throw new InvalidOperationException($"\"{target}\" is not a picker.");
-            Usable(picker, target, false);
+            if (!picker.IsFocused) Usable(picker, target, false);
             var items = picker.Items.ToList();
             var index = items.FindIndex(i => i == itemText);
             if (index < 0) index = items.FindIndex(i => string.Equals(i?.Trim(), itemText?.Trim(), StringComparison.OrdinalIgnoreCase));
