@@ -337,7 +337,8 @@ namespace TorroTo
             Current.MainPage = new NavigationPage(new EULAPage());
         }
 
-        public static async Task GetVersionNoFromWelveTra()
+        /// <summary>Started by HelpPage without waiting: the reply updates the version data when it comes.</summary>
+        public static async void GetVersionNoFromWelveTra()
         {
             try
             {
