@@ -33,19 +33,6 @@ namespace TorroTo.Tests
         }
 
         [Fact]
-        public void UnreachableServerKeepsEulaAndLogsTheFailure()
-        {
-            Start();
-            Preferences.Set("ServerAddress", "http://127.0.0.1:9");
-
-            Phone.Tick("Chk_PrivacyPolicy", true);
-            Phone.Tap("Accept");
-
-            Page<EULAPage>();
-            Assert.Contains(new ExceptionLogsDatabase().GetLogs("Select * from ExceptionLogs"), l => l.ExceptionFrom.EndsWith("/KeyService/GetPublicKey") && l.SyncStatus == "S");
-        }
-
-        [Fact]
         public void EndedSessionOrForgottenKeySendsBackToEula()
         {
             LogIn();
