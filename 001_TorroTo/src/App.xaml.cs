@@ -65,7 +65,6 @@ namespace TorroTo
         public App()
         {
             InitializeComponent();
-            VersionTracking.Track();
 
             LoginValues = new LoginStatusDatabase().GetLoginStatus("Select * from LoginStatus").ToList();
             OptionalLogics = new OptionalLogicsDatabase().GetOptionalLogics("Select * from OptionalLogics").ToList();
@@ -213,17 +212,20 @@ namespace TorroTo
         }
 
         /// <summary>
-        /// A key or session error comes back as plain JSON with keyID; it is shown, and "000" or
-        /// "202" ends the session on the EULA page.
+        /// A key or session error comes back as plain JSON with keyID and is shown; "000" or "202"
+        /// ends the session, so the alert opens over the EULA page. Once that page is shown, the
+        /// key errors of requests still running end quietly: the first one told the user.
         /// </summary>
         static async Task<bool> KeyError(string reply)
         {
             if (!reply.Contains("keyID"))
                 return false;
+            if (Current.MainPage is NavigationPage shown && shown.RootPage is EULAPage)
+                return true;
             JObject KeyError = JObject.Parse(reply);
-            await Current.MainPage.DisplayAlert("RT-PCR", KeyError["KeyMessage"].ToString(), "OK");
             if (KeyError["keyID"].ToString() == "000" || KeyError["keyID"].ToString() == "202")
                 Current.MainPage = new NavigationPage(new EULAPage());
+            await Current.MainPage.DisplayAlert("RT-PCR", KeyError["KeyMessage"].ToString(), "OK");
             return true;
         }
 

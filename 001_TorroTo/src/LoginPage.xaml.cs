@@ -270,28 +270,25 @@ namespace TorroTo
                                     patientMasterNew.ETALabel = data["ETALabelNo"].ToString();
                                     patientMasterNew.NPSDate = data["NPSDate"].ToString();
                                     patientMasterNew.NPSLabel = data["NPSLabelNo"].ToString();
-                                    // Each empty sample date overwrites SpecimenCode, so the last
-                                    // empty one in this order wins. If only TSDate is filled,
-                                    // NSDate through NPSDate are all empty and the code ends as
-                                    // "5". If every date is filled, SpecimenCode is never set
-                                    // here.
-                                    if (string.IsNullOrEmpty(patientMasterNew.TSDate))
+                                    // SpecimenCode is the code of the filled sample date; if
+                                    // several are filled, the last one in this order wins.
+                                    if (!string.IsNullOrEmpty(patientMasterNew.TSDate))
                                     {
                                         patientMasterNew.SpecimenCode = "1";
                                     }
-                                    if (string.IsNullOrEmpty(patientMasterNew.NSDate))
+                                    if (!string.IsNullOrEmpty(patientMasterNew.NSDate))
                                     {
                                         patientMasterNew.SpecimenCode = "2";
                                     }
-                                    if (string.IsNullOrEmpty(patientMasterNew.BALDate))
+                                    if (!string.IsNullOrEmpty(patientMasterNew.BALDate))
                                     {
                                         patientMasterNew.SpecimenCode = "3";
                                     }
-                                    if (string.IsNullOrEmpty(patientMasterNew.ETADate))
+                                    if (!string.IsNullOrEmpty(patientMasterNew.ETADate))
                                     {
                                         patientMasterNew.SpecimenCode = "4";
                                     }
-                                    if (string.IsNullOrEmpty(patientMasterNew.NPSDate))
+                                    if (!string.IsNullOrEmpty(patientMasterNew.NPSDate))
                                     {
                                         patientMasterNew.SpecimenCode = "5";
                                     }

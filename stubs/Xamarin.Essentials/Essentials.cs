@@ -11,12 +11,17 @@ using System.Threading.Tasks;
 
 namespace Xamarin.Essentials
 {
-    /// <summary>The activity hands the app to Essentials; its assembly gives the app's version.</summary>
+    /// <summary>The activity hands the app to Essentials; its assembly gives the app's version.
+    /// On the stand-in phone each launch is a new process, so version tracking starts afresh.</summary>
     public static class Platform
     {
         internal static Assembly AppAssembly;
 
-        public static void Init(object activity, object bundle) => AppAssembly = activity.GetType().Assembly;
+        public static void Init(object activity, object bundle)
+        {
+            AppAssembly = activity.GetType().Assembly;
+            VersionTracking.IsTracked = false;
+        }
     }
 
     /// <summary>The app's private files folder: the personal folder of the stand-in device.</summary>
@@ -50,28 +55,42 @@ namespace Xamarin.Essentials
         }
     }
 
-    /// <summary>Remembers every version that has run, so the first launch of each version is known.</summary>
+    /// <summary>Remembers every version that has run, so the first launch of each version is known.
+    /// As on the phone, the launch is recorded when version tracking is first used in the process.</summary>
     public static class VersionTracking
     {
         const string Key = "VersionTracking.Versions";
+        internal static bool IsTracked;
+        static bool isFirstLaunchForCurrentVersion;
 
         public static string CurrentVersion
         {
             get
             {
+                Track();
                 var assembly = Platform.AppAssembly ?? Assembly.GetEntryAssembly();
                 return assembly.GetCustomAttribute<AssemblyInformationalVersionAttribute>()?.InformationalVersion.Split('+')[0]
                     ?? assembly.GetName().Version.ToString();
             }
         }
 
-        public static bool IsFirstLaunchForCurrentVersion { get; private set; }
-
-        public static void Track()
+        public static bool IsFirstLaunchForCurrentVersion
         {
+            get
+            {
+                Track();
+                return isFirstLaunchForCurrentVersion;
+            }
+        }
+
+        static void Track()
+        {
+            if (IsTracked)
+                return;
+            IsTracked = true;
             var versions = Preferences.Get(Key, "").Split('|').Where(v => v != "").ToList();
-            IsFirstLaunchForCurrentVersion = !versions.Contains(CurrentVersion);
-            if (IsFirstLaunchForCurrentVersion)
+            isFirstLaunchForCurrentVersion = !versions.Contains(CurrentVersion);
+            if (isFirstLaunchForCurrentVersion)
                 Preferences.Set(Key, string.Join("|", versions.Concat(new[] { CurrentVersion })));
         }
     }

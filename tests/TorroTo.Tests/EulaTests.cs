@@ -2,6 +2,7 @@ using System.Linq;
 using AndroidHost;
 using Xamarin.Essentials;
 using Xamarin.Forms;
+using TorroTo.Server;
 using Xunit;
 
 namespace TorroTo.Tests
@@ -47,7 +48,7 @@ namespace TorroTo.Tests
         }
 
         [Fact]
-        public void AcceptWithoutKeyServiceStaysOnEula()
+        public void AcceptWithoutKeyServiceStaysOnEulaAndTheNextStartSeeds()
         {
             Start();
             Preferences.Set("ServerAddress", "http://127.0.0.1:9");
@@ -58,6 +59,14 @@ namespace TorroTo.Tests
             Assert.False(Visible("Loading_activity"));
             Assert.Empty(Phone.Alerts);
             Assert.Contains(new ExceptionLogsDatabase().GetLogs("select * from ExceptionLogs"), l => l.ExceptionFrom.EndsWith("/KeyService/GetPublicKey"));
+
+            // The next start reaches the server: this version's first Accept with a key seeds the tables.
+            Preferences.Set("ServerAddress", Server.GetAddress());
+            Start();
+            Phone.Tick("Chk_PrivacyPolicy", true);
+            Phone.Tap("Accept");
+            Page<LoginPage>();
+            Assert.All(Masters, t => Assert.True(Rows(t) > 0, t + " is empty"));
         }
 
         [Fact]

@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using AndroidHost;
+using Xamarin.Forms;
 using Xunit;
 
 namespace TorroTo.Tests
@@ -33,6 +35,19 @@ namespace TorroTo.Tests
             Assert.Equal(status == "I" ? "2" : "0", Text("Lbl_Incomplete"));
             if (status == "R") // queued as deleted, and Home uploads them
                 Phone.RunUntil(() => Unfinished.All(id => Store.GetForm(id).IsDeleted), TimeSpan.FromSeconds(10));
+            Assert.Empty(Phone.Errors);
+        }
+
+        [Fact]
+        public void ARecoveredFormKeepsTheSpecimenOfItsFilledDate()
+        {
+            LogIn();
+            Phone.Tap("Draft / Incomplete");
+            Phone.Answers.Enqueue("Preview Form");
+            Phone.Tap("MEENA GUPTA");
+
+            var shown = ((IEnumerable<PatientMasterNew>)Phone.Find<ListView>("DetailedList").ItemsSource).Single();
+            Assert.Equal(("MEENA GUPTA", "Throat Swab", "TS-0001"), (shown.PatientName, shown.SpecimenCode, shown.Extra16));
             Assert.Empty(Phone.Errors);
         }
     }

@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using AndroidHost;
 using TorroTo.Server;
 using Xamarin.Essentials;
+using Xamarin.Forms;
 using Xunit;
 
 namespace TorroTo.Tests
@@ -46,6 +47,35 @@ namespace TorroTo.Tests
             Phone.Tap("Add New Patient");
             Assert.Contains("security key is not valid", LastAlert.Message);
             Page<EULAPage>();
+            Assert.Empty(Phone.Errors);
+        }
+
+        [Fact]
+        public void KeyErrorsOfRequestsRunningTogetherAreAnnouncedOnce()
+        {
+            LogIn();
+            var formId = FormSteps.ToPreview(Store);
+            Connectivity.NetworkAccess = NetworkAccess.None;
+            Phone.Answers.Enqueue("Submit");
+            Phone.Tap("Submit");
+            Connectivity.NetworkAccess = NetworkAccess.Internet;
+            DependencyService.Get<ISQLite>().GetConnection().Execute("update RequiredUpdate set UpdateY_N = 'Y'");
+            Store.Keys.Forget(Preferences.Get("PublicEncryptionID", ""));
+            Store.EndSessions("9876543210");
+            int alerts = Phone.Alerts.Count;
+            Phone.Tap("Pending Sync");
+            Phone.Tap("Btn_Sync");
+
+            Assert.Single(Phone.Alerts.Skip(alerts));
+            Page<EULAPage>();
+            Assert.Empty(new ExceptionLogsDatabase().GetLogs("select * from ExceptionLogs"));
+
+            AcceptAndAskOtp("9876543210");
+            Phone.Type("Entry_OTP", LastOtp("9876543210"));
+            Phone.Tap("Login");
+            Phone.Tap("Btn_Continue");
+            Page<HomePage>();
+            Assert.NotNull(Store.GetForm(formId).SubmittedAt);
             Assert.Empty(Phone.Errors);
         }
     }
