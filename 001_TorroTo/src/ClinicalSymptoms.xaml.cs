@@ -36,7 +36,7 @@ namespace TorroTo
                 {
                     try
                     {
-                        Lbl_FormID.Text = App.Patient_Master_List.ElementAt(0).PatientName.ToUpper() + " - " + App.Patient_Master_List.ElementAt(0).FormID;
+                        Lbl_FormID.Text = App.Patient_Master_List.ElementAt(0).PatientName?.ToUpper() + " - " + App.Patient_Master_List.ElementAt(0).FormID;
 
                         try
                         {

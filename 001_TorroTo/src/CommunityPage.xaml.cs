@@ -99,7 +99,7 @@ namespace TorroTo
                 {
                     try
                     {
-                        Lbl_FormID.Text = App.Patient_Master_List.ElementAt(0).PatientName.ToUpper() + " - " + App.Patient_Master_List.ElementAt(0).FormID;
+                        Lbl_FormID.Text = App.Patient_Master_List.ElementAt(0).PatientName?.ToUpper() + " - " + App.Patient_Master_List.ElementAt(0).FormID;
 
                         var samplecollectedfrom = App.Patient_Master_List.ElementAt(0);
                         try
@@ -154,6 +154,13 @@ namespace TorroTo
 
         private async void Next_Btn_Clicked(object sender, EventArgs e)
         {
+            // Without a stored patient for this form there is nothing to save the choices to.
+            if (!App.Patient_Master_List.Any())
+            {
+                await DisplayAlert("RT-PCR", "Something went wrong\nPlease try again!", "OK");
+                await Navigation.PopAsync();
+                return;
+            }
             PatientMasterNew p = new PatientMasterNew();
             if (Picker_SampleCollectedFrom.SelectedIndex != -1)
             {
@@ -187,8 +194,7 @@ namespace TorroTo
                 return;
             }
             patientMasterNewDatabase.UpdateCommunity(p.SampleCollectedFromCode, p.PatientCategory, App.FormID);
-            // ElementAt(0) needs App.Patient_Master_List to have at least one row. A
-            // PatientSignCode of "0" skips the symptoms page and goes to underlying conditions.
+            // A PatientSignCode of "0" skips the symptoms page and goes to underlying conditions.
             if (App.Patient_Master_List.ElementAt(0).PatientSignCode == "0")
             {
                 await Navigation.PushAsync(new UnderlyingMedicalConditions());

@@ -134,8 +134,13 @@ namespace TorroTo
                             labListDatabase.InsertLabListDefault();
                         }
                     }
-                    catch
+                    catch (Exception ex)
                     {
+                        // Without its reference tables the app cannot fill a form: stay here.
+                        await App.SaveExceptionLogToLocal("EULAPage seeding", ex.StackTrace, ex.Message);
+                        Loading_activity.IsVisible = false;
+                        await DisplayAlert("RT-PCR", "Something went wrong\nPlease try again!", "OK");
+                        return;
                     }
                     // Replacing MainPage drops this page from navigation, so Back from login
                     // cannot return to the consent screen.

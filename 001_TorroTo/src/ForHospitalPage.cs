@@ -94,7 +94,7 @@ namespace TorroTo
                 {
                     try
                     {
-                        Lbl_FormID.Text = App.Patient_Master_List.ElementAt(0).PatientName.ToUpper() + " - " + App.Patient_Master_List.ElementAt(0).FormID;
+                        Lbl_FormID.Text = App.Patient_Master_List.ElementAt(0).PatientName?.ToUpper() + " - " + App.Patient_Master_List.ElementAt(0).FormID;
 
                         string catcode = App.Patient_Master_List.ElementAt(0).PatientCategory;
 
@@ -147,6 +147,13 @@ namespace TorroTo
             PatientMasterNew patientMasterNew = new PatientMasterNew();
 
             App.Patient_Master_List = patientMasterNewDatabase.GetDataByFormID(App.FormID).ToList();
+            // Without a stored patient for this form there is nothing to save the category to.
+            if (!App.Patient_Master_List.Any())
+            {
+                await DisplayAlert("RT-PCR", "Something went wrong\nPlease try again!", "OK");
+                await Navigation.PopAsync();
+                return;
+            }
 
             // Only rows with Extra1 = '1' count here, so a selection made in the unfiltered list
             // shown without a stored patient may not be found.

@@ -482,14 +482,14 @@ namespace TorroTo
             {
                 try
                 {
-                    var client = new HttpClient();
+                    using var client = new HttpClient();
                     // The phone number and token are encrypted with the public key, and input2
                     // sends the stored key id so the server can match it. If no token is stored,
                     // Preferences.Get returns an empty string.
                     var request = new { input = App.Public_Encrypt(App.LoginValues.FirstOrDefault().LoginPhoneNo), inputtoken = App.Public_Encrypt(Preferences.Get("TokenID", "")), input2 = Preferences.Get("PublicEncryptionID", ""), input3 = App.Encrypt(FrmDate) };
 
                     var content = new StringContent(JsonConvert.SerializeObject(request), Encoding.UTF8, "application/json");
-                    var responce = await client.PostAsync(App.GetData + "/GetDataBySenderMobileDate", content);
+                    using var responce = await client.PostAsync(App.GetData + "/GetDataBySenderMobileDate", content);
 
                     // On a non-success HTTP status, the response is saved as a log and all unsent
                     // logs are pushed before the user sees the alert.

@@ -47,7 +47,8 @@ namespace TorroTo
 
                 // The call below reads App.LoginValues, which SaveLoginDataToDatabase fills, so
                 // the save must come first.
-                SaveLoginDataToDatabase(Statusreturned);
+                if (!await SaveLoginDataToDatabase(Statusreturned))
+                    return;
 
                 Loading_activity.IsVisible = true;
                 var StatusReturned1 = await GetDataBySenderMobilejson(App.LoginValues.ElementAt(0).LoginPhoneNo);
@@ -111,7 +112,8 @@ namespace TorroTo
             if (Statusreturned[0] == "200")
             {
                 popupDetails.IsVisible = false;
-                SaveLoginDataToDatabase(Statusreturned);
+                if (!await SaveLoginDataToDatabase(Statusreturned))
+                    return;
                 Loading_activity.IsVisible = true;
                 var StatusReturned1 = await GetDataBySenderMobilejson(App.LoginValues.ElementAt(0).LoginPhoneNo);
                 if (StatusReturned1 == 200)
@@ -119,6 +121,7 @@ namespace TorroTo
                     App.LoginValues = loginStatusDatabase.GetLoginStatus("Select * from LoginStatus").ToList();
                     App.State_List = stateMasterDatabase.GetStateMaster("Select statecode, upper(statename)StateName from statemaster order by case when statecode  = ? then 0 else 1 end, Statename", App.LoginValues.ElementAt(0).StateCode).ToList();
                     App.Country_List = CountryListDatabase.GetCountryList("select code,upper(name)name from CountryList order by case when code =  'IN' then '0' else name END").ToList();
+                    App.rATKitTypes = rATKitTypeDatabase.Get1RATKitType("select * from RATKitType").ToList();
                     patientMasterNewDatabase.DeleteByPhoneNo(App.LoginValues.ElementAt(0).LoginPhoneNo);
                     List<PatientMasterNew> Dummy = patientMasterNewDatabase.GetPatientMasterNew("select * from PatientMasterNew where FormDate IS NOT NULL").ToList();
                     if (Dummy.Any())
@@ -236,9 +239,10 @@ namespace TorroTo
 
         /// <summary>
         /// The LoginStatus table holds one row. It is cleared before the insert, so
-        /// App.LoginValues.ElementAt(0) is always the latest login.
+        /// App.LoginValues.ElementAt(0) is always the latest login. False when the save failed and
+        /// the login page was shown again.
         /// </summary>
-        private async void SaveLoginDataToDatabase(string[] ValidationReturn)
+        private async Task<bool> SaveLoginDataToDatabase(string[] ValidationReturn)
         {
             Loading_activity.IsVisible = true;
             loginStatusDatabase.DeleteLoginStatus();
@@ -271,6 +275,7 @@ namespace TorroTo
                 loginStatusDatabase.AddLoginStatus(loginStatus);
 
                 App.LoginValues = loginStatusDatabase.GetLoginStatus("select * from LoginStatus").ToList();
+                return true;
             }
             catch (Exception Ex)
             {
@@ -285,6 +290,7 @@ namespace TorroTo
                 }
                 await DisplayAlert("Exception", "Something went wrong. Please try again!", "OK");
                 Application.Current.MainPage = new LoginTabViewPage();
+                return false;
             }
 
         }
@@ -334,7 +340,7 @@ namespace TorroTo
             {
                 try
                 {
-                    HttpClient httpClient = new HttpClient
+                    using HttpClient httpClient = new HttpClient
                     {
                         BaseAddress = new Uri(App.SMSService + "/Login")
                     };
@@ -356,7 +362,7 @@ namespace TorroTo
                                                     "&MessageCodeID=" + System.Web.HttpUtility.UrlEncode(App.Public_Encrypt("0")) +
                                                     "&AnyText=" + System.Web.HttpUtility.UrlEncode(Preferences.Get("PublicEncryptionID", "")), Encoding.UTF8, "application/x-www-form-urlencoded");
 
-                    var response = await httpClient.PostAsync(httpClient.BaseAddress, content);
+                    using var response = await httpClient.PostAsync(httpClient.BaseAddress, content);
 
                     if (response.IsSuccessStatusCode == false)
                     {

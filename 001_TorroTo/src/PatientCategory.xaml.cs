@@ -24,7 +24,7 @@ namespace TorroTo
             Lbl_Location.Text = "📍 Lat : " + App.Latitude + " Long : " + App.Longitude;
             // With an empty first parameter no row's code matches, so no checkbox is shown until a
             // saved choice is applied below.
-            listitems = categoryMasterDatabase.GetCategoryMaster("select *,case PatCatCode when  ? then 'true' else 'false' end Extra1, case WHEN PatCatCode = 8 and 7=8 then 'True' else 'False' end Extra2," + "case WHEN PatCatCode = 8 and 7-8 then (SELECT  OTHSpecimanLabelNo from PatientMaster where FormID = ?) end Extra3 from categoryMaster order by SeqNo", new[] { "", App.FormID }).ToList();
+            listitems = categoryMasterDatabase.GetCategoryMaster("select *,case PatCatCode when  ? then 'true' else 'false' end Extra1, case WHEN PatCatCode = 8 and 7=8 then 'True' else 'False' end Extra2," + "case WHEN PatCatCode = 8 and 7=8 then (SELECT  OTHSpecimanLabelNo from PatientMaster where FormID = ?) end Extra3 from categoryMaster order by SeqNo", new[] { "", App.FormID }).ToList();
             if (listitems.Any())
             {
                 DetailedList.ItemsSource = listitems;
@@ -37,7 +37,7 @@ namespace TorroTo
                 {
                     Loading_activity.IsVisible = true;
                     await App.GetCategory();
-                    listitems = categoryMasterDatabase.GetCategoryMaster("select *,case PatCatCode when  ? then 'true' else 'false' end Extra1, case WHEN PatCatCode = 8 and 7=8 then 'True' else 'False' end Extra2," + "case WHEN PatCatCode = 8 and 7-8 then (SELECT  OTHSpecimanLabelNo from PatientMaster where FormID = ?) end Extra3 from categoryMaster order by SeqNo", new[] { "", App.FormID }).ToList();
+                    listitems = categoryMasterDatabase.GetCategoryMaster("select *,case PatCatCode when  ? then 'true' else 'false' end Extra1, case WHEN PatCatCode = 8 and 7=8 then 'True' else 'False' end Extra2," + "case WHEN PatCatCode = 8 and 7=8 then (SELECT  OTHSpecimanLabelNo from PatientMaster where FormID = ?) end Extra3 from categoryMaster order by SeqNo", new[] { "", App.FormID }).ToList();
                     DetailedList.ItemsSource = listitems;
                     Loading_activity.IsVisible = false;
                 });
@@ -52,7 +52,7 @@ namespace TorroTo
                     {
                         Loading_activity.IsVisible = true;
                         await App.GetCategory();
-                        listitems = categoryMasterDatabase.GetCategoryMaster("select *,case PatCatCode when  ? then 'true' else 'false' end Extra1, case WHEN PatCatCode = 8 and 7=8 then 'True' else 'False' end Extra2," + "case WHEN PatCatCode = 8 and 7-8 then (SELECT  OTHSpecimanLabelNo from PatientMaster where FormID = ?) end Extra3 from categoryMaster order by SeqNo", new[] { "", App.FormID }).ToList();
+                        listitems = categoryMasterDatabase.GetCategoryMaster("select *,case PatCatCode when  ? then 'true' else 'false' end Extra1, case WHEN PatCatCode = 8 and 7=8 then 'True' else 'False' end Extra2," + "case WHEN PatCatCode = 8 and 7=8 then (SELECT  OTHSpecimanLabelNo from PatientMaster where FormID = ?) end Extra3 from categoryMaster order by SeqNo", new[] { "", App.FormID }).ToList();
                         DetailedList.ItemsSource = listitems;
                         Loading_activity.IsVisible = false;
                     });
@@ -72,7 +72,7 @@ namespace TorroTo
                     try
                     {
                         // Shows the patient name in upper case next to the form ID in the header.
-                        Lbl_FormID.Text = App.Patient_Master_List.ElementAt(0).PatientName.ToUpper() + " - " + App.Patient_Master_List.ElementAt(0).FormID;
+                        Lbl_FormID.Text = App.Patient_Master_List.ElementAt(0).PatientName?.ToUpper() + " - " + App.Patient_Master_List.ElementAt(0).FormID;
                         var x = App.Patient_Master_List.ElementAt(0).PatientCategory;
                         // Passes the saved category three times so the checkbox, the enabled state
                         // and the visibility of the "other" entry all follow the stored choice,
@@ -107,7 +107,13 @@ namespace TorroTo
             // Reloads from the database because taps write the choice straight to storage rather
             // than keeping it on the page.
             App.Patient_Master_List = patientMasterNewDatabase.GetDataByFormID(App.FormID).ToList();
-            // Assumes a row exists for the current form; an empty list throws here.
+            // Without a stored patient for this form there is nothing to save the category to.
+            if (!App.Patient_Master_List.Any())
+            {
+                await DisplayAlert("RT-PCR", "Something went wrong\nPlease try again!", "OK");
+                await Navigation.PopAsync();
+                return;
+            }
             if (string.IsNullOrEmpty(App.Patient_Master_List.ElementAt(0).PatientCategory))
             {
                 await DisplayAlert("RT-PCR", "Please Select Category!", "OK");

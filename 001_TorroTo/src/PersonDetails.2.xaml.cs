@@ -19,17 +19,16 @@ namespace TorroTo
         {
             if(Connectivity.NetworkAccess == NetworkAccess.Internet)
             {
-                // Location counts as missing when latitude is empty or either coordinate contains
-                // the substring "0.00". Any value holding it matches, so "10.0012" is treated like
+                // Location counts as missing when latitude is empty or either coordinate is
                 // "0.00".
-                if (string.IsNullOrEmpty(App.Latitude) || App.Latitude.Contains("0.00") || App.Longitude.Contains("0.00"))
+                if (string.IsNullOrEmpty(App.Latitude) || App.Latitude == "0.00" || App.Longitude == "0.00")
                 {
                     Loading_activity.IsVisible = true;
                     Lbl_PleaseWait.Text = "Getting Location.Please Wait ...";
                     await App.GetLocation();
                     Lbl_Location.Text = "📍 Lat : " + App.Latitude + " Long : " + App.Longitude;
 
-                    if (string.IsNullOrEmpty(App.Latitude) || App.Latitude.Contains("0.00") || App.Longitude.Contains("0.00"))
+                    if (string.IsNullOrEmpty(App.Latitude) || App.Latitude == "0.00" || App.Longitude == "0.00")
                     {
                         Loading_activity.IsVisible = false;
                         // Check in DB
@@ -51,7 +50,7 @@ namespace TorroTo
                                 await App.GetLocation();
                                 Lbl_Location.Text = "📍 Lat : " + App.Latitude + " Long : " + App.Longitude;
 
-                                if (string.IsNullOrEmpty(App.Latitude) || App.Latitude.Contains("0.00") || App.Longitude.Contains("0.00"))
+                                if (string.IsNullOrEmpty(App.Latitude) || App.Latitude == "0.00" || App.Longitude == "0.00")
                                 {
                                     Loading_activity.IsVisible = false;
                                     await DisplayAlert("RT-PCR", "Unable to continue since location not detected. Please try again", "OK");
@@ -136,14 +135,14 @@ namespace TorroTo
             // shown, this button does nothing.
             if (!Stack_WhenConfiormOTP.IsVisible)
             {
-                if (string.IsNullOrEmpty(App.Latitude) || App.Latitude.Contains("0.00") || App.Longitude.Contains("0.00"))
+                if (string.IsNullOrEmpty(App.Latitude) || App.Latitude == "0.00" || App.Longitude == "0.00")
                 {
                     Loading_activity.IsVisible = true;
                     Lbl_PleaseWait.Text = "Getting Location.Please Wait ...";
                     await App.GetLocation();
                     Lbl_Location.Text = "📍 Lat : " + App.Latitude + " Long : " + App.Longitude;
 
-                    if (string.IsNullOrEmpty(App.Latitude) || App.Latitude.Contains("0.00") || App.Longitude.Contains("0.00"))
+                    if (string.IsNullOrEmpty(App.Latitude) || App.Latitude == "0.00" || App.Longitude == "0.00")
                     {
                         Loading_activity.IsVisible = false;
                         // Check in DB
@@ -163,7 +162,7 @@ namespace TorroTo
                                 await App.GetLocation();
                                 Lbl_Location.Text = "📍 Lat : " + App.Latitude + " Long : " + App.Longitude;
 
-                                if (string.IsNullOrEmpty(App.Latitude) || App.Latitude.Contains("0.00") || App.Longitude.Contains("0.00"))
+                                if (string.IsNullOrEmpty(App.Latitude) || App.Latitude == "0.00" || App.Longitude == "0.00")
                                 {
                                     Loading_activity.IsVisible = false;
                                     await DisplayAlert("RT-PCR", "Unable to continue since location not detected. Please try again", "OK");
@@ -267,7 +266,7 @@ namespace TorroTo
             {
                 try
                 {
-                    var client = new HttpClient();
+                    using var client = new HttpClient();
 
                     // Each call creates its own HttpClient, and the endpoint is built from
                     // App.SMSService.
@@ -278,7 +277,7 @@ namespace TorroTo
                     // intact.
                     var postData2 = new StringContent("SenderMobile=" + HttpUtility.UrlEncode(App.Public_Encrypt(App.LoginValues.FirstOrDefault().LoginPhoneNo)) + "&PatmobileNo=" + HttpUtility.UrlEncode(App.Encrypt(PhoneNo)) + "&AppType=" + HttpUtility.UrlEncode(App.Encrypt("2")) + "&Category=" + HttpUtility.UrlEncode(App.Encrypt("P")) + "&MessageCodeID=" + HttpUtility.UrlEncode(App.Encrypt("0")) + "&TokenID=" + HttpUtility.UrlEncode(App.Public_Encrypt(Preferences.Get("TokenID", ""))) + "&AnyText=" + HttpUtility.UrlEncode(Preferences.Get("PublicEncryptionID", "")), System.Text.Encoding.UTF8, "application/x-www-form-urlencoded");
 
-                    var response = await client.PostAsync(client.BaseAddress, postData2);
+                    using var response = await client.PostAsync(client.BaseAddress, postData2);
                     // On an HTTP failure, the button and number field are re-enabled so the user
                     // can try again.
                     if (!response.IsSuccessStatusCode)

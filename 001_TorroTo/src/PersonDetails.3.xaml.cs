@@ -37,7 +37,7 @@ namespace TorroTo
                         await DisplayAlert("RT-PCR", "Invalid Patient Mobile Number! Please try again", "OK");
                         return;
                     }
-                    HttpClient client = new HttpClient();
+                    using HttpClient client = new HttpClient();
 
                     if (string.IsNullOrEmpty(App.RepeatedFrom))
                     {
@@ -122,7 +122,7 @@ namespace TorroTo
                     }
 
                     var content = new StringContent(tobesaved, Encoding.UTF8, "application/json");
-                    var responce = await client.PostAsync(App.SaveData + "/DORRETORSaveDataEncryptedJson", content);
+                    using var responce = await client.PostAsync(App.SaveData + "/DORRETORSaveDataEncryptedJson", content);
 
                     // On a non-success HTTP status, the failure is written to the local exception
                     // log. Every log row with SyncStatus 'S' is then pushed to the server before

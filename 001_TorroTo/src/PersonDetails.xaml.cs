@@ -182,13 +182,11 @@ namespace TorroTo
                         // the name shows.
                         if (string.IsNullOrEmpty(App.Patient_Master_List.ElementAt(0).FormID) || App.Patient_Master_List.ElementAt(0).FormID.Length < 12)
                         {
-                            // ToUpper throws on a null PatientName before ?? is reached; the
-                            // surrounding catch then leaves the rest of the form unfilled.
-                            Lbl_FormID.Text = App.Patient_Master_List.ElementAt(0).PatientName.ToUpper() ?? "";
+                            Lbl_FormID.Text = App.Patient_Master_List.ElementAt(0).PatientName?.ToUpper() ?? "";
                         }
                         else
                         {
-                            Lbl_FormID.Text = App.Patient_Master_List.ElementAt(0).PatientName.ToUpper() + " - " + App.Patient_Master_List.ElementAt(0).FormID;
+                            Lbl_FormID.Text = App.Patient_Master_List.ElementAt(0).PatientName?.ToUpper() + " - " + App.Patient_Master_List.ElementAt(0).FormID;
                         }
 
                         Entry_F_Name.Text = App.Patient_Master_List.ElementAt(0).PatientFatherName;
@@ -313,16 +311,16 @@ namespace TorroTo
 
         private async void GetOTPBtn_Clicked(object sender, EventArgs e)
         {
-            // Coordinates that are empty or contain "0.00" are treated as not yet detected, so one
+            // Coordinates that are empty or "0.00" are treated as not yet detected, so one
             // fresh fix is tried before the name and phone are checked.
-            if (string.IsNullOrEmpty(App.Latitude) || App.Latitude.Contains("0.00") || App.Longitude.Contains("0.00"))
+            if (string.IsNullOrEmpty(App.Latitude) || App.Latitude == "0.00" || App.Longitude == "0.00")
             {
                 Loading_activity.IsVisible = true;
                 Lbl_PleaseWait.Text = "Getting Location.Please Wait ...";
                 await App.GetLocation();
                 Lbl_Location.Text = "📍 Lat : " + App.Latitude + " Long : " + App.Longitude;
 
-                if (string.IsNullOrEmpty(App.Latitude) || App.Latitude.Contains("0.00") || App.Longitude.Contains("0.00"))
+                if (string.IsNullOrEmpty(App.Latitude) || App.Latitude == "0.00" || App.Longitude == "0.00")
                 {
                     Loading_activity.IsVisible = false;
                     // When the device still gives no fix, the coordinates of the newest saved form
@@ -347,7 +345,7 @@ namespace TorroTo
                             Lbl_Location.Text = "📍 Lat : " + App.Latitude + " Long : " + App.Longitude;
 
 
-                            if (string.IsNullOrEmpty(App.Latitude) || App.Latitude.Contains("0.00") || App.Longitude.Contains("0.00"))
+                            if (string.IsNullOrEmpty(App.Latitude) || App.Latitude == "0.00" || App.Longitude == "0.00")
                             {
                                 Loading_activity.IsVisible = false;
                                 await DisplayAlert("RT-PCR", "Unable to continue since location not detected. Please try again", "OK");

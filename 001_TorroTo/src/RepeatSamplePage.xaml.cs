@@ -136,20 +136,19 @@ namespace TorroTo
                     {
                         Parm = JsonConvert.SerializeObject(new { Mobile = mobile_1 });
                     }
-                    HttpClient _client;
 
                     // Each call builds its own client with a 90-second timeout. A timeout surfaces
                     // as an OperationCanceledException, which is handled as case 1.
-                    _client = new HttpClient
+                    using HttpClient _client = new HttpClient
                     {
                         Timeout = TimeSpan.FromSeconds(90),
                         DefaultRequestHeaders = { Accept = { new MediaTypeWithQualityHeaderValue("application/json") } },
                     };
-                    var byteArray = Encoding.ASCII.GetBytes("API_USER:API_PASSWORD");
+                    var byteArray = Encoding.ASCII.GetBytes(Preferences.Get("RegistryCredentials", "API_USER:API_PASSWORD"));
                     _client.BaseAddress = new Uri(Preferences.Get("RegistryAddress", App.ServerAddress) + "/api/patients/brarodex_repeat_patient.php");
                     _client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Basic", Convert.ToBase64String(byteArray));
                     HttpContent _Content = new StringContent(Parm, Encoding.UTF8, "application/json");
-                    HttpResponseMessage _response1 = await _client.PostAsync(_client.BaseAddress, _Content);
+                    using HttpResponseMessage _response1 = await _client.PostAsync(_client.BaseAddress, _Content);
 
                     // A non-success status is not treated as an exception. The user is told, and
                     // the search continues on the partner server.
@@ -235,10 +234,9 @@ namespace TorroTo
                                     }
 
                                     // "age_in" decides which one of the three age fields takes
-                                    // "age". The others are set to "0". The checks use Contains on
-                                    // the upper-cased unit, so a unit with several of these
-                                    // letters fills several fields.
-                                    if((node["age_in"]).ToString().ToUpper().Contains("M"))
+                                    // "age", by the first letter of the upper-cased unit. The
+                                    // others are set to "0".
+                                    if((node["age_in"]).ToString().ToUpper().StartsWith("M"))
                                     {
                                         nexts.AgeMonths = node["age"].ToString();
                                     }
@@ -246,7 +244,7 @@ namespace TorroTo
                                     {
                                         nexts.AgeMonths = "0";
                                     }
-                                    if ((node["age_in"]).ToString().ToUpper().Contains("D"))
+                                    if ((node["age_in"]).ToString().ToUpper().StartsWith("D"))
                                     {
                                         nexts.AgeDays = node["age"].ToString();
                                     }
@@ -254,7 +252,7 @@ namespace TorroTo
                                     {
                                         nexts.AgeDays = "0";
                                     }
-                                    if ((node["age_in"]).ToString().ToUpper().Contains("Y"))
+                                    if ((node["age_in"]).ToString().ToUpper().StartsWith("Y"))
                                     {
                                         nexts.AgeYear = node["age"].ToString();
                                     }
@@ -460,7 +458,6 @@ namespace TorroTo
             {
                 try
                 {
-                    HttpClient _client;
 
                     var PatientIDEncrypt = PatientID;
                     var Mobile_NoEncrypt = mobile_1;
@@ -510,7 +507,7 @@ namespace TorroTo
             , Mobile_N = Mobile_NoEncrypt, Mobile_N1 = Mobile_NoEncrypt1, Mobile_N2 = Mobile_NoEncrypt2
             , AuthorizedUserMobile = App.Public_Encrypt(App.LoginValues.FirstOrDefault().LoginPhoneNo), deviceToken = App.Public_Encrypt(Preferences.Get("TokenID", "")), PublicEncryptionID = Preferences.Get("PublicEncryptionID", "") });
 
-                    _client = new HttpClient
+                    using HttpClient _client = new HttpClient
                     {
                         Timeout = TimeSpan.FromSeconds(90),
                         DefaultRequestHeaders = { Accept = { new MediaTypeWithQualityHeaderValue("application/json") } }
@@ -518,7 +515,7 @@ namespace TorroTo
                     };
 
                     HttpContent _Content = new StringContent(Parm, Encoding.UTF8, "application/json");
-                    HttpResponseMessage _response1 = await _client.PostAsync(_client.BaseAddress, _Content);
+                    using HttpResponseMessage _response1 = await _client.PostAsync(_client.BaseAddress, _Content);
 
                         // On an error status the alert is shown on the main page, and nothing is
                         // stored.

@@ -25,12 +25,11 @@ namespace TorroTo
             return "success";
         }
         /// <summary>
-        /// Matches with LIKE '%name%', so a short name also clears rows whose MasterName merely
-        /// contains it; "State" would match every name containing "State".
+        /// Marks only the row whose MasterName is exactly the given name.
         /// </summary>
         public string UpdateDataDone(string mastername)
         {
-            var abc = conn.Query<RequiredUpdate>("update RequiredUpdate set UpdateY_N = 'N' where MasterName like ?", "%" + mastername + "%");
+            var abc = conn.Query<RequiredUpdate>("update RequiredUpdate set UpdateY_N = 'N' where MasterName = ?", mastername);
             return "success";
         }
         /// <summary>

@@ -59,7 +59,7 @@ namespace TorroTo
                 {
                     try
                     {
-                        Lbl_FormID.Text = App.Patient_Master_List.ElementAt(0).PatientName.ToUpper() + " - " + App.Patient_Master_List.ElementAt(0).FormID;
+                        Lbl_FormID.Text = App.Patient_Master_List.ElementAt(0).PatientName?.ToUpper() + " - " + App.Patient_Master_List.ElementAt(0).FormID;
                         // Each specimen type whose label is stored gets ticked again from the
                         // saved record. All types share one date picker and one sample ID entry,
                         // so when several are stored, the last non-empty block (NPS over ETA over

@@ -37,7 +37,7 @@ namespace TorroTo
 
                 if (App.Patient_Master_List.Any())
                 {
-                    Lbl_FormID.Text = App.Patient_Master_List.ElementAt(0).PatientName.ToUpper() + " - " + App.Patient_Master_List.ElementAt(0).FormID;
+                    Lbl_FormID.Text = App.Patient_Master_List.ElementAt(0).PatientName?.ToUpper() + " - " + App.Patient_Master_List.ElementAt(0).FormID;
                     
                     B4_Entry_AnyOthermedicalCondition.Text = App.Patient_Master_List.ElementAt(0).PreExistingConditions_Others;
 

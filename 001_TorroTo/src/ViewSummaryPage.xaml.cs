@@ -94,7 +94,7 @@ namespace TorroTo
             {
                 try
                 {
-                    var httpClient = new HttpClient();
+                    using var httpClient = new HttpClient();
                     httpClient.BaseAddress = new Uri(App.PDFService + "/DE_GetRTPCRPDF");
                     // If LoginValues is empty, FirstOrDefault returns null and the member access
                     // throws; the catch below then opens the URL in the browser instead.
@@ -102,7 +102,7 @@ namespace TorroTo
                         + "&sendermobile=" + HttpUtility.UrlEncode(App.Public_Encrypt(App.LoginValues.FirstOrDefault().LoginPhoneNo))
                         + "&AnyText=" + HttpUtility.UrlEncode(Preferences.Get("PublicEncryptionID","")), Encoding.UTF8, "application/x-www-form-urlencoded");
 
-                    HttpResponseMessage Response = await httpClient.PostAsync(httpClient.BaseAddress, content);
+                    using HttpResponseMessage Response = await httpClient.PostAsync(httpClient.BaseAddress, content);
 
                     if (Response.IsSuccessStatusCode)
                     {

@@ -102,6 +102,8 @@ namespace TorroTo.Tests
         [Fact]
         public void OtpStepRefusesBadInputThenRegistersThePatient()
         {
+            // A real fix whose text holds "0.00".
+            Environment.SetEnvironmentVariable("DEVICE_LOCATION", "10.0012,77.2090");
             LogIn();
             Phone.Tap("Add New Patient");
             Page<PersonDetails>();
@@ -145,7 +147,7 @@ namespace TorroTo.Tests
             var stored = Store.GetForm(formId);
             Assert.Equal(("Ravi Shankar", "9812345678", "V", sms.Otp), (stored.PatientName, stored.Mobile, stored.OTPConfirmStatus, stored.OTPUsed));
             var row = FormSteps.Row(formId);
-            Assert.Equal((stored.PatientID, "I", "I", "V"), (row.PatientID, row.FormStatus, row.CurrentStatus, row.OTPConfirmStatus));
+            Assert.Equal((stored.PatientID, "I", "I", "V", "10.0012"), (row.PatientID, row.FormStatus, row.CurrentStatus, row.OTPConfirmStatus, row.Latitude));
             Phone.Tap("PopupUpdateResultBtn");
             Assert.True(Visible("Stack_WhenConfiormOTP"));
             Assert.False(Visible("StackConfirmOTP"));

@@ -29,6 +29,15 @@ namespace TorroTo.Tests
         public void RegistryHitOpensPrefilledRepeatForm()
         {
             OpenRepeatSearch();
+            // An infant whose age the registry gives in days.
+            Store.RegistryPatients.Single(p => p.PatientName == "PRIYA NAIR").AgeIn = "Days";
+            Phone.Type("Entry_Previous_Mobile_Number1", "9822222222");
+            Phone.Tap("Search");
+            var infant = new RepeatSearchResultDatabase().GetRepeatSearchResult("select * from RepeatSearchResult").Single();
+            Assert.Equal(("0", "0", "8"), (infant.AgeYear, infant.AgeMonths, infant.AgeDays));
+            Phone.Back();
+            Store.RequestLog.Clear();
+
             Phone.Type("Entry_Previous_Mobile_Number1", "9811111111");
             Phone.Tap("Search");
 

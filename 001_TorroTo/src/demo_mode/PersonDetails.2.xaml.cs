@@ -16,9 +16,9 @@ namespace TorroTo.demo_mode
             if (!Stack_WhenConfiormOTP.IsVisible)
             {
                 // Location counts as missing when latitude is empty or either coordinate string
-                // contains "0.00". The coordinates are strings, so this is a text match, not a
-                // numeric comparison.
-                if (string.IsNullOrEmpty(App.Latitude) || App.Latitude.Contains("0.00") || App.Longitude.Contains("0.00"))
+                // is "0.00". The coordinates are strings, so this is a text match, not a numeric
+                // comparison.
+                if (string.IsNullOrEmpty(App.Latitude) || App.Latitude == "0.00" || App.Longitude == "0.00")
                 {
                     Loading_activity.IsVisible = true;
                     Lbl_PleaseWait.Text = "Getting Location.Please Wait ...";
@@ -27,7 +27,7 @@ namespace TorroTo.demo_mode
                     // be stored, even if they still fail the check below.
                     Lbl_Location.Text = "📍 Lat : " + App.Latitude + " Long : " + App.Longitude;
 
-                    if (string.IsNullOrEmpty(App.Latitude) || App.Latitude.Contains("0.00") || App.Longitude.Contains("0.00"))
+                    if (string.IsNullOrEmpty(App.Latitude) || App.Latitude == "0.00" || App.Longitude == "0.00")
                     {
                         Loading_activity.IsVisible = false;
                         // Fallback when a fresh fix still fails: reuse the coordinates of the
@@ -51,7 +51,7 @@ namespace TorroTo.demo_mode
                                 Lbl_PleaseWait.Text = "Getting Location.Please Wait ...";
                                 await App.GetLocation();
                                 Lbl_Location.Text = "📍 Lat : " + App.Latitude + " Long : " + App.Longitude;
-                                if (string.IsNullOrEmpty(App.Latitude) || App.Latitude.Contains("0.00") || App.Longitude.Contains("0.00"))
+                                if (string.IsNullOrEmpty(App.Latitude) || App.Latitude == "0.00" || App.Longitude == "0.00")
                                 {
                                     Loading_activity.IsVisible = false;
                                     await DisplayAlert("RT-PCR", "Unable to continue since location not detected. Please try again", "OK");

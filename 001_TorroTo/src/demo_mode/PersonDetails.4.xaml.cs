@@ -313,12 +313,12 @@ namespace TorroTo.demo_mode {
             ageInLabel.HorizontalTextAlignment = TextAlignment.Start;
 
             this.Picker_AgeIn = new Picker {
-                Title = "Age In",
-                SelectedIndex = 0
+                Title = "Age In"
             };
             this.Picker_AgeIn.SelectedIndexChanged += this.Picker_AgeIn_SelectedIndexChanged;
             this.Picker_AgeIn.HorizontalOptions = LayoutOptions.FillAndExpand;
             this.Picker_AgeIn.ItemsSource = new string[] { "Years", "Months", "Days" };
+            this.Picker_AgeIn.SelectedIndex = 0;
 
             StackLayout ageStack = new StackLayout {
                 Orientation = StackOrientation.Horizontal,

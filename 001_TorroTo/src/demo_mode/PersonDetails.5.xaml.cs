@@ -22,8 +22,8 @@ namespace TorroTo.demo_mode
             if (Connectivity.NetworkAccess == NetworkAccess.Internet)
             {
                 // A location counts as usable only when Latitude is non-empty and neither
-                // coordinate contains "0.00"; otherwise the page tries to fetch one.
-                if (!string.IsNullOrEmpty(App.Latitude) && !App.Latitude.Contains("0.00") && !App.Longitude.Contains("0.00"))
+                // coordinate is "0.00"; otherwise the page tries to fetch one.
+                if (!string.IsNullOrEmpty(App.Latitude) && App.Latitude != "0.00" && App.Longitude != "0.00")
                 {
                 }
                 else
@@ -32,7 +32,7 @@ namespace TorroTo.demo_mode
                     Lbl_PleaseWait.Text = "Getting Location.Please Wait ...";
                     await App.GetLocation();
                     Lbl_Location.Text = "📍 Lat : " + App.Latitude + " Long : " + App.Longitude;
-                    if (!string.IsNullOrEmpty(App.Latitude) && !App.Latitude.Contains("0.00") && !App.Longitude.Contains("0.00"))
+                    if (!string.IsNullOrEmpty(App.Latitude) && App.Latitude != "0.00" && App.Longitude != "0.00")
                     {
                     }
                     else
@@ -59,7 +59,7 @@ namespace TorroTo.demo_mode
                                 Lbl_Location.Text = "📍 Lat : " + App.Latitude + " Long : " + App.Longitude;
                                 // The same validity rule is applied after the retry; failing it
                                 // ends the flow with no further attempts.
-                                if (!string.IsNullOrEmpty(App.Latitude) && !App.Latitude.Contains("0.00") && !App.Longitude.Contains("0.00"))
+                                if (!string.IsNullOrEmpty(App.Latitude) && App.Latitude != "0.00" && App.Longitude != "0.00")
                                 {
                                 }
                                 else
@@ -84,7 +84,7 @@ namespace TorroTo.demo_mode
                 try
                 {
                     // The name is trimmed before validation; a false result stops here.
-                    if(!await App.ValidateName(this.Entry_Name.Text.Trim(), "Patient Name"))
+                    if(!await App.ValidateName(this.Entry_Name.Text?.Trim(), "Patient Name"))
                     {
                         return;
                     }

@@ -172,13 +172,11 @@ namespace TorroTo.demo_mode
                     // upper-cased name alone.
                     if (string.IsNullOrEmpty(App.Patient_Master_List.ElementAt(0).FormID) || App.Patient_Master_List.ElementAt(0).FormID.Length < 12)
                     {
-                        // ToUpper on a null PatientName throws before the ?? is reached; the outer
-                        // catch then stops the remaining prefill.
-                        Lbl_FormID.Text = App.Patient_Master_List.ElementAt(0).PatientName.ToUpper() ?? "";
+                        Lbl_FormID.Text = App.Patient_Master_List.ElementAt(0).PatientName?.ToUpper() ?? "";
                     }
                     else
                     {
-                        Lbl_FormID.Text = App.Patient_Master_List.ElementAt(0).PatientName.ToUpper() + " - " + App.Patient_Master_List.ElementAt(0).FormID;
+                        Lbl_FormID.Text = App.Patient_Master_List.ElementAt(0).PatientName?.ToUpper() + " - " + App.Patient_Master_List.ElementAt(0).FormID;
                     }
                     Entry_F_Name.Text = App.Patient_Master_List.ElementAt(0).PatientFatherName;
                     Entry_address.Text = App.Patient_Master_List.ElementAt(0).PatientAddress;
@@ -272,15 +270,14 @@ namespace TorroTo.demo_mode
         private async void GetOTPBtn_Clicked(object sender, EventArgs e)
         {
 
-            // A missing latitude, or a coordinate containing "0.00", counts as no location; this
-            // also matches real values that merely contain those characters, such as 10.005.
-            if (string.IsNullOrEmpty(App.Latitude) || App.Latitude.Contains("0.00") || App.Longitude.Contains("0.00"))
+            // A missing latitude, or a coordinate of exactly "0.00", counts as no location.
+            if (string.IsNullOrEmpty(App.Latitude) || App.Latitude == "0.00" || App.Longitude == "0.00")
             {
                 Loading_activity.IsVisible = true;
                 Lbl_PleaseWait.Text = "Getting Location.Please Wait ...";
                 await App.GetLocation();
                 Lbl_Location.Text = "📍 Lat : " + App.Latitude + " Long : " + App.Longitude;
-                if (string.IsNullOrEmpty(App.Latitude) || App.Latitude.Contains("0.00") || App.Longitude.Contains("0.00"))
+                if (string.IsNullOrEmpty(App.Latitude) || App.Latitude == "0.00" || App.Longitude == "0.00")
                 {
                     Loading_activity.IsVisible = false;
 
@@ -299,7 +296,7 @@ namespace TorroTo.demo_mode
                         Lbl_PleaseWait.Text = "Getting Location.Please Wait ...";
                         await App.GetLocation();
                         Lbl_Location.Text = "📍 Lat : " + App.Latitude + " Long : " + App.Longitude;
-                        if (string.IsNullOrEmpty(App.Latitude) || App.Latitude.Contains("0.00") || App.Longitude.Contains("0.00"))
+                        if (string.IsNullOrEmpty(App.Latitude) || App.Latitude == "0.00" || App.Longitude == "0.00")
                         {
                             Loading_activity.IsVisible = false;
                             await DisplayAlert("RT-PCR", "Unable to continue since location not detected. Please try again", "OK");
