@@ -26,7 +26,7 @@ namespace TorroTo
             // The array values bind to the ? placeholders in the query, in order.
             return conn.Query<CategoryMaster>(Querryhere, array).ToList();
         }
-        public IEnumerable<CategoryMaster> Get1CategoryMaster(string Querryhere)
+        public IEnumerable<CategoryMaster> GetCategoryMaster(string Querryhere)
         {
             return conn.Query<CategoryMaster>(Querryhere).ToList();
         }

@@ -39,7 +39,7 @@ namespace TorroTo
             // The query turns a null or 'false' Extra4 into the text 'false' and anything else
             // into 'true', so the tick image binding always gets one of those two values. Only
             // rows with Extra1 = '0' are listed.
-            listitems = this.categoryMasterDatabase.Get1CategoryMaster("select *," +
+            listitems = this.categoryMasterDatabase.GetCategoryMaster("select *," +
                  "(case ifnull(Extra4,'false') when 'false' then 'false' else 'true' end)Extra4 " +
                  "from CategoryMaster where Extra1 = '0'").ToList();
 
@@ -59,7 +59,7 @@ namespace TorroTo
                     {
                         Loading_activity.IsVisible = true;
                         await App.GetCategory();
-                        listitems = this.categoryMasterDatabase.Get1CategoryMaster("select *," +
+                        listitems = this.categoryMasterDatabase.GetCategoryMaster("select *," +
                          "(case ifnull(Extra4,'false') when 'false' then 'false' else 'true' end)Extra4 " +
                          "from CategoryMaster where Extra1 = '0'").ToList();
                         CatDetailsList.ItemsSource = listitems;
@@ -79,7 +79,7 @@ namespace TorroTo
                         {
                             Loading_activity.IsVisible = true;
                             await App.GetCategory();
-                            listitems = this.categoryMasterDatabase.Get1CategoryMaster("select *," +
+                            listitems = this.categoryMasterDatabase.GetCategoryMaster("select *," +
                                  "(case ifnull(Extra4,'false') when 'false' then 'false' else 'true' end)Extra4 " +
                                  "from CategoryMaster where Extra1 = '0'").ToList();
                             CatDetailsList.ItemsSource = listitems;
@@ -119,7 +119,7 @@ namespace TorroTo
                                 this.categoryMasterDatabase.customCategoryMaster("update CategoryMaster set Extra4 = 'true' " +
                                     "where PatCatCode = '" + patcat.Replace("'", "''") + "'");
                             }
-                            listitems = this.categoryMasterDatabase.Get1CategoryMaster("select *," +
+                            listitems = this.categoryMasterDatabase.GetCategoryMaster("select *," +
                                 "(case ifnull(Extra4,'false') when 'false' then 'false' else 'true' end)Extra4 " +
                                 "from CategoryMaster where Extra1 = '0'").ToList();
                             CatDetailsList.ItemsSource = listitems;
@@ -174,7 +174,7 @@ namespace TorroTo
             }
             // The selection is read from the database flag rather than the ListView, because a tap
             // writes straight to Extra4. If more than one row is flagged, the first one is used.
-            var selectedcatpat = categoryMasterDatabase.Get1CategoryMaster("Select * from CategoryMaster where Extra4 = 'true' and Extra1 = '0'").ToList();
+            var selectedcatpat = categoryMasterDatabase.GetCategoryMaster("Select * from CategoryMaster where Extra4 = 'true' and Extra1 = '0'").ToList();
             if (selectedcatpat.Any())
             {
                 try
@@ -213,7 +213,7 @@ namespace TorroTo
             // empty string.
             this.categoryMasterDatabase.customCategoryMaster("update CategoryMaster set Extra4 = case " +
                 "when PatCatCode = '" + data.PatCatCode?.Replace("'", "''") + "' then 'true' else 'false' END");
-            CatDetailsList.ItemsSource = this.categoryMasterDatabase.Get1CategoryMaster("select *," +
+            CatDetailsList.ItemsSource = this.categoryMasterDatabase.GetCategoryMaster("select *," +
                                 "(case ifnull(Extra4,'false') when 'false' then 'false' else 'true' end)Extra4 " +
                                 "from CategoryMaster where Extra1 = '0'").ToList();
         }

@@ -123,7 +123,7 @@ namespace TorroTo
                             sampleCollectedFromDatabase.INSERTSampleCollectedFrom();
                             travelModeMastersDatabase.INSERTTravelModeMasters();
                             occupationMasterDatabase.INSERTOccupationMaster();
-                            rT_PCR_TestTypeDatabase.InserRT_PCR_TestType();
+                            rT_PCR_TestTypeDatabase.InsertRT_PCR_TestType();
                             categoryMasterDatabase.INSERTCategoryMaster();
                             DistrictMasterDatabase.InsertDistrictMaster();
                             vaccineTypeMasterDatabase.INSERTVaccineTypeMaster();

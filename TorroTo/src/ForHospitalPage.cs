@@ -34,7 +34,7 @@ namespace TorroTo
 
             // The CASE turns a NULL or 'false' Extra4 into the string 'false' and any other value
             // into 'true', so the checkmark binding always gets one of those two strings.
-            listitems = categoryMasterDatabase.Get1CategoryMaster("select *,(case ifnull(Extra4,'false') when 'false' then 'false' else 'true' end)Extra4 from CategoryMaster where Extra1 = '1'").ToList();
+            listitems = categoryMasterDatabase.GetCategoryMaster("select *,(case ifnull(Extra4,'false') when 'false' then 'false' else 'true' end)Extra4 from CategoryMaster where Extra1 = '1'").ToList();
 
             if (listitems.Any())
             {
@@ -49,7 +49,7 @@ namespace TorroTo
                     Loading_activity.IsVisible = true;
                     await App.GetCategory();
 
-                    listitems = categoryMasterDatabase.Get1CategoryMaster("select *,(case ifnull(Extra4,'false') when 'false' then 'false' else 'true' end)Extra4 from CategoryMaster where Extra1 = '1'").ToList();
+                    listitems = categoryMasterDatabase.GetCategoryMaster("select *,(case ifnull(Extra4,'false') when 'false' then 'false' else 'true' end)Extra4 from CategoryMaster where Extra1 = '1'").ToList();
                     CatDetailsList.ItemsSource = listitems;
                     Loading_activity.IsVisible = false;
                 });
@@ -75,7 +75,7 @@ namespace TorroTo
                         Loading_activity.IsVisible = true;
                         await App.GetCategory();
 
-                        listitems = categoryMasterDatabase.Get1CategoryMaster("select *,(case ifnull(Extra4,'false') when 'false' then 'false' else 'true' end)Extra4 from CategoryMaster where Extra1 = '1'").ToList();
+                        listitems = categoryMasterDatabase.GetCategoryMaster("select *,(case ifnull(Extra4,'false') when 'false' then 'false' else 'true' end)Extra4 from CategoryMaster where Extra1 = '1'").ToList();
                         CatDetailsList.ItemsSource = listitems;
 
                         Loading_activity.IsVisible = false;
@@ -105,7 +105,7 @@ namespace TorroTo
                             categoryMasterDatabase.customCategoryMaster("update CategoryMaster set Extra4 = 'true' where PatCatCode = '" + catcode.Replace("'", "''") + "'");
                         }
 
-                        listitems = categoryMasterDatabase.Get1CategoryMaster("select *,(case ifnull(Extra4,'false') when 'false' then 'false' else 'true' end)Extra4 from CategoryMaster where Extra1 = '1'").ToList();
+                        listitems = categoryMasterDatabase.GetCategoryMaster("select *,(case ifnull(Extra4,'false') when 'false' then 'false' else 'true' end)Extra4 from CategoryMaster where Extra1 = '1'").ToList();
                         CatDetailsList.ItemsSource = listitems;
                     }
                     catch { }
@@ -114,7 +114,7 @@ namespace TorroTo
                 {
                     // Without a stored patient for this form, the list is not limited to Extra1 =
                     // '1'.
-                    listitems = categoryMasterDatabase.Get1CategoryMaster("select *,(case ifnull(Extra4,'false') when 'false' then 'false' else 'true' end)Extra4 from CategoryMaster").ToList();
+                    listitems = categoryMasterDatabase.GetCategoryMaster("select *,(case ifnull(Extra4,'false') when 'false' then 'false' else 'true' end)Extra4 from CategoryMaster").ToList();
                     CatDetailsList.ItemsSource = listitems;
                 }
 
@@ -134,7 +134,7 @@ namespace TorroTo
             // every row is set to 'false'.
             categoryMasterDatabase.customCategoryMaster("update CategoryMaster set Extra4 = case when PatCatCode = '" + (ss.PatCatCode ?? string.Empty).Replace("'", "''") + "' then 'true' else 'false' END");
 
-            CatDetailsList.ItemsSource = categoryMasterDatabase.Get1CategoryMaster("select *,(case ifnull(Extra4,'false') when 'false' then 'false' else 'true' end)Extra4 from CategoryMaster where Extra1 = '1'").ToList();
+            CatDetailsList.ItemsSource = categoryMasterDatabase.GetCategoryMaster("select *,(case ifnull(Extra4,'false') when 'false' then 'false' else 'true' end)Extra4 from CategoryMaster where Extra1 = '1'").ToList();
         }
 
         /// <summary>
@@ -157,7 +157,7 @@ namespace TorroTo
 
             // Only rows with Extra1 = '1' count here, so a selection made in the unfiltered list
             // shown without a stored patient may not be found.
-            List<CategoryMaster> SelectedList = categoryMasterDatabase.Get1CategoryMaster("Select * from CategoryMaster where Extra4 = 'true' and Extra1 = '1'").ToList();
+            List<CategoryMaster> SelectedList = categoryMasterDatabase.GetCategoryMaster("Select * from CategoryMaster where Extra4 = 'true' and Extra1 = '1'").ToList();
 
             if (SelectedList.Any())
             {

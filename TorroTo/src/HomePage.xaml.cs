@@ -56,7 +56,7 @@ namespace TorroTo
             // refresh queued below does not update the lists already copied into App here.
             App.ListOccupationMasters = occupationMasterDatabase.FillOccupationMaster().ToList();
             App.requiredUpdatesList = requiredUpdateDatabase.GetRequiredUpdate("Select * from RequiredUpdate").ToList();
-            App.ListVaccineTypeMaster = vaccineTypeMasterDatabase.Get1VaccineTypeMaster("Select * from VaccineTypeMaster").ToList();
+            App.ListVaccineTypeMaster = vaccineTypeMasterDatabase.GetVaccineTypeMaster("Select * from VaccineTypeMaster").ToList();
             
             try
             {

@@ -151,7 +151,7 @@ namespace TorroTo
                 // The text is wrapped in '%' as a LIKE pattern. When the text is empty this gives
                 // "%%", which matches everything. If the query throws, the list falls back to the
                 // rows loaded at start-up.
-                DetailedList.ItemsSource = patientMasterNewDatabase.SearchIncompete("%" + Srh_Search.Text + "%").ToList(); 
+                DetailedList.ItemsSource = patientMasterNewDatabase.SearchIncomplete("%" + Srh_Search.Text + "%").ToList(); 
             }
             catch
             {

@@ -61,7 +61,7 @@ namespace TorroTo
                     // Ordering by '0' for IN and by the name for all other countries puts IN
                     // first, as long as no country name sorts before "0".
                     App.Country_List = CountryListDatabase.GetCountryList("select code,upper(name)name from CountryList order by case when code =  'IN' then '0' else name END").ToList();
-                    App.rATKitTypes = rATKitTypeDatabase.Get1RATKitType("select * from RATKitType").ToList();
+                    App.rATKitTypes = rATKitTypeDatabase.GetRATKitType("select * from RATKitType").ToList();
                     // Rows for this phone number are deleted before the count. Only rows with a
                     // FormDate then count as recoverable forms.
                     patientMasterNewDatabase.DeleteByPhoneNo(App.LoginValues.ElementAt(0).LoginPhoneNo);
@@ -121,7 +121,7 @@ namespace TorroTo
                     App.LoginValues = loginStatusDatabase.GetLoginStatus("Select * from LoginStatus").ToList();
                     App.State_List = stateMasterDatabase.GetStateMaster("Select statecode, upper(statename)StateName from statemaster order by case when statecode  = ? then 0 else 1 end, Statename", App.LoginValues.ElementAt(0).StateCode).ToList();
                     App.Country_List = CountryListDatabase.GetCountryList("select code,upper(name)name from CountryList order by case when code =  'IN' then '0' else name END").ToList();
-                    App.rATKitTypes = rATKitTypeDatabase.Get1RATKitType("select * from RATKitType").ToList();
+                    App.rATKitTypes = rATKitTypeDatabase.GetRATKitType("select * from RATKitType").ToList();
                     patientMasterNewDatabase.DeleteByPhoneNo(App.LoginValues.ElementAt(0).LoginPhoneNo);
                     List<PatientMasterNew> Dummy = patientMasterNewDatabase.GetPatientMasterNew("select * from PatientMasterNew where FormDate IS NOT NULL").ToList();
                     if (Dummy.Any())

@@ -128,7 +128,7 @@ namespace TorroTo
             return conn.Query<PatientMaster>(Queryhere);
         }
 
-        public IEnumerable<PatientMaster> SearchIncompete(string SearchedText)
+        public IEnumerable<PatientMaster> SearchIncomplete(string SearchedText)
         {
             return conn.Query<PatientMaster>("Select *,(case when RepeatedSample = '1' then 'true' else 'false' end)Cell4,(case IsSync when 'M' then '#FF4500' else (case IFNULL(ForeignTravel,'') when '' then 'White' else '#dcf2e0' end)end)Cell5 from patientmaster where CurrentStatus = 'I' and IFNULL(IsSync,'') != 'S' and(FormID like ? or PatientName like ? or Mobile like ? or Gender like ? or VillageTown like ? or ICMRID like ? or DALRIVEXPatientID like ?) order by FormID DESC", SearchedText, SearchedText, SearchedText, SearchedText, SearchedText, SearchedText, SearchedText);
         }

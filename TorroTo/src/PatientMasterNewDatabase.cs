@@ -16,7 +16,7 @@ namespace TorroTo
         {
             return (from t in conn.Query<PatientMasterNew>(Queryhere) select t).ToList();
         }
-        public IEnumerable<PatientMasterNew> SearchIncompete(string SearchedText)
+        public IEnumerable<PatientMasterNew> SearchIncomplete(string SearchedText)
         {
             return (from t in conn.Query<PatientMasterNew>(@"Select *,(case when RepeatedSample = '1' then 'true' else 'false' end)Extra4,(case IsSync when 'M' then '#FF4500' else (case IFNULL(TestTypeCode,'0') when '0' then 'White' else '#dcf2e0' end)end)Extra5 from patientmasterNew where CurrentStatus = 'I' and IFNULL(IsSync,'') != 'S' and(FormID like ? or PatientName like ? or Mobile like ? or Gender like ?  or ICMRID like ? or ICMRPatientID like ?) order by FormID DESC", SearchedText, SearchedText, SearchedText, SearchedText, SearchedText, SearchedText) select t).ToList();
            

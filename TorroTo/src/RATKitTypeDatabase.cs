@@ -16,7 +16,7 @@ namespace TorroTo
         {
             return (from t in conn.Query<RATKitType>(Querryhere, array) select t).ToList();
         }
-        public IEnumerable<RATKitType> Get1RATKitType(string Querryhere)
+        public IEnumerable<RATKitType> GetRATKitType(string Querryhere)
         {
             return (from t in conn.Query<RATKitType>(Querryhere) select t).ToList();
         }

@@ -17,7 +17,7 @@ namespace TorroTo
         {
             return (from t in conn.Query<RATResultType>(Querryhere, array) select t).ToList();
         }
-        public IEnumerable<RATResultType> Get1RATResultType(string Querryhere)
+        public IEnumerable<RATResultType> GetRATResultType(string Querryhere)
         {
             return (from t in conn.Query<RATResultType>(Querryhere) select t).ToList();
         }

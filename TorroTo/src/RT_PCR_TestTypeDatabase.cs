@@ -5,7 +5,7 @@ using System.Linq;
 namespace TorroTo
 {
     /// <summary>
-    /// Test type lookup; InserRT_PCR_TestType seeds it with fixed rows so the picker works offline.
+    /// Test type lookup; InsertRT_PCR_TestType seeds it with fixed rows so the picker works offline.
     /// </summary>
     public class RT_PCR_TestTypeDatabase
     {
@@ -57,7 +57,7 @@ namespace TorroTo
         /// separate, so a failed insert leaves the table empty. TestTypeId starts at 0: RT-PCR is
         /// '0', Rapid Antigen is '1'.
         /// </summary>
-        public string InserRT_PCR_TestType()
+        public string InsertRT_PCR_TestType()
         {
             var abc = conn.Query<RT_PCR_TestType>("delete from RT_PCR_TestType");
             var xyz = conn.Query<RT_PCR_TestType>("INSERT INTO 'RT_PCR_TestType' ('TestTypeId','TestTypeName','Call1','Call2','Call3','Call4','Call5','Call6','Call7','Call8','Call9','Call10','Call11') VALUES ('0','RT-PCR',NULL,NULL,NULL,NULL,NULL,NULL,NULL,NULL,NULL,NULL,NULL),('1', 'Rapid Antigen', NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL)");

@@ -40,7 +40,7 @@ namespace TorroTo
         {
             return conn.Query<ZoneMaster>(Querryhere, array).ToList();
         }
-        public IEnumerable<ZoneMaster> Get1ZoneMaster(String Querryhere)
+        public IEnumerable<ZoneMaster> GetZoneMaster(String Querryhere)
         {
             return conn.Query<ZoneMaster>(Querryhere).ToList();
         }

@@ -51,7 +51,7 @@ namespace TorroTo
             // scrolling inside the outer ScrollView. For example, 5 types gives a height of 200.
             SpecimenDetailsList.HeightRequest = (App.ListSpecimenMaster.Count()) * 40;
 
-            ListZoneMaster = zoneMasterDatabase.Get1ZoneMaster("Select * from zonemaster").ToList();
+            ListZoneMaster = zoneMasterDatabase.GetZoneMaster("Select * from zonemaster").ToList();
             try
             {
                 App.Patient_Master_List = patientMasterNewDatabase.GetDataByFormID(App.FormID).ToList();

@@ -55,7 +55,7 @@ namespace TorroTo
             {
                 specimenMasterDatabase.INSERTSpecimenMaster();
             }
-            if (!vaccineTypeMasterDatabase.Get1VaccineTypeMaster("Select * from VaccineTypeMaster").Any())
+            if (!vaccineTypeMasterDatabase.GetVaccineTypeMaster("Select * from VaccineTypeMaster").Any())
             {
                 vaccineTypeMasterDatabase.INSERTVaccineTypeMaster();
             }

@@ -20,10 +20,10 @@ namespace TorroTo
             return (conn.Query<VaccineTypeMaster>(Querryhere, array)).ToList();
         }
         /// <summary>
-        /// Same as GetVaccineTypeMaster but binds no parameters, so the query must be complete
+        /// Same as the overload above but binds no parameters, so the query must be complete
         /// text.
         /// </summary>
-        public System.Collections.Generic.IEnumerable<VaccineTypeMaster> Get1VaccineTypeMaster(string Querryhere)
+        public System.Collections.Generic.IEnumerable<VaccineTypeMaster> GetVaccineTypeMaster(string Querryhere)
         {
             return (conn.Query<VaccineTypeMaster>(Querryhere)).ToList();
         }

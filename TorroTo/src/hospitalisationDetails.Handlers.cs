@@ -28,12 +28,12 @@ namespace TorroTo
             App.Current.MainPage = new NavigationPage(new TabViewPage());
         }
 
-        private async void Entry_Focused(object sender, FocusEventArgs e)
+        private async void Labname_Focused(object sender, FocusEventArgs e)
         {
             // Unfocusing stops the keyboard from opening, so the entry works as a button that
             // opens the lab popup.
             Labname.Unfocus();
-            if (TestTypeId_ == "B")
+            if (LabType == "B")
             {
                 await DisplayAlert("RT-PCR", "Please select test type first!", "OK");
                 return;
@@ -43,7 +43,7 @@ namespace TorroTo
                 popupLabs.IsVisible = true;
                 // Labs are filtered by the logged-in user's state and the current test type. When
                 // none are stored locally, they are fetched and the store is read again.
-                App.Lab_List = labListDatabase.FillLabList(App.LoginValues.ElementAt(0).StateCode, TestTypeId_).ToList();
+                App.Lab_List = labListDatabase.FillLabList(App.LoginValues.ElementAt(0).StateCode, LabType).ToList();
                 if (App.Lab_List.Any())
                 {
                     DetailedList.ItemsSource = App.Lab_List;
@@ -59,7 +59,7 @@ namespace TorroTo
                         await App.GetLabList(App.LoginValues.FirstOrDefault().StateCode ?? "00");
                     }
                     catch { }
-                    App.Lab_List = labListDatabase.FillLabList(App.LoginValues.ElementAt(0).StateCode, TestTypeId_).ToList();
+                    App.Lab_List = labListDatabase.FillLabList(App.LoginValues.ElementAt(0).StateCode, LabType).ToList();
                     DetailedList.ItemsSource = App.Lab_List;
                     Loading_activity.IsVisible = false;
                 }
@@ -69,7 +69,7 @@ namespace TorroTo
                 // Reopening the picker clears the earlier lab choice, so the field is empty until
                 // a new lab is tapped.
                 Labname.Text = null;
-                App.Lab_List = labListDatabase.FillLabList(App.LoginValues.ElementAt(0).StateCode, TestTypeId_).ToList();
+                App.Lab_List = labListDatabase.FillLabList(App.LoginValues.ElementAt(0).StateCode, LabType).ToList();
                 popupLabs.IsVisible = true;
                 if (App.Lab_List.Any())
                 {
@@ -83,7 +83,7 @@ namespace TorroTo
                         await App.GetLabList(App.LoginValues.FirstOrDefault().StateCode ?? "00");
                     }
                     catch { }
-                    App.Lab_List = labListDatabase.FillLabList(App.LoginValues.ElementAt(0).StateCode, TestTypeId_).ToList();
+                    App.Lab_List = labListDatabase.FillLabList(App.LoginValues.ElementAt(0).StateCode, LabType).ToList();
                     DetailedList.ItemsSource = App.Lab_List;
                     Loading_activity.IsVisible = false;
                 }
@@ -94,11 +94,11 @@ namespace TorroTo
             var selectedItem = e.Item as RT_PCR_TestType;
 
             // Test type "1" maps to "A" and shows the rapid antigen section. Any other test type
-            // maps to "R". Entry_Focused treats "B" as the state where no test type has been
+            // maps to "R". Labname_Focused treats "B" as the state where no test type has been
             // picked yet.
             if (selectedItem.TestTypeId == "1")
             {
-                TestTypeId_ = "A";
+                LabType = "A";
                 Stack_RAT.IsVisible = true;
                 Labname.Text = null;
                 // The CASE returns the first non-empty label in this order: TS, NS, BAL, ETA, NPS.
@@ -134,7 +134,7 @@ namespace TorroTo
             }
             else
             {
-                TestTypeId_ = "R";
+                LabType = "R";
                 Entry_SampleID.Text = null;
                 Stack_RAT.IsVisible = false;
                 Labname.Text = null;
@@ -165,7 +165,7 @@ namespace TorroTo
         {
             if (!string.IsNullOrEmpty(searchBar.Text))
             {
-                DetailedList.ItemsSource = labListDatabase.SearchLabList(searchBar.Text, App.LoginValues.ElementAt(0).StateCode, TestTypeId_);
+                DetailedList.ItemsSource = labListDatabase.SearchLabList(searchBar.Text, App.LoginValues.ElementAt(0).StateCode, LabType);
             }
             else
             {
@@ -199,7 +199,7 @@ namespace TorroTo
                 // First only the user's own state is downloaded. The whole country is downloaded
                 // in a second step, only if the user confirms.
                 await App.GetLabList(App.LoginValues.ElementAt(0).StateCode);
-                App.Lab_List = labListDatabase.FillLabList(App.LoginValues.ElementAt(0).StateCode, TestTypeId_).ToList();
+                App.Lab_List = labListDatabase.FillLabList(App.LoginValues.ElementAt(0).StateCode, LabType).ToList();
                 DetailedList.ItemsSource = App.Lab_List;
                 Labs_Loading_activity.IsVisible = false;
                 var refreshReply = await DisplayAlert("RT-PCR", "All Labs for your State has been updated successfully\n" +
@@ -210,7 +210,7 @@ namespace TorroTo
                     await App.GetLabList("00");
                     // Even after the whole country is downloaded, the list shown is still filtered
                     // to the user's own state.
-                    App.Lab_List = labListDatabase.FillLabList(App.LoginValues.ElementAt(0).StateCode, TestTypeId_).ToList();
+                    App.Lab_List = labListDatabase.FillLabList(App.LoginValues.ElementAt(0).StateCode, LabType).ToList();
                     DetailedList.ItemsSource = App.Lab_List;
                     Labs_Loading_activity.IsVisible = false;
                 }
@@ -221,7 +221,7 @@ namespace TorroTo
         {
             Loading_activity.IsVisible = true;
             await App.GetRATKitType();
-            App.rATKitTypes = rATKitTypeDatabase.Get1RATKitType("select * from RATKitType").ToList();
+            App.rATKitTypes = rATKitTypeDatabase.GetRATKitType("select * from RATKitType").ToList();
             Loading_activity.IsVisible = false;
         }
 

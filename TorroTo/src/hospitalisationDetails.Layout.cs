@@ -348,7 +348,7 @@ namespace TorroTo
                 AutoSize = EditorAutoSizeOption.TextChanges,
                 FontSize = defaultEditorSize
             };
-            Labname.Focused += Entry_Focused;
+            Labname.Focused += Labname_Focused;
             Stack_RTPCR.Children.Add(Labname);
             formStack.Children.Add(Stack_RTPCR);
 

@@ -13,19 +13,19 @@ namespace TorroTo
         RATKitTypeDatabase rATKitTypeDatabase;
         RATResultTypeDatabase rATResultTypeDatabase;
         RT_PCR_TestTypeDatabase rT_PCR_TestTypeDatabase;
-        string TestTypeId_;
+        string LabType;
         System.Collections.Generic.List<DistrictMaster> DistrictOfHospital;
 
         /// <summary>
         /// Builds the screen, loads reference lists from the local store and restores any details
-        /// already saved for App.FormID. Lab_List is filled with the initial TestTypeId_, and again
+        /// already saved for App.FormID. Lab_List is filled with the initial LabType, and again
         /// with the saved test type's once that is read.
         /// </summary>
         public hospitalisationDetails()
         {
             InitializeComponent();
 
-            TestTypeId_ = "B";
+            LabType = "B";
             TimePicker_TestTime.Time = DateTime.Now.TimeOfDay;
             DatePicker_TestDate.MinimumDate = DateTime.Now.AddHours(-24);
             DatePicker_TestDate.MaximumDate = DateTime.Now;
@@ -47,9 +47,9 @@ namespace TorroTo
                                 from RT_PCR_TestType").ToList();
             // Only the first login entry's StateCode is used. If LoginValues is empty, ElementAt
             // throws here and the page is not built.
-            App.Lab_List = labListDatabase.FillLabList(App.LoginValues.ElementAt(0).StateCode, TestTypeId_).ToList();
-            App.rATKitTypes = rATKitTypeDatabase.Get1RATKitType("select * from RATKitType").ToList();
-            App.rATResultTypes = rATResultTypeDatabase.Get1RATResultType("select * from RATResultType").ToList();
+            App.Lab_List = labListDatabase.FillLabList(App.LoginValues.ElementAt(0).StateCode, LabType).ToList();
+            App.rATKitTypes = rATKitTypeDatabase.GetRATKitType("select * from RATKitType").ToList();
+            App.rATResultTypes = rATResultTypeDatabase.GetRATResultType("select * from RATResultType").ToList();
             B5_Picker_Hospital_State.ItemsSource = App.State_List;
             B5_Picker_Hospital_State.ItemDisplayBinding = new Binding("StateName");
             Lbl_Location.Text = "📍 Lat : " + App.Latitude + " Long : " + App.Longitude;
@@ -90,7 +90,7 @@ namespace TorroTo
                 {
                     Loading_activity.IsVisible = true;
                     await App.GetRATKitType();
-                    App.rATKitTypes = rATKitTypeDatabase.Get1RATKitType("select * from RATKitType").ToList();
+                    App.rATKitTypes = rATKitTypeDatabase.GetRATKitType("select * from RATKitType").ToList();
                     Kit_DetailedList.ItemsSource = App.rATKitTypes;
                     Loading_activity.IsVisible = false;
                 }
@@ -104,7 +104,7 @@ namespace TorroTo
                 {
                     Loading_activity.IsVisible = true;
                     await App.GetRATResultType();
-                    App.rATResultTypes = rATResultTypeDatabase.Get1RATResultType("select * from RATResultType").ToList();
+                    App.rATResultTypes = rATResultTypeDatabase.GetRATResultType("select * from RATResultType").ToList();
                     Picker_Result.ItemsSource = App.rATResultTypes;
                     Picker_Result.ItemDisplayBinding = new Binding("RATResultDesc");
                     Loading_activity.IsVisible = false;
@@ -139,7 +139,7 @@ namespace TorroTo
                     {
                         Loading_activity.IsVisible = true;
                         await App.GetRATKitType();
-                        App.rATKitTypes = rATKitTypeDatabase.Get1RATKitType("select * from RATKitType").ToList();
+                        App.rATKitTypes = rATKitTypeDatabase.GetRATKitType("select * from RATKitType").ToList();
                         Kit_DetailedList.ItemsSource = App.rATKitTypes;
 
                         Loading_activity.IsVisible = false;
@@ -155,7 +155,7 @@ namespace TorroTo
                     {
                         Loading_activity.IsVisible = true;
                         await App.GetRATResultType();
-                        App.rATResultTypes = rATResultTypeDatabase.Get1RATResultType("select * from RATResultType").ToList();
+                        App.rATResultTypes = rATResultTypeDatabase.GetRATResultType("select * from RATResultType").ToList();
                         Picker_Result.ItemsSource = App.rATResultTypes;
                         Picker_Result.ItemDisplayBinding = new Binding("RATResultDesc");
                         Loading_activity.IsVisible = false;
@@ -248,7 +248,7 @@ namespace TorroTo
                                     Stack_RAT.IsVisible = true;
                                     // "A" marks the rapid antigen path and "R" marks the other
                                     // path; Lab_List is filled for it below.
-                                    TestTypeId_ = "A";
+                                    LabType = "A";
 
                                     try
                                     {
@@ -324,7 +324,7 @@ namespace TorroTo
                                 }
                                 else
                                 {
-                                    TestTypeId_ = "R";
+                                    LabType = "R";
                                     Entry_SampleID.Text = null;
                                     Stack_RAT.IsVisible = false;
                                     // Marks the saved test type as the only selected row. Quotes
@@ -338,7 +338,7 @@ namespace TorroTo
 
                             // The labs of the saved test type. If no lab matches, FirstOrDefault
                             // returns null and the outer catch leaves the lab name blank.
-                            App.Lab_List = labListDatabase.FillLabList(App.LoginValues.ElementAt(0).StateCode, TestTypeId_).ToList();
+                            App.Lab_List = labListDatabase.FillLabList(App.LoginValues.ElementAt(0).StateCode, LabType).ToList();
                             Labname.Text = App.Lab_List.FindAll(x => x.LabCode == App.Patient_Master_List.FirstOrDefault().LabCode).FirstOrDefault().LabName;
                         }
                         catch { }

@@ -64,7 +64,7 @@ namespace TorroTo.demo_mode
             // These shared lists are filled before any form page can be pushed from here.
             App.ListOccupationMasters = occupationMasterDatabase.FillOccupationMaster().ToList();
             App.requiredUpdatesList = requiredUpdateDatabase.GetRequiredUpdate("Select * from RequiredUpdate").ToList();
-            App.ListVaccineTypeMaster = vacType.Get1VaccineTypeMaster("Select * from VaccineTypeMaster").ToList();
+            App.ListVaccineTypeMaster = vacType.GetVaccineTypeMaster("Select * from VaccineTypeMaster").ToList();
 
 
             FillCount();

@@ -142,7 +142,7 @@ namespace TorroTo.demo_mode
             // The CASE yields the string '0' for IN and the name otherwise, so India sorts first:
             // '0' comes before 'AFGHANISTAN'.
             App.Country_List = CountryListDatabase.GetCountryList("select code,upper(name)name from CountryList order by case when code =  'IN' then '0' else name END").ToList();
-            App.rATKitTypes = rATKitTypeDatabase.Get1RATKitType("select * from RATKitType").ToList();
+            App.rATKitTypes = rATKitTypeDatabase.GetRATKitType("select * from RATKitType").ToList();
             // Rows stored under this phone number are removed before pending forms are read.
             patientMasterNewDatabase.DeleteByPhoneNo(App.LoginValues.ElementAt(0).LoginPhoneNo);
             List<PatientMasterNew> PendingTillDateForms = patientMasterNewDatabase.GetPatientMasterNew("select * from PatientMasterNew  where FormDate IS NOT NULL").ToList();

@@ -56,7 +56,7 @@ namespace TorroTo.demo_mode
             {
                 _SpecimenMasterDatabase.INSERTSpecimenMaster();
             }
-            if (VaccineTypeMasterDatabase.Get1VaccineTypeMaster("Select * from VaccineTypeMaster").Any() == false)
+            if (VaccineTypeMasterDatabase.GetVaccineTypeMaster("Select * from VaccineTypeMaster").Any() == false)
             {
                 VaccineTypeMasterDatabase.INSERTVaccineTypeMaster();
             }
