@@ -31,9 +31,9 @@ namespace TorroTo
             return conn.Query<CategoryMaster>(Querryhere).ToList();
         }
 
-        public string AddCategoryMaster(CategoryMaster service)
+        public string AddCategoryMaster(CategoryMaster row)
         {
-            conn.Insert(service);
+            conn.Insert(row);
             return "success";
         }
         public string DeleteCategoryMaster()

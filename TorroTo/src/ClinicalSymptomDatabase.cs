@@ -23,9 +23,9 @@ namespace TorroTo
             // becomes 'true'. Rows are ordered by SeqNo.
             return conn.Query<ClinicalSymptom>("select *,(case ifnull(Extra1,'false') when 'false' then 'false' else 'true' END)Extra1 from ClinicalSymptom order by SeqNo").ToList();
         }
-        public string AddClinicalSymptom(ClinicalSymptom service)
+        public string AddClinicalSymptom(ClinicalSymptom row)
         {
-            conn.Insert(service);
+            conn.Insert(row);
             return "success";
         }
         public string DeleteClinicalSymptom()

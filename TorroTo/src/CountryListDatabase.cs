@@ -27,10 +27,10 @@ namespace TorroTo
             // the connection.
             return conn.Query<CountryList>(Querryhere).ToList();
         }
-        public string AddCountryList(CountryList service)
+        public string AddCountryList(CountryList row)
         {
             // Each call adds a row. Nothing here checks for a name or code that is already stored.
-            conn.Insert(service);
+            conn.Insert(row);
             // The fixed "success" text is returned only when the call before it did not throw.
             // Failures show up as exceptions, never as a different string.
             return "success";

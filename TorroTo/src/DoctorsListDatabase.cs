@@ -25,12 +25,12 @@ namespace TorroTo
         /// </summary>
         public IEnumerable<DoctorsList> FillDoctorsList(string[] Keyword)
         {
-            var FillDoctorList = conn.Query<DoctorsList>("Select DoctorName,DoctorMobile,DoctorEmail from DoctorsList where DoctorName like ? order by DoctorName", Keyword).ToList();
-            return FillDoctorList;
+            var doctors = conn.Query<DoctorsList>("Select DoctorName,DoctorMobile,DoctorEmail from DoctorsList where DoctorName like ? order by DoctorName", Keyword).ToList();
+            return doctors;
         }
-        public string AddDoctorsList(DoctorsList service)
+        public string AddDoctorsList(DoctorsList row)
         {
-            conn.Insert(service);
+            conn.Insert(row);
             return "success";
         }
         public string DeleteDoctorsList()

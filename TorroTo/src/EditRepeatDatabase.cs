@@ -33,9 +33,9 @@ namespace TorroTo
             var editRepeat = conn.Query<EditRepeat>("Select * from PatientMaster where FormID = ?", FormID).ToList();
             return editRepeat;
         }
-        public string AddEditRepeat(EditRepeat service)
+        public string AddEditRepeat(EditRepeat row)
         {
-            conn.Insert(service);
+            conn.Insert(row);
             return "success";
         }
         public string DeleteEditRepeat()

@@ -26,9 +26,9 @@ namespace TorroTo
             var exceptionLogs = conn.Query<ExceptionLogs>(Querryhere).ToList();
             return exceptionLogs;
         }
-        public string AddExceptionLogs(ExceptionLogs service)
+        public string AddExceptionLogs(ExceptionLogs row)
         {
-            conn.Insert(service);
+            conn.Insert(row);
             return "success";
         }
         public string CustomQuery(string Querryhere)

@@ -23,19 +23,19 @@ namespace TorroTo
         public IEnumerable<LabList> GetLabList(string Querryhere)
         {
 
-            IEnumerable<LabList> Services = conn.Query<LabList>(Querryhere);
-            return Services.ToList();
+            IEnumerable<LabList> labs = conn.Query<LabList>(Querryhere);
+            return labs.ToList();
         }
 
         public IEnumerable<LabList> SearchLabList(string searchedtext, string state, string TestType)
         {
             // Positional parameters bind in order: TestType, then the name pattern, then state for
             // the StateCode rank. LabType 'B' rows match every test type.
-            IEnumerable<LabList> Services = conn.Query<LabList>("select * from lablist where (LabType in ('B',?) and labname like ?) order by " +
+            IEnumerable<LabList> labs = conn.Query<LabList>("select * from lablist where (LabType in ('B',?) and labname like ?) order by " +
                 "case when LabCode = (select LabCode from PatientMaster where LabCode NOTNULL ORDER by FormID desc limit 1) then 0 " +
                 "when DistrictCode = (select DistrictCode from LoginStatus limit 1) then 1 " +
                 "else case when StateCode = ? then 2 else 3 end END, LabName", TestType, ("%" + searchedtext + "%"), state);
-            return Services.ToList();
+            return labs.ToList();
 
         }
 
@@ -43,26 +43,26 @@ namespace TorroTo
         {
             // Same ranking as SearchLabList without the name filter, so TestType binds first and
             // state second.
-            IEnumerable<LabList> Services = conn.Query<LabList>("select * from lablist where LabType in ('B',?) order by " +
+            IEnumerable<LabList> labs = conn.Query<LabList>("select * from lablist where LabType in ('B',?) order by " +
                 "case when LabCode = (select LabCode from PatientMaster where LabCode NOTNULL ORDER by FormID desc limit 1) then 0 " +
                 "when DistrictCode = (select DistrictCode from LoginStatus limit 1) then 1 " +
                 "else case when StateCode = ? then 2 else 3 end END, LabName", TestType, (state));
-            return Services.ToList();
+            return labs.ToList();
 
         }
 
 
-        public string AddLabList(LabList service)
+        public string AddLabList(LabList row)
         {
-            conn.Insert(service);
+            conn.Insert(row);
             return "success";
         }
 
-        public string AddLabLists(List<LabList> service)
+        public string AddLabLists(List<LabList> rows)
         {
             // Each row is inserted separately with no shared transaction, so rows before a failing
             // one stay saved.
-            foreach (var item in service)
+            foreach (var item in rows)
             {
                 conn.Insert(item);
             }
@@ -76,9 +76,9 @@ namespace TorroTo
             return "success";
         }
 
-        public string DeleteLabListForState(string StateCode_)
+        public string DeleteLabListForState(string stateCode)
         {
-            conn.Query<LabList>("delete from LabList where StateCode = ?", StateCode_);
+            conn.Query<LabList>("delete from LabList where StateCode = ?", stateCode);
 
             return "success";
         }

@@ -38,9 +38,9 @@ namespace TorroTo
             return conn.Query<LoginStatus>(Querryhere);
         }
 
-        public string AddLoginStatus(LoginStatus service)
+        public string AddLoginStatus(LoginStatus row)
         {
-            conn.Insert(service);
+            conn.Insert(row);
             return "success";
         }
 

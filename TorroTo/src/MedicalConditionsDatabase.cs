@@ -37,9 +37,9 @@ namespace TorroTo
             return conn.Query<MedicalConditions>("select *,(case ifnull(Extra1,'false') when 'false' then 'false' else 'true' END)Extra1 from MedicalConditions order by SeqNo");
         }
 
-        public string AddMedicalConditions(MedicalConditions service)
+        public string AddMedicalConditions(MedicalConditions row)
         {
-            conn.Insert(service);
+            conn.Insert(row);
             return "success";
 
         }

@@ -37,9 +37,9 @@ namespace TorroTo
             return conn.Query<OccupationMaster>("Select * from OccupationMaster order by SeqNo");
         }
 
-        public string AddOccupationMaster(OccupationMaster service)
+        public string AddOccupationMaster(OccupationMaster row)
         {
-            conn.Insert(service);
+            conn.Insert(row);
             return "success";
 
         }

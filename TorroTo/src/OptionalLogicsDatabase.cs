@@ -37,9 +37,9 @@ namespace TorroTo
             return conn.Query<OptionalLogics>(Queryhere);
         }
 
-        public string AddOptionalLogics(OptionalLogics service)
+        public string AddOptionalLogics(OptionalLogics row)
         {
-            conn.Insert(service);
+            conn.Insert(row);
             return "success";
         }
 

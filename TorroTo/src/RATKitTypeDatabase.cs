@@ -21,9 +21,9 @@ namespace TorroTo
             return (from t in conn.Query<RATKitType>(Querryhere) select t).ToList();
         }
         
-        public string AddRATKitType(RATKitType service)
+        public string AddRATKitType(RATKitType row)
         {
-            conn.Insert(service);
+            conn.Insert(row);
             return "success";
         }
         public string DeleteRATKitType()

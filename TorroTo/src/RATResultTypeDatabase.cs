@@ -21,9 +21,9 @@ namespace TorroTo
         {
             return (from t in conn.Query<RATResultType>(Querryhere) select t).ToList();
         }
-        public string AddRATResultType(RATResultType service)
+        public string AddRATResultType(RATResultType row)
         {
-            conn.Insert(service);
+            conn.Insert(row);
             return "success";
         }
         public string DeleteRATResultType()

@@ -24,15 +24,15 @@ namespace TorroTo
             return (conn.Query<RT_PCR_TestType>(Querryhere)).ToList();
         }
 
-        public string AddRT_PCR_TestType(RT_PCR_TestType service)
+        public string AddRT_PCR_TestType(RT_PCR_TestType row)
         {
-            conn.Insert(service);
+            conn.Insert(row);
             return "success";
         }
 
         public string DeleteRT_PCR_TestType()
         {
-            var abc = conn.Query<RT_PCR_TestType>("delete from RT_PCR_TestType");
+            conn.Query<RT_PCR_TestType>("delete from RT_PCR_TestType");
             return "success";
         }
 
@@ -44,7 +44,7 @@ namespace TorroTo
         {
             try
             {
-                var abc = conn.Query<RT_PCR_TestType>(query);
+                conn.Query<RT_PCR_TestType>(query);
                 return "success";
             }
             catch
@@ -59,8 +59,8 @@ namespace TorroTo
         /// </summary>
         public string InsertRT_PCR_TestType()
         {
-            var abc = conn.Query<RT_PCR_TestType>("delete from RT_PCR_TestType");
-            var xyz = conn.Query<RT_PCR_TestType>("INSERT INTO 'RT_PCR_TestType' ('TestTypeId','TestTypeName','Call1','Call2','Call3','Call4','Call5','Call6','Call7','Call8','Call9','Call10','Call11') VALUES ('0','RT-PCR',NULL,NULL,NULL,NULL,NULL,NULL,NULL,NULL,NULL,NULL,NULL),('1', 'Rapid Antigen', NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL)");
+            conn.Query<RT_PCR_TestType>("delete from RT_PCR_TestType");
+            conn.Query<RT_PCR_TestType>("INSERT INTO 'RT_PCR_TestType' ('TestTypeId','TestTypeName','Call1','Call2','Call3','Call4','Call5','Call6','Call7','Call8','Call9','Call10','Call11') VALUES ('0','RT-PCR',NULL,NULL,NULL,NULL,NULL,NULL,NULL,NULL,NULL,NULL,NULL),('1', 'Rapid Antigen', NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL)");
             return "success";
         }
     }

@@ -157,9 +157,9 @@ namespace TorroTo
             return (conn.Query<RepeatSearchResult>(Querryhere)).ToList();
         }
 
-        public string AddRepeatSearchResult(RepeatSearchResult service)
+        public string AddRepeatSearchResult(RepeatSearchResult row)
         {
-            conn.Insert(service);
+            conn.Insert(row);
             return "success";
         }
 
@@ -168,7 +168,7 @@ namespace TorroTo
         /// </summary>
         public string DeleteRepeatSearchResult()
         {
-            var search = conn.Query<RepeatSearchResult>("delete from RepeatSearchResult");
+            conn.Query<RepeatSearchResult>("delete from RepeatSearchResult");
             return "success";
         }
         /// <summary>
@@ -177,7 +177,7 @@ namespace TorroTo
         /// </summary>
         public string custom(string query)
         {
-            var abc = conn.Query<RepeatSearchResult>(query);
+            conn.Query<RepeatSearchResult>(query);
             return "success";
         }
     }

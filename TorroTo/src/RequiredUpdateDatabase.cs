@@ -19,9 +19,9 @@ namespace TorroTo
         {
             return (conn.Query<RequiredUpdate>(Querryhere)).ToList();
         }
-        public string AddRequiredUpdate(RequiredUpdate service)
+        public string AddRequiredUpdate(RequiredUpdate row)
         {
-            conn.Insert(service);
+            conn.Insert(row);
             return "success";
         }
         /// <summary>
@@ -29,7 +29,7 @@ namespace TorroTo
         /// </summary>
         public string UpdateDataDone(string mastername)
         {
-            var abc = conn.Query<RequiredUpdate>("update RequiredUpdate set UpdateY_N = 'N' where MasterName = ?", mastername);
+            conn.Query<RequiredUpdate>("update RequiredUpdate set UpdateY_N = 'N' where MasterName = ?", mastername);
             return "success";
         }
         /// <summary>
@@ -38,17 +38,17 @@ namespace TorroTo
         /// </summary>
         public string UpdateRequiredUpdate(string[] param)
         {
-            var abc = conn.Query<RequiredUpdate>("update " + "RequiredUpdate" + " set " + "LastUpdDtTm" + " = ?, " + "UpdateY_N" + " = ?" + " where " + "MasterName" + " = ?", param);
+            conn.Query<RequiredUpdate>("update " + "RequiredUpdate" + " set " + "LastUpdDtTm" + " = ?, " + "UpdateY_N" + " = ?" + " where " + "MasterName" + " = ?", param);
             return "success";
         }
         public string DeleteRequiredUpdate()
         {
-            var service = conn.Query<RequiredUpdate>("delete from RequiredUpdate");
+            conn.Query<RequiredUpdate>("delete from RequiredUpdate");
             return "success";
         }
         public string custom(string query)
         {
-            var abc = conn.Query<RequiredUpdate>(query);
+            conn.Query<RequiredUpdate>(query);
             return "success";
         }
     }

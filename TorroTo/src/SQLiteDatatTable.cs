@@ -110,8 +110,7 @@ namespace TorroTo
         /// </summary>
         public ViewFormDateWiseDatabase()
         {
-            var connasas = DependencyService.Get<ISQLite>();
-            conn = connasas.GetConnection();
+            conn = DependencyService.Get<ISQLite>().GetConnection();
             conn.CreateTable<ViewFormDateWise>();
 
         }
@@ -141,9 +140,9 @@ namespace TorroTo
         /// <summary>
         /// Always returns "success"; a failed insert throws rather than returning another value.
         /// </summary>
-        public string AddViewFormDateWise(ViewFormDateWise service)
+        public string AddViewFormDateWise(ViewFormDateWise row)
         {
-            conn.Insert(service);
+            conn.Insert(row);
             return "success";
         }
 

@@ -27,8 +27,7 @@ namespace TorroTo
 
         public ZoneMasterDatabase()
         {
-            var connasas = DependencyService.Get<ISQLite>();
-            conn = connasas.GetConnection();
+            conn = DependencyService.Get<ISQLite>().GetConnection();
             conn.CreateTable<ZoneMaster>();
 
         }
@@ -46,9 +45,9 @@ namespace TorroTo
         }
 
 
-        public string AddZoneMaster(ZoneMaster service)
+        public string AddZoneMaster(ZoneMaster row)
         {
-            conn.Insert(service);
+            conn.Insert(row);
             return "success";
         }
 

@@ -25,15 +25,15 @@ namespace TorroTo
             return (conn.Query<SampleCollectedFrom>("Select * from SampleCollectedFrom order by SeqNo")).ToList();
         }
 
-        public string AddSampleCollectedFrom(SampleCollectedFrom service)
+        public string AddSampleCollectedFrom(SampleCollectedFrom row)
         {
-            conn.Insert(service);
+            conn.Insert(row);
             return "success";
         }
 
         public string DeleteSampleCollectedFrom()
         {
-            var abc = conn.Query<SampleCollectedFrom>("delete from SampleCollectedFrom");
+            conn.Query<SampleCollectedFrom>("delete from SampleCollectedFrom");
             return "success";
         }
         /// <summary>
@@ -42,8 +42,8 @@ namespace TorroTo
         /// </summary>
         public string INSERTSampleCollectedFrom()
         {
-            var abc = conn.Query<SampleCollectedFrom>("delete from SampleCollectedFrom");
-            var xyz = conn.Query<SampleCollectedFrom>("INSERT INTO 'SampleCollectedFrom' ('CollectionPointCode','CollectionPointDesc','SeqNo','Extra1','Extra2','Extra3','Extra4') VALUES ('1','Containment Zone',1,NULL,NULL,NULL,NULL),('2', 'Non-containment Zone', 2, NULL, NULL, NULL, NULL),('4', 'Point of entry', 4, NULL, NULL, NULL, NULL);");
+            conn.Query<SampleCollectedFrom>("delete from SampleCollectedFrom");
+            conn.Query<SampleCollectedFrom>("INSERT INTO 'SampleCollectedFrom' ('CollectionPointCode','CollectionPointDesc','SeqNo','Extra1','Extra2','Extra3','Extra4') VALUES ('1','Containment Zone',1,NULL,NULL,NULL,NULL),('2', 'Non-containment Zone', 2, NULL, NULL, NULL, NULL),('4', 'Point of entry', 4, NULL, NULL, NULL, NULL);");
             return "success";
         }
     }

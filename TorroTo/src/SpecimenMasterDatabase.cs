@@ -24,21 +24,21 @@ namespace TorroTo
         {
             return (conn.Query<SpecimenMaster>("Select * from SpecimenMaster order by SeqNo")).ToList();
         }
-        public string AddSpecimenMaster(SpecimenMaster service)
+        public string AddSpecimenMaster(SpecimenMaster row)
         {
-            conn.Insert(service);
+            conn.Insert(row);
             return "success";
         }
 
         public string DeleteSpecimenMaster()
         {
-            var abc = conn.Query<SpecimenMaster>("delete from SpecimenMaster");
+            conn.Query<SpecimenMaster>("delete from SpecimenMaster");
             return "success";
         }
 
         public string customSpecimenMaster(string query)
         {
-            var search = conn.Query<SpecimenMaster>(query);
+            conn.Query<SpecimenMaster>(query);
             return "success";
         }
         /// <summary>
@@ -47,8 +47,8 @@ namespace TorroTo
         /// </summary>
         public string INSERTSpecimenMaster()
         {
-            var abc = conn.Query<SpecimenMaster>("delete from SpecimenMaster");
-            var xyz = conn.Query<SpecimenMaster>("INSERT INTO 'SpecimenMaster' ('SpecimenCode','SpecimenDesc','SeqNo','Extra1','Extra2','Extra3','Extra4') VALUES ('1','Throat Swab',1,NULL,NULL,NULL,'true'), ('2', 'Nasal Swab', 2, NULL, NULL, NULL, 'true'), ('3', 'Bronchoalveolar lage', 3, NULL, NULL, NULL, 'true'),('4', 'Endotracheal Aspirate', 4, NULL, NULL, NULL, 'true'),('5', 'Nasopharyngeal Swab', 5, NULL, NULL, NULL, 'true')");
+            conn.Query<SpecimenMaster>("delete from SpecimenMaster");
+            conn.Query<SpecimenMaster>("INSERT INTO 'SpecimenMaster' ('SpecimenCode','SpecimenDesc','SeqNo','Extra1','Extra2','Extra3','Extra4') VALUES ('1','Throat Swab',1,NULL,NULL,NULL,'true'), ('2', 'Nasal Swab', 2, NULL, NULL, NULL, 'true'), ('3', 'Bronchoalveolar lage', 3, NULL, NULL, NULL, 'true'),('4', 'Endotracheal Aspirate', 4, NULL, NULL, NULL, 'true'),('5', 'Nasopharyngeal Swab', 5, NULL, NULL, NULL, 'true')");
             return "success";
         }
     }

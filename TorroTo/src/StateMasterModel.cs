@@ -34,15 +34,15 @@ namespace TorroTo
             return (conn.Query<StateMaster>(Querryhere, array)).ToList();
         }
 
-        public string AddStateMaster(StateMaster service)
+        public string AddStateMaster(StateMaster row)
         {
-            conn.Insert(service);
+            conn.Insert(row);
             return "success";
         }
 
         public string DeleteStateMaster()
         {
-            var abc = conn.Query<StateMaster>("delete from StateMaster");
+            conn.Query<StateMaster>("delete from StateMaster");
             return "success";
         }
         /// <summary>
@@ -52,8 +52,8 @@ namespace TorroTo
         /// </summary>
         public string InsertStateMaster()
         {
-            var abc = conn.Query<StateMaster>("delete from StateMaster");
-            var xyz = conn.Query<StateMaster>("INSERT INTO 'StateMaster' ('IDs','StateCode','StateName') VALUES (889,'01','JAMMU AND KASHMIR'),(890,'02','HIMACHAL PRADESH'),(891,'03','PUNJAB'),(892,'04','CHANDIGARH'),(893,'05','UTTARAKHAND'),(894,'06','HARYANA'),(895,'07','DELHI'),(896,'08','RAJASTHAN'),(897,'09','UTTAR PRADESH'),(898,'10','BIHAR'),(899,'11','SIKKIM'),(900,'12','ARUNACHAL PRADESH'),(901,'13','NAGALAND'),(902,'14','MANIPUR'),(903,'15','MIZORAM'),(904,'16','TRIPURA'),(905,'17','MEGHALAYA'),(906,'18','ASSAM'),(907,'19','WEST BENGAL'),(908,'20','JHARKHAND'),(909,'21','ODISHA'),(910,'22','CHHATTISGARH'),(911,'23','MADHYA PRADESH'),(912,'24','GUJARAT'),(913,'25','DAMAN AND DIU'),(914,'26','DADRA AND NAGAR HAVELI'),(915,'27','MAHARASHTRA'),(916,'28','ANDHRA PRADESH'),(917,'29','KARNATAKA'),(918,'30','GOA'),(919,'31','LAKSHADWEEP'),(920,'32','KERALA'),(921,'33','TAMIL NADU'),(922,'34','PUDUCHERRY'),(923,'35','ANDAMAN AND NICOBAR ISLANDS'),(924,'36','TELANGANA'),(925,'37','LADAKH')");
+            conn.Query<StateMaster>("delete from StateMaster");
+            conn.Query<StateMaster>("INSERT INTO 'StateMaster' ('IDs','StateCode','StateName') VALUES (889,'01','JAMMU AND KASHMIR'),(890,'02','HIMACHAL PRADESH'),(891,'03','PUNJAB'),(892,'04','CHANDIGARH'),(893,'05','UTTARAKHAND'),(894,'06','HARYANA'),(895,'07','DELHI'),(896,'08','RAJASTHAN'),(897,'09','UTTAR PRADESH'),(898,'10','BIHAR'),(899,'11','SIKKIM'),(900,'12','ARUNACHAL PRADESH'),(901,'13','NAGALAND'),(902,'14','MANIPUR'),(903,'15','MIZORAM'),(904,'16','TRIPURA'),(905,'17','MEGHALAYA'),(906,'18','ASSAM'),(907,'19','WEST BENGAL'),(908,'20','JHARKHAND'),(909,'21','ODISHA'),(910,'22','CHHATTISGARH'),(911,'23','MADHYA PRADESH'),(912,'24','GUJARAT'),(913,'25','DAMAN AND DIU'),(914,'26','DADRA AND NAGAR HAVELI'),(915,'27','MAHARASHTRA'),(916,'28','ANDHRA PRADESH'),(917,'29','KARNATAKA'),(918,'30','GOA'),(919,'31','LAKSHADWEEP'),(920,'32','KERALA'),(921,'33','TAMIL NADU'),(922,'34','PUDUCHERRY'),(923,'35','ANDAMAN AND NICOBAR ISLANDS'),(924,'36','TELANGANA'),(925,'37','LADAKH')");
             return "success";
         }
     }

@@ -28,20 +28,20 @@ namespace TorroTo
         {
             return (conn.Query<TravelModeMasters>("Select * from TravelModeMasters where T_Type_Code = ? order by seqNo", pickercode)).ToList();
         }
-        public string AddTravelModeMasters(TravelModeMasters service)
+        public string AddTravelModeMasters(TravelModeMasters row)
         {
-            conn.Insert(service);
+            conn.Insert(row);
             return "success";
         }
 
         public string DeleteTravelModeMasters()
         {
-            var abc = conn.Query<TravelModeMasters>("delete from TravelModeMasters");
+            conn.Query<TravelModeMasters>("delete from TravelModeMasters");
             return "success";
         }
         public string Custom(string query)
         {
-            var abc = conn.Query<TravelModeMasters>(query);
+            conn.Query<TravelModeMasters>(query);
             return "success";
         }
         /// <summary>
@@ -51,8 +51,8 @@ namespace TorroTo
         /// </summary>
         public string INSERTTravelModeMasters()
         {
-            var abc = conn.Query<TravelModeMasters>("delete from TravelModeMasters");
-            var xyz = conn.Query<TravelModeMasters>("INSERT INTO 'TravelModeMasters' ('T_Code','T_Desc','SeqNo','T_Type_Code','Extra1','Extra2','Extra3','Extra4') VALUES ('1','Auto',1,0,NULL,NULL,NULL,NULL),('2', 'Bus', 2, 0, NULL, NULL, NULL, NULL),('3', 'Cab', 3, 0, NULL, NULL, NULL, NULL),('4', 'Metro', 4, 0, NULL, NULL, NULL, NULL),('5', 'Train', 5, 0, NULL, NULL, NULL, NULL),('1', 'Bicycle', 1, 1, NULL, NULL, NULL, NULL),('2', 'Bike', 2, 1, NULL, NULL, NULL, NULL),('3', 'Car', 3, 1, NULL, NULL, NULL, NULL),('4', 'Scooty', 4, 1, NULL, NULL, NULL, NULL),('5', 'Walk', 5, 1, NULL, NULL, NULL, NULL),('6', 'Ambulance', 6, 0, NULL, NULL, NULL, NULL); ");
+            conn.Query<TravelModeMasters>("delete from TravelModeMasters");
+            conn.Query<TravelModeMasters>("INSERT INTO 'TravelModeMasters' ('T_Code','T_Desc','SeqNo','T_Type_Code','Extra1','Extra2','Extra3','Extra4') VALUES ('1','Auto',1,0,NULL,NULL,NULL,NULL),('2', 'Bus', 2, 0, NULL, NULL, NULL, NULL),('3', 'Cab', 3, 0, NULL, NULL, NULL, NULL),('4', 'Metro', 4, 0, NULL, NULL, NULL, NULL),('5', 'Train', 5, 0, NULL, NULL, NULL, NULL),('1', 'Bicycle', 1, 1, NULL, NULL, NULL, NULL),('2', 'Bike', 2, 1, NULL, NULL, NULL, NULL),('3', 'Car', 3, 1, NULL, NULL, NULL, NULL),('4', 'Scooty', 4, 1, NULL, NULL, NULL, NULL),('5', 'Walk', 5, 1, NULL, NULL, NULL, NULL),('6', 'Ambulance', 6, 0, NULL, NULL, NULL, NULL); ");
             return "success";
         }
     }

@@ -27,19 +27,19 @@ namespace TorroTo
         {
             return (conn.Query<VaccineTypeMaster>(Querryhere)).ToList();
         }
-        public string AddVaccineTypeMaster(VaccineTypeMaster service)
+        public string AddVaccineTypeMaster(VaccineTypeMaster row)
         {
-            conn.Insert(service);
+            conn.Insert(row);
             return "success";
         }
         public string DeleteVaccineTypeMaster()
         {
-            var abc = conn.Query<VaccineTypeMaster>("delete from VaccineTypeMaster");
+            conn.Query<VaccineTypeMaster>("delete from VaccineTypeMaster");
             return "success";
         }
         public string customVaccineTypeMaster(string query)
         {
-            var abc = conn.Query<VaccineTypeMaster>(query);
+            conn.Query<VaccineTypeMaster>(query);
             return "success";
         }
         /// <summary>
@@ -49,8 +49,8 @@ namespace TorroTo
         /// </summary>
         public string INSERTVaccineTypeMaster()
         {
-            var abc = conn.Query<VaccineTypeMaster>("delete from VaccineTypeMaster");
-            var xyz = conn.Query<VaccineTypeMaster>("INSERT INTO 'VaccineTypeMaster' ('VaccineCode','VaccineName','MinDate','DayDiff','Extra1','Extra2','Extra3','Extra4') VALUES ('1','Covaxin','16-01-2021','28',NULL,NULL,NULL,NULL),('2', 'Covishield', '16-01-2021', '28', NULL, NULL, NULL, NULL);");
+            conn.Query<VaccineTypeMaster>("delete from VaccineTypeMaster");
+            conn.Query<VaccineTypeMaster>("INSERT INTO 'VaccineTypeMaster' ('VaccineCode','VaccineName','MinDate','DayDiff','Extra1','Extra2','Extra3','Extra4') VALUES ('1','Covaxin','16-01-2021','28',NULL,NULL,NULL,NULL),('2', 'Covishield', '16-01-2021', '28', NULL, NULL, NULL, NULL);");
             return "success";
         }
     }
