@@ -48,11 +48,11 @@ namespace TorroTo
             {
                 // Both the SQL filter and FindAll keep only rows whose CurrentStatus is "I", so
                 // the count is of incomplete forms only.
-                int cFrmsPen = patientMasterNewDatabase.GetPatientMasterNew("select * from PatientMasterNew where CurrentStatus = 'I'").ToList().FindAll(p => p.CurrentStatus == "I").Count();
-                if (cFrmsPen > 0)
+                int pendingFormCount = patientMasterNewDatabase.GetPatientMasterNew("select * from PatientMasterNew where CurrentStatus = 'I'").ToList().FindAll(p => p.CurrentStatus == "I").Count();
+                if (pendingFormCount > 0)
                 {
-                    var answer1 = await DisplayAlert("RT-PCR", "There are " + cFrmsPen + " incomplete forms on this device\nDo you want to preserve these forms?", "Preserve", "Purge");
-                    if (answer1)
+                    var preserveForms = await DisplayAlert("RT-PCR", "There are " + pendingFormCount + " incomplete forms on this device\nDo you want to preserve these forms?", "Preserve", "Purge");
+                    if (preserveForms)
                     {
                         // The overlay covers the whole grid while logout runs and is hidden again
                         // once it returns; an exception from LogoutFromDevice leaves it showing.

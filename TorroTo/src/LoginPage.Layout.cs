@@ -648,7 +648,7 @@ namespace TorroTo
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        void OnTimeEvent2(object sender, EventArgs e)
+        void HideResendOTP(object sender, EventArgs e)
         {
             this.Stack_ResendOTP.IsVisible = false;
         }
@@ -663,13 +663,13 @@ namespace TorroTo
         }
 
         /// <summary>
-        /// Btns the status.
+        /// Returns whether the button is enabled.
         /// </summary>
-        /// <param name="v1">if set to <c>true</c> [v1].</param>
+        /// <param name="isEnabled"><c>true</c> if the button is enabled; returned unchanged.</param>
         /// <returns></returns>
-        private bool BtnStatus(bool v1)
+        private bool BtnStatus(bool isEnabled)
         {
-            if (v1 == true)
+            if (isEnabled == true)
                 return true;
             return false;
         }

@@ -32,10 +32,10 @@ namespace TorroTo
             else if (Statusreturned[0] == "300")
             {
                 popupDetails.IsVisible = false;
-                string XXXXX = Statusreturned[4];
+                string alreadyLoginMessage = Statusreturned[4];
                 // The server text marks line breaks with "<Br>" and may contain HTML entities.
                 // Breaks are replaced first, then the text is decoded for the label.
-                Lbl_AlreadyLogin.Text = XXXXX.Replace("<Br>", "\n");
+                Lbl_AlreadyLogin.Text = alreadyLoginMessage.Replace("<Br>", "\n");
                 Lbl_AlreadyLogin.Text = WebUtility.HtmlDecode(Lbl_AlreadyLogin.Text);
                 popupAlreadyLogin.IsVisible = true;
                 return;
@@ -51,8 +51,8 @@ namespace TorroTo
                     return;
 
                 Loading_activity.IsVisible = true;
-                var StatusReturned1 = await GetDataBySenderMobilejson(App.LoginValues.ElementAt(0).LoginPhoneNo);
-                if (StatusReturned1 == 200)
+                var downloadStatus = await GetDataBySenderMobilejson(App.LoginValues.ElementAt(0).LoginPhoneNo);
+                if (downloadStatus == 200)
                 {
                     // Login values and the state list are reloaded after the recovery download.
                     // The state list is ordered with the user's own state first, then by name.
@@ -65,12 +65,12 @@ namespace TorroTo
                     // Rows for this phone number are deleted before the count. Only rows with a
                     // FormDate then count as recoverable forms.
                     patientMasterNewDatabase.DeleteByPhoneNo(App.LoginValues.ElementAt(0).LoginPhoneNo);
-                    List<PatientMasterNew> Dummy = patientMasterNewDatabase.GetPatientMasterNew("select * from PatientMasterNew  where FormDate IS NOT NULL").ToList();
+                    List<PatientMasterNew> recoverableForms = patientMasterNewDatabase.GetPatientMasterNew("select * from PatientMasterNew  where FormDate IS NOT NULL").ToList();
                     // If recoverable forms exist, navigation waits for the import popup. The
                     // Import_* handlers then choose what happens to those rows.
-                    if (Dummy.Any())
+                    if (recoverableForms.Any())
                     {
-                        Lbl_IncompleteCountstring.Text = String.Format("There are {0} incomplete forms pending for completion\nDo you want to import these? These forms will be available in Incomplete.", Dummy.Count());
+                        Lbl_IncompleteCountstring.Text = String.Format("There are {0} incomplete forms pending for completion\nDo you want to import these? These forms will be available in Incomplete.", recoverableForms.Count());
                         popupDetails_Verified.IsVisible = false;
                         popupIncompleteForms.IsVisible = true;
                     }
@@ -108,25 +108,25 @@ namespace TorroTo
         {
             popupAlreadyLogin.IsVisible = false;
             Loading_activity.IsVisible = true;
-            Statusreturned = await App.ValidateOTPLogin(OTPassword, Entry_Mobile.Text, Entry_OTP.Text, "C", "N");
+            Statusreturned = await App.ValidateOTPLogin(OTPID, Entry_Mobile.Text, Entry_OTP.Text, "C", "N");
             if (Statusreturned[0] == "200")
             {
                 popupDetails.IsVisible = false;
                 if (!await SaveLoginDataToDatabase(Statusreturned))
                     return;
                 Loading_activity.IsVisible = true;
-                var StatusReturned1 = await GetDataBySenderMobilejson(App.LoginValues.ElementAt(0).LoginPhoneNo);
-                if (StatusReturned1 == 200)
+                var downloadStatus = await GetDataBySenderMobilejson(App.LoginValues.ElementAt(0).LoginPhoneNo);
+                if (downloadStatus == 200)
                 {
                     App.LoginValues = loginStatusDatabase.GetLoginStatus("Select * from LoginStatus").ToList();
                     App.State_List = stateMasterDatabase.GetStateMaster("Select statecode, upper(statename)StateName from statemaster order by case when statecode  = ? then 0 else 1 end, Statename", App.LoginValues.ElementAt(0).StateCode).ToList();
                     App.Country_List = CountryListDatabase.GetCountryList("select code,upper(name)name from CountryList order by case when code =  'IN' then '0' else name END").ToList();
                     App.rATKitTypes = rATKitTypeDatabase.GetRATKitType("select * from RATKitType").ToList();
                     patientMasterNewDatabase.DeleteByPhoneNo(App.LoginValues.ElementAt(0).LoginPhoneNo);
-                    List<PatientMasterNew> Dummy = patientMasterNewDatabase.GetPatientMasterNew("select * from PatientMasterNew where FormDate IS NOT NULL").ToList();
-                    if (Dummy.Any())
+                    List<PatientMasterNew> recoverableForms = patientMasterNewDatabase.GetPatientMasterNew("select * from PatientMasterNew where FormDate IS NOT NULL").ToList();
+                    if (recoverableForms.Any())
                     {
-                        Lbl_IncompleteCountstring.Text = String.Format("There are {0} incomplete forms pending for completion\nDo you want to import these? These forms will be available in Incomplete.", Dummy.Count());
+                        Lbl_IncompleteCountstring.Text = String.Format("There are {0} incomplete forms pending for completion\nDo you want to import these? These forms will be available in Incomplete.", recoverableForms.Count());
                         popupDetails_Verified.IsVisible = false;
                         popupIncompleteForms.IsVisible = true;
                     }
@@ -164,7 +164,7 @@ namespace TorroTo
             {
                 // A successful check only shows the details for the user to confirm. Saving waits
                 // until Btn_Continue_Clicked runs.
-                Statusreturned = await App.ValidateOTPLogin(OTPassword, Entry_Mobile.Text, Entry_OTP.Text, "C", "C");
+                Statusreturned = await App.ValidateOTPLogin(OTPID, Entry_Mobile.Text, Entry_OTP.Text, "C", "C");
                 if (Statusreturned[0] == "200")
                 {
                     try
@@ -193,7 +193,6 @@ namespace TorroTo
                     // Btn_Continue_Clicked then tells the two apart using Statusreturned[0].
                     if (Statusreturned[0] == "300")
                     {
-                        string XXXXX = Statusreturned[4];
                         try
                         {
                             try
@@ -345,15 +344,6 @@ namespace TorroTo
                         BaseAddress = new Uri(App.SMSService + "/Login")
                     };
 
-                    // This string is built but never sent. The request body below encodes the same
-                    // fields again, this time URL-encoded, because encrypted values can contain
-                    // '+', '/' and '=', which form encoding would otherwise change.
-                    string RequestUri = "mobileNo=" + App.Public_Encrypt(PhoneNo) +
-                                    "&AppType=" + App.Public_Encrypt("2") +
-                                    "&Category=" + App.Public_Encrypt("C") +
-                                    "&MessageCodeID=" + App.Public_Encrypt("0") +
-                                    "&AnyText=" + Preferences.Get("PublicEncryptionID", "");
-
                     // Every field except AnyText is encrypted before it is URL-encoded. AnyText is
                     // the stored PublicEncryptionID, or an empty value if none has been saved.
                     var content = new StringContent("mobileNo=" + System.Web.HttpUtility.UrlEncode(App.Public_Encrypt(PhoneNo)) +
@@ -395,7 +385,7 @@ namespace TorroTo
                     // SaveLoginDataToDatabase read StateCode, DistrictCode, PersonName and other
                     // fields from it, so it has to be filled before either of them runs.
                     OTPResult = ValidationResult;
-                    OTPassword = ValidationResult["OTPID"].ToString();
+                    OTPID = ValidationResult["OTPID"].ToString();
                     Stack_GenerateOTP.IsEnabled = true;
 
                     // Only LabTestID values "2" and "0" may go on to OTP entry. Any other value

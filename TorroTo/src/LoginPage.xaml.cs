@@ -23,7 +23,7 @@ namespace TorroTo
         StateMasterDatabase stateMasterDatabase;
         PatientMasterNewDatabase patientMasterNewDatabase;
         ExceptionLogsDatabase exceptionLogsDatabase;
-        String OTPassword;
+        String OTPID;
         /// <summary>
         /// Holds five status slots, all starting empty.
         /// </summary>
@@ -168,19 +168,19 @@ namespace TorroTo
                     PendingIsWorking = true;
                     // Get the latest data from the SERVER
                     var client = new HttpClient();
-                    var OTPData = new
+                    var requestBody = new
                     {
                         SenderMobile = App.Public_Encrypt(SenderMobile),
                         TokenID = App.Public_Encrypt(Preferences.Get("TokenID", "")),
                         keyID = Preferences.Get("PublicEncryptionID", "")
                     };
 
-                    var json = JsonConvert.SerializeObject(OTPData);
+                    var json = JsonConvert.SerializeObject(requestBody);
                     var content = new StringContent(json, Encoding.UTF8, "application/json");
                     var response = await client.PostAsync(App.GetData + "/GetDataBySenderMobilejson", content);
                     if (response.IsSuccessStatusCode)
                     {
-                        String res = (string)await response.Content.ReadAsStringAsync();
+                        String res = await response.Content.ReadAsStringAsync();
                         // An error reply carries "keyID" in plain JSON instead of the encrypted
                         // payload. It is checked before decrypting, because App.Decrypt would fail
                         // on it. Key ids "000" and "202" also force the user back to the EULA
@@ -471,9 +471,9 @@ namespace TorroTo
                     Loading_activity.IsVisible = false;
                     return 500;
                 }
-                catch (Exception ErrorMsg)
+                catch (Exception ex)
                 {
-                    await App.SaveExceptionLogToLocal(App.GetData + "/GetDataBySenderMobilejson param " + SenderMobile, ErrorMsg.StackTrace, ErrorMsg.Message);
+                    await App.SaveExceptionLogToLocal(App.GetData + "/GetDataBySenderMobilejson param " + SenderMobile, ex.StackTrace, ex.Message);
                     exceptionLogsDatabase = new ExceptionLogsDatabase();
                     await DisplayAlert("Exception", "Something went wrong. Please try again!", "OK");
 

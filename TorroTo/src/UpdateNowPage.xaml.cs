@@ -9,11 +9,11 @@ namespace TorroTo
         /// <summary>
         /// The url argument is ignored; the button opens App.AppURL.
         /// </summary>
-        public UpdateNowPage(string Update, string url)
+        public UpdateNowPage(string newVersion, string url)
         {
             InitializeComponent();
             Lbl_Header.Text = "New Version";
-            Lbl_Update.Text = "There is a new version(v" + Update + ")  of this app available\n Please Update To Use This App\n\nWhats New : " + App.AppFeature;
+            Lbl_Update.Text = "There is a new version(v" + newVersion + ")  of this app available\n Please Update To Use This App\n\nWhats New : " + App.AppFeature;
 
         }
         async void UpdateBtn_Clicked(object sender, EventArgs e)

@@ -56,7 +56,7 @@ namespace TorroTo.demo_mode
             string Lastopen = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
             Preferences.Set("Lastopen", Lastopen);
 
-            VaccineTypeMasterDatabase vacType = new VaccineTypeMasterDatabase();
+            VaccineTypeMasterDatabase vaccineTypeMasterDatabase = new VaccineTypeMasterDatabase();
 
             // To Set Default & Maximum date for  View Form  Search
             Date_FromDate.MaximumDate = App.LocationWiseTime;
@@ -64,7 +64,7 @@ namespace TorroTo.demo_mode
             // These shared lists are filled before any form page can be pushed from here.
             App.ListOccupationMasters = occupationMasterDatabase.FillOccupationMaster().ToList();
             App.requiredUpdatesList = requiredUpdateDatabase.GetRequiredUpdate("Select * from RequiredUpdate").ToList();
-            App.ListVaccineTypeMaster = vacType.GetVaccineTypeMaster("Select * from VaccineTypeMaster").ToList();
+            App.ListVaccineTypeMaster = vaccineTypeMasterDatabase.GetVaccineTypeMaster("Select * from VaccineTypeMaster").ToList();
 
 
             FillCount();

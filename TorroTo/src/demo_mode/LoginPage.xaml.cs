@@ -27,7 +27,7 @@ namespace TorroTo.demo_mode
         private StateMasterDatabase stateMasterDatabase;
         private PatientMasterNewDatabase patientMasterNewDatabase;
         private ExceptionLogsDatabase exceptionLogsDatabase;
-        private string OTPassword;
+        private string OTPID;
         private bool PendingIsWorking;
         private List<StateMaster> StateList;
         private JObject OTPResult;
@@ -124,10 +124,10 @@ namespace TorroTo.demo_mode
             if (Statusreturned[0] == "300")
             {
                 popupDetails.IsVisible = false;
-                var Replacedstring = Statusreturned[4];
+                var alreadyLoginMessage = Statusreturned[4];
                 // Literal "<Br>" tags become newlines before HTML entities are decoded. An encoded
                 // "&lt;Br&gt;" therefore ends up as visible text rather than a break.
-                Lbl_AlreadyLogin.Text = Replacedstring.Replace("<Br>", "\n");
+                Lbl_AlreadyLogin.Text = alreadyLoginMessage.Replace("<Br>", "\n");
                 Lbl_AlreadyLogin.Text = WebUtility.HtmlDecode(Lbl_AlreadyLogin.Text);
                 popupAlreadyLogin.IsVisible = true;
                 return;
@@ -157,7 +157,7 @@ namespace TorroTo.demo_mode
         {
             popupAlreadyLogin.IsVisible = false;
             Loading_activity.IsVisible = true;
-            Statusreturned = await App.ValidateOTPLogin(OTPassword, Entry_Mobile.Text, Entry_OTP.Text, "C", "N");
+            Statusreturned = await App.ValidateOTPLogin(OTPID, Entry_Mobile.Text, Entry_OTP.Text, "C", "N");
 
             if (Statusreturned[0] == "200")
             {
@@ -190,10 +190,10 @@ namespace TorroTo.demo_mode
                 }
                 else
                 {
-                    bool Continuebtn = await this.DisplayAlert("RT-PCR", "We were unable to provide your previously saved forms. Please press 'Continue' button to quit recovering them or 'Login Again' to try again.", "Continue", "Login Again");
+                    bool continueChosen = await this.DisplayAlert("RT-PCR", "We were unable to provide your previously saved forms. Please press 'Continue' button to quit recovering them or 'Login Again' to try again.", "Continue", "Login Again");
                     // False means the second button, "Login Again", which restarts at the EULA
                     // page.
-                    if (Continuebtn == false)//Login Again
+                    if (continueChosen == false)//Login Again
                     {
                         Application.Current.MainPage = new NavigationPage(new EULAPage());
                     }
@@ -427,8 +427,8 @@ namespace TorroTo.demo_mode
 
         private async void Import_Delete_Clicked(object sender, EventArgs e)
         {
-            var DelInc = await this.DisplayAlert("RT-PCR", "Are yo sure you want to delete all pending forms\n Once deleted these forms Cannot be restored", "Delete", "Cancel");
-            if (DelInc)
+            var deleteConfirmed = await this.DisplayAlert("RT-PCR", "Are yo sure you want to delete all pending forms\n Once deleted these forms Cannot be restored", "Delete", "Cancel");
+            if (deleteConfirmed)
             {
                 // Rows stay in the table. FormDate is cleared and isSync, FormStatus and
                 // CurrentStatus are set to S, R and R. Cancel leaves the page as it is.
