@@ -161,11 +161,11 @@ namespace TorroTo
         {
             try
             {
-                StateSelection sele = new StateSelection();
-                sele.STATE_ID = stat_id;
+                StateSelection stateSelection = new StateSelection();
+                stateSelection.STATE_ID = stat_id;
                 var client = new HttpClient();
                 var uri = new Uri("http://lab-portal.example/api_district");
-                var json = JsonConvert.SerializeObject(sele);
+                var json = JsonConvert.SerializeObject(stateSelection);
                 var content = new StringContent(json, Encoding.UTF8, "application/json");
                 Console.WriteLine("API-Call(LoadDistrict) >> ");
                 var response = await client.PostAsync(uri, content);
@@ -173,11 +173,11 @@ namespace TorroTo
                 if (response.StatusCode == System.Net.HttpStatusCode.OK)
                 {
                     string return_result = response.Content.ReadAsStringAsync().Result;
-                    var Data = JsonConvert.DeserializeObject<DistRoot>(return_result);
-                    var data = Data.District_list;
-                    if (data.Count != 0)
+                    var root = JsonConvert.DeserializeObject<DistRoot>(return_result);
+                    var districts = root.District_list;
+                    if (districts.Count != 0)
                     {
-                        foreach (var c in data)
+                        foreach (var c in districts)
                         {
                             Picker_District.Items.Add(c.DistrictName);
                         }
@@ -214,11 +214,11 @@ namespace TorroTo
                 {
                     string return_result = response.Content.ReadAsStringAsync().Result;
 
-                    var Data = JsonConvert.DeserializeObject<CountryRoot>(return_result);
-                    var data = Data.countryMasterlist;
-                    if (data.Count != 0)
+                    var root = JsonConvert.DeserializeObject<CountryRoot>(return_result);
+                    var countries = root.countryMasterlist;
+                    if (countries.Count != 0)
                     {
-                        foreach (var c in data)
+                        foreach (var c in countries)
                         {
                             Picker_Country.Items.Add(c.countryname);
                         }
@@ -255,11 +255,11 @@ namespace TorroTo
                 if (response.StatusCode == System.Net.HttpStatusCode.OK)
                 {
                     string return_result = response.Content.ReadAsStringAsync().Result;
-                    var Data = JsonConvert.DeserializeObject<StateRoot>(return_result);
-                    var data = Data.State_Master_list;
-                    if (data.Count != 0)
+                    var root = JsonConvert.DeserializeObject<StateRoot>(return_result);
+                    var states = root.State_Master_list;
+                    if (states.Count != 0)
                     {
-                        foreach (var c in data)
+                        foreach (var c in states)
                         {
                             Picker_State.Items.Add(c.Name);
                         }
@@ -291,11 +291,11 @@ namespace TorroTo
         {
             try
             {
-                StateSelection sele = new StateSelection();
-                sele.STATE_ID = State_id;
+                StateSelection stateSelection = new StateSelection();
+                stateSelection.STATE_ID = State_id;
                 var client = new HttpClient();
                 var uri = new Uri("http://lab-portal.example/api_state");
-                var json = JsonConvert.SerializeObject(sele);
+                var json = JsonConvert.SerializeObject(stateSelection);
                 var content = new StringContent(json, Encoding.UTF8, "application/json");
                 Console.WriteLine("API-Call(CheckConnection) >> ");
                 var response = await client.PostAsync(uri, content);
@@ -303,11 +303,11 @@ namespace TorroTo
                 if (response.StatusCode == System.Net.HttpStatusCode.OK)
                 {
                     string return_result = response.Content.ReadAsStringAsync().Result;
-                    var Data = JsonConvert.DeserializeObject<CountryRoot>(return_result);
-                    var data = Data.countryMasterlist;
-                    if (data.Count != 0)
+                    var root = JsonConvert.DeserializeObject<CountryRoot>(return_result);
+                    var countries = root.countryMasterlist;
+                    if (countries.Count != 0)
                     {
-                        foreach (var c in data)
+                        foreach (var c in countries)
                         {
                             State_val = c.countryname;
                         }
@@ -337,9 +337,9 @@ namespace TorroTo
         }
 
         // Search bar generation
-        public class StudentGroups : List<StateList>
+        public class StateGroups : List<StateList>
         {
-            public StudentGroups(string name, List<StateList> students) : base(students)
+            public StateGroups(string name, List<StateList> states) : base(states)
             {
                 Name = name;
             }

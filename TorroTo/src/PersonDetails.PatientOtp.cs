@@ -32,11 +32,11 @@ namespace TorroTo
                     {
                         Loading_activity.IsVisible = false;
                         // Check in DB
-                        List<PatientMasterNew> mlist = patientMasterNewDatabase.GetPatientMasterNew("Select * from PatientMasterNew order by FormID DESC").ToList();
-                        if (mlist.Any())
+                        List<PatientMasterNew> lastSavedForm = patientMasterNewDatabase.GetPatientMasterNew("Select * from PatientMasterNew order by FormID DESC").ToList();
+                        if (lastSavedForm.Any())
                         {
-                            App.Latitude = mlist.ElementAt(0).Latitude;
-                            App.Longitude = mlist.ElementAt(0).Longitude;
+                            App.Latitude = lastSavedForm.ElementAt(0).Latitude;
+                            App.Longitude = lastSavedForm.ElementAt(0).Longitude;
                         }
                         else
                         {
@@ -146,11 +146,11 @@ namespace TorroTo
                     {
                         Loading_activity.IsVisible = false;
                         // Check in DB
-                        List<PatientMasterNew> mlist = patientMasterNewDatabase.GetPatientMasterNew("Select * from PatientMasterNew order by FormID DESC").ToList();
-                        if (mlist.Any())
+                        List<PatientMasterNew> lastSavedForm = patientMasterNewDatabase.GetPatientMasterNew("Select * from PatientMasterNew order by FormID DESC").ToList();
+                        if (lastSavedForm.Any())
                         {
-                            App.Latitude = mlist.ElementAt(0).Latitude;
-                            App.Longitude = mlist.ElementAt(0).Longitude;
+                            App.Latitude = lastSavedForm.ElementAt(0).Latitude;
+                            App.Longitude = lastSavedForm.ElementAt(0).Longitude;
                         }
                         else
                         {
@@ -275,9 +275,9 @@ namespace TorroTo
                     // fields through Encrypt. AnyText carries the stored PublicEncryptionID
                     // without encryption. Every value is URL-encoded so the form body stays
                     // intact.
-                    var postData2 = new StringContent("SenderMobile=" + HttpUtility.UrlEncode(App.Public_Encrypt(App.LoginValues.FirstOrDefault().LoginPhoneNo)) + "&PatmobileNo=" + HttpUtility.UrlEncode(App.Encrypt(PhoneNo)) + "&AppType=" + HttpUtility.UrlEncode(App.Encrypt("2")) + "&Category=" + HttpUtility.UrlEncode(App.Encrypt("P")) + "&MessageCodeID=" + HttpUtility.UrlEncode(App.Encrypt("0")) + "&TokenID=" + HttpUtility.UrlEncode(App.Public_Encrypt(Preferences.Get("TokenID", ""))) + "&AnyText=" + HttpUtility.UrlEncode(Preferences.Get("PublicEncryptionID", "")), System.Text.Encoding.UTF8, "application/x-www-form-urlencoded");
+                    var postData = new StringContent("SenderMobile=" + HttpUtility.UrlEncode(App.Public_Encrypt(App.LoginValues.FirstOrDefault().LoginPhoneNo)) + "&PatmobileNo=" + HttpUtility.UrlEncode(App.Encrypt(PhoneNo)) + "&AppType=" + HttpUtility.UrlEncode(App.Encrypt("2")) + "&Category=" + HttpUtility.UrlEncode(App.Encrypt("P")) + "&MessageCodeID=" + HttpUtility.UrlEncode(App.Encrypt("0")) + "&TokenID=" + HttpUtility.UrlEncode(App.Public_Encrypt(Preferences.Get("TokenID", ""))) + "&AnyText=" + HttpUtility.UrlEncode(Preferences.Get("PublicEncryptionID", "")), System.Text.Encoding.UTF8, "application/x-www-form-urlencoded");
 
-                    using var response = await client.PostAsync(client.BaseAddress, postData2);
+                    using var response = await client.PostAsync(client.BaseAddress, postData);
                     // On an HTTP failure, the button and number field are re-enabled so the user
                     // can try again.
                     if (!response.IsSuccessStatusCode)

@@ -111,11 +111,11 @@ namespace TorroTo
                         Extra13_Subscriber = App.Encrypt($"{IsRepeated},{App.RepeatedFrom},Pfrm={DeviceInfo.Platform},Type={DeviceInfo.DeviceType},Mfr={DeviceInfo.Manufacturer},Model={DeviceInfo.Model},V={DeviceInfo.VersionString},App_V={VersionTracking.CurrentVersion},Acr={App.Accuracy}")
                     });
 
-                    string Emp = Entry_Mobile_Phone.Text.Trim();
+                    string trimmedMobile = Entry_Mobile_Phone.Text.Trim();
 
                     // Checked again after the key refresh. If the round trip still fails, nothing
                     // is sent and the user is asked to log in again.
-                    if (string.IsNullOrEmpty(App.Decrypt(App.Encrypt(Emp))))
+                    if (string.IsNullOrEmpty(App.Decrypt(App.Encrypt(trimmedMobile))))
                     {
                         await DisplayAlert("RT-PCR", "We are failed to process this request due to some technical error. Please try again after logout and re-login into the app.", "OK");
                         return;

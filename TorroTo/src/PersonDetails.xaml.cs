@@ -20,7 +20,7 @@ namespace TorroTo
         OccupationMasterDatabase occupationMasterDatabase;
 
         private List<EditRepeat> Edit_RepeatTags;
-        int dif = 0, TimeInSecond = 30;
+        int TimeInSecond = 30;
         int ManuallyStateChange;
         String OTPassword = "", State_Code;
         String IsRepeated, OTP_Status, CheckCountOnServer, Mobile_Self;
@@ -262,10 +262,10 @@ namespace TorroTo
                             // A state not in the list keeps the picker where it is, but State_Code
                             // falls back to the login state so the district fallback below can
                             // still apply.
-                            var t = App.State_List.FindIndex(st => st.StateCode == App.Patient_Master_List.ElementAt(0).StateCode);
-                            if (t != -1)
+                            var stateIndex = App.State_List.FindIndex(st => st.StateCode == App.Patient_Master_List.ElementAt(0).StateCode);
+                            if (stateIndex != -1)
                             {
-                                Picker_State.SelectedIndex = t;
+                                Picker_State.SelectedIndex = stateIndex;
                                 State_Code = App.Patient_Master_List.ElementAt(0).StateCode;
                             }
                             else

@@ -107,7 +107,7 @@ namespace TorroTo
         {
             int fail = 0;
             Exception exception = null; 
-            string Parm = "";
+            string requestJson = "";
             if (Connectivity.NetworkAccess == Xamarin.Essentials.NetworkAccess.Internet)
             {
                 try
@@ -118,54 +118,54 @@ namespace TorroTo
                     if (!string.IsNullOrEmpty(PatientID) && !string.IsNullOrEmpty(mobile_1) 
                         && !string.IsNullOrEmpty(mobile_2) && !string.IsNullOrEmpty(mobile_3))
                     {
-                        Parm = JsonConvert.SerializeObject(new { PatUniqueID = PatientID, Mobile = mobile_1, Mobile1 = mobile_2, Mobile2 = mobile_3 });
+                        requestJson = JsonConvert.SerializeObject(new { PatUniqueID = PatientID, Mobile = mobile_1, Mobile1 = mobile_2, Mobile2 = mobile_3 });
                     }
                     else if(!string.IsNullOrEmpty(PatientID) && !string.IsNullOrEmpty(mobile_1) && !string.IsNullOrEmpty(mobile_2))
                     {
-                        Parm = JsonConvert.SerializeObject(new { PatUniqueID = PatientID, Mobile = mobile_1, Mobile1 = mobile_2 });
+                        requestJson = JsonConvert.SerializeObject(new { PatUniqueID = PatientID, Mobile = mobile_1, Mobile1 = mobile_2 });
                     }
                     else if (!string.IsNullOrEmpty(PatientID) && !string.IsNullOrEmpty(mobile_1))
                     {
-                        Parm = JsonConvert.SerializeObject(new { PatUniqueID = PatientID, Mobile = mobile_1 });
+                        requestJson = JsonConvert.SerializeObject(new { PatUniqueID = PatientID, Mobile = mobile_1 });
                     }
                     else if (!string.IsNullOrEmpty(PatientID))
                     {
-                        Parm = JsonConvert.SerializeObject(new { PatUniqueID = PatientID });
+                        requestJson = JsonConvert.SerializeObject(new { PatUniqueID = PatientID });
                     }
                     else if (!string.IsNullOrEmpty(mobile_1))
                     {
-                        Parm = JsonConvert.SerializeObject(new { Mobile = mobile_1 });
+                        requestJson = JsonConvert.SerializeObject(new { Mobile = mobile_1 });
                     }
 
                     // Each call builds its own client with a 90-second timeout. A timeout surfaces
                     // as an OperationCanceledException, which is handled as case 1.
-                    using HttpClient _client = new HttpClient
+                    using HttpClient client = new HttpClient
                     {
                         Timeout = TimeSpan.FromSeconds(90),
                         DefaultRequestHeaders = { Accept = { new MediaTypeWithQualityHeaderValue("application/json") } },
                     };
                     var byteArray = Encoding.ASCII.GetBytes(Preferences.Get("RegistryCredentials", "API_USER:API_PASSWORD"));
-                    _client.BaseAddress = new Uri(Preferences.Get("RegistryAddress", App.ServerAddress) + "/api/patients/brarodex_repeat_patient.php");
-                    _client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Basic", Convert.ToBase64String(byteArray));
-                    HttpContent _Content = new StringContent(Parm, Encoding.UTF8, "application/json");
-                    using HttpResponseMessage _response1 = await _client.PostAsync(_client.BaseAddress, _Content);
+                    client.BaseAddress = new Uri(Preferences.Get("RegistryAddress", App.ServerAddress) + "/api/patients/brarodex_repeat_patient.php");
+                    client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Basic", Convert.ToBase64String(byteArray));
+                    HttpContent requestContent = new StringContent(requestJson, Encoding.UTF8, "application/json");
+                    using HttpResponseMessage response = await client.PostAsync(client.BaseAddress, requestContent);
 
                     // A non-success status is not treated as an exception. The user is told, and
                     // the search continues on the partner server.
-                    if (!_response1.IsSuccessStatusCode)
+                    if (!response.IsSuccessStatusCode)
                     {
-                        await DisplayAlert("RT-PCR", $"Could not connect to DALRIVEX server [ error: {_response1.StatusCode} ], Continue without DALRIVEX server!", "OK");
+                        await DisplayAlert("RT-PCR", $"Could not connect to DALRIVEX server [ error: {response.StatusCode} ], Continue without DALRIVEX server!", "OK");
                         await TORTERIO_RepeatPostRequest(PatientID, mobile_1, mobile_2, mobile_3);
                     }
                     else
                     {
-                        var Respose = JObject.Parse(await _response1.Content.ReadAsStringAsync());
+                        var responseJson = JObject.Parse(await response.Content.ReadAsStringAsync());
                         // The total comes from the response's "total" field, not from the length
                         // of "records". If "records" holds fewer items than that total, ElementAt
                         // below throws. That exception lands in the general catch, which logs it
                         // and falls back to the partner server.
-                        long Count = int.Parse(Respose["total"].ToString());
-                        var listrecords = Respose["records"];
+                        long Count = int.Parse(responseJson["total"].ToString());
+                        var records = responseJson["records"];
                         App.Repeatresultcount = Count;
                         // Only totals of 52 or more are cut to 50, so a total of 51 is read in
                         // full. App.Repeatresultcount keeps the uncut total. For example, a total
@@ -178,20 +178,20 @@ namespace TorroTo
                         // This walks the top-level properties only to find "records". Rows are
                         // added once, when that property is reached. A response without "records"
                         // stores nothing and goes to the partner server.
-                        foreach (JProperty property in Respose.Properties())
+                        foreach (JProperty property in responseJson.Properties())
                         {
                             if (property.Name == "records")
                             {
                                 for (long i = 0; i < Count; i++)
                                 {
-                                    JToken node = listrecords.ElementAt((int)i);
-                                    var nexts = new RepeatSearchResult();
-                                    nexts.FormID = node["brarodex_id"].ToString();
-                                    nexts.DALRIVEXPatientID = node["patient_id"].ToString();
-                                    nexts.ICMRID = node["icmrid"].ToString();
-                                    nexts.PatientName = node["patient_name"].ToString();
-                                    nexts.Mobile = node["contact_number"].ToString();
-                                    nexts.DistrictCode = node["district_id"].ToString();
+                                    JToken node = records.ElementAt((int)i);
+                                    var searchResult = new RepeatSearchResult();
+                                    searchResult.FormID = node["brarodex_id"].ToString();
+                                    searchResult.DALRIVEXPatientID = node["patient_id"].ToString();
+                                    searchResult.ICMRID = node["icmrid"].ToString();
+                                    searchResult.PatientName = node["patient_name"].ToString();
+                                    searchResult.Mobile = node["contact_number"].ToString();
+                                    searchResult.DistrictCode = node["district_id"].ToString();
 
                                     try
                                     {
@@ -199,38 +199,38 @@ namespace TorroTo
                                         // becomes "007" and "42" becomes "042". Longer values are
                                         // kept as they are. The catch restores the raw value if
                                         // the length check throws.
-                                        if (nexts.DistrictCode.Length == 1)
+                                        if (searchResult.DistrictCode.Length == 1)
                                         {
-                                            nexts.DistrictCode = "00" + nexts.DistrictCode;
+                                            searchResult.DistrictCode = "00" + searchResult.DistrictCode;
                                         }
-                                        else if (nexts.DistrictCode.Length == 2)
+                                        else if (searchResult.DistrictCode.Length == 2)
                                         {
-                                            nexts.DistrictCode = "0" + nexts.DistrictCode;
+                                            searchResult.DistrictCode = "0" + searchResult.DistrictCode;
                                         }
                                     }
                                     catch
                                     {
-                                        nexts.DistrictCode = node["district_id"].ToString();
+                                        searchResult.DistrictCode = node["district_id"].ToString();
                                     }
 
-                                    nexts.StateCode = node["state_id"].ToString();
+                                    searchResult.StateCode = node["state_id"].ToString();
 
                                     try
                                     {
                                         // State codes are left-padded to two digits, so "9"
                                         // becomes "09". Anything else is kept unchanged.
-                                        if (nexts.StateCode.Length == 1)
+                                        if (searchResult.StateCode.Length == 1)
                                         {
-                                            nexts.StateCode = "0" + nexts.StateCode;
+                                            searchResult.StateCode = "0" + searchResult.StateCode;
                                         }
                                         else
                                         {
-                                            nexts.StateCode = nexts.StateCode;
+                                            searchResult.StateCode = searchResult.StateCode;
                                         }
                                     }
                                     catch
                                     {
-                                        nexts.StateCode = node["state_id"].ToString();
+                                        searchResult.StateCode = node["state_id"].ToString();
                                     }
 
                                     // "age_in" decides which one of the three age fields takes
@@ -238,64 +238,64 @@ namespace TorroTo
                                     // others are set to "0".
                                     if((node["age_in"]).ToString().ToUpper().StartsWith("M"))
                                     {
-                                        nexts.AgeMonths = node["age"].ToString();
+                                        searchResult.AgeMonths = node["age"].ToString();
                                     }
                                     else
                                     {
-                                        nexts.AgeMonths = "0";
+                                        searchResult.AgeMonths = "0";
                                     }
                                     if ((node["age_in"]).ToString().ToUpper().StartsWith("D"))
                                     {
-                                        nexts.AgeDays = node["age"].ToString();
+                                        searchResult.AgeDays = node["age"].ToString();
                                     }
                                     else
                                     {
-                                        nexts.AgeDays = "0";
+                                        searchResult.AgeDays = "0";
                                     }
                                     if ((node["age_in"]).ToString().ToUpper().StartsWith("Y"))
                                     {
-                                        nexts.AgeYear = node["age"].ToString();
+                                        searchResult.AgeYear = node["age"].ToString();
                                     }
                                     else
                                     {
-                                        nexts.AgeYear = "0";
+                                        searchResult.AgeYear = "0";
                                     }
                                     // The contact owner maps to "1" when the text contains "pat"
                                     // and to "0" when it contains "rela". The match is
                                     // case-sensitive. Any other value leaves MobileSelf unset.
                                     if((node["contact_number_belongs_to"]).ToString().Contains("pat"))
                                     {
-                                        nexts.MobileSelf = "1";
+                                        searchResult.MobileSelf = "1";
                                     }else if((node["contact_number_belongs_to"]).ToString().Contains("rela"))
                                     {
-                                        nexts.MobileSelf = "0";
+                                        searchResult.MobileSelf = "0";
                                     }
                                     try
                                     {
                                         // The nationality name is matched case-insensitively
                                         // against App.Country_List. If there is no match, or the
                                         // lookup throws, the code falls back to "IN".
-                                        nexts.NationalityCountryCode = App.Country_List.FindAll(s => s.name.ToUpper() == node["nationality"].ToString().ToUpper()).ElementAt(0).code;
+                                        searchResult.NationalityCountryCode = App.Country_List.FindAll(s => s.name.ToUpper() == node["nationality"].ToString().ToUpper()).ElementAt(0).code;
                                     }
                                     catch
                                     {
-                                        nexts.NationalityCountryCode = "IN";
+                                        searchResult.NationalityCountryCode = "IN";
                                     }
-                                    nexts.PatientAddress = node["address"].ToString();
+                                    searchResult.PatientAddress = node["address"].ToString();
                                     // The checks run in order M, F, T and each uses Contains. The
                                     // first letter found wins, and T maps to "O". A value with
                                     // none of these letters leaves Gender unset.
                                     if ((node["gender"]).ToString().Contains("M"))
                                     {
-                                        nexts.Gender = "M";
+                                        searchResult.Gender = "M";
                                     }
                                     else if ((node["gender"]).ToString().Contains("F"))
                                     {
-                                        nexts.Gender = "F";
+                                        searchResult.Gender = "F";
                                     }
                                     else if((node["gender"]).ToString().Contains("T"))
                                     {
-                                        nexts.Gender = "O";
+                                        searchResult.Gender = "O";
                                     }
 
                                     // The vaccine and area fields are optional in the response.
@@ -303,52 +303,52 @@ namespace TorroTo
                                     // stop the others or the row.
                                     try
                                     {
-                                        nexts.Extra1 = (node["receivedvaccine"]).ToString();
+                                        searchResult.Extra1 = (node["receivedvaccine"]).ToString();
                                     }
                                     catch { }
                                     try
                                     {
-                                        nexts.Extra2 = (node["typeofvaccine"]).ToString();
+                                        searchResult.Extra2 = (node["typeofvaccine"]).ToString();
                                     }
                                     catch { }
                                     try
                                     {
-                                        nexts.Extra3 = (node["dateofdose1"]).ToString();
+                                        searchResult.Extra3 = (node["dateofdose1"]).ToString();
                                     }
                                     catch { }
                                     try
                                     {
-                                        nexts.Extra4 = (node["dateofdose2"]).ToString();
+                                        searchResult.Extra4 = (node["dateofdose2"]).ToString();
                                     }
                                     catch { }
                                     try
                                     {
-                                        nexts.Extra5 = (node["AreaType"]).ToString();
+                                        searchResult.Extra5 = (node["AreaType"]).ToString();
                                     }
                                     catch { }
 
 
-                                    nexts.PatientPinCode = node["pincode"].ToString();
+                                    searchResult.PatientPinCode = node["pincode"].ToString();
                                     
                                     // "Y" maps to "1" and "N" maps to "0". Any other value leaves
                                     // SetuApp unset.
                                     if ((node["aarogya_setu_app_downloaded"]).ToString().Contains("Y"))
                                     {
-                                        nexts.SetuApp = "1";
+                                        searchResult.SetuApp = "1";
                                     }
                                     else if ((node["aarogya_setu_app_downloaded"]).ToString().Contains("N"))
                                     {
-                                        nexts.SetuApp = "0";
+                                        searchResult.SetuApp = "0";
                                     }
 
-                                    nexts.PatientAadhaarNo = node["aadhar_number"].ToString().Trim();
-                                    nexts.PatientPassportNo = node["passport_number"].ToString();
+                                    searchResult.PatientAadhaarNo = node["aadhar_number"].ToString().Trim();
+                                    searchResult.PatientPassportNo = node["passport_number"].ToString();
                                     // Every stored row is marked as a repeat sample with status
                                     // "R", whichever server it came from.
-                                    nexts.CurrentStatus = "R";
-                                    nexts.RepeatedSample = "1";
+                                    searchResult.CurrentStatus = "R";
+                                    searchResult.RepeatedSample = "1";
                                     
-                                    repeatSearchResultDatabase.AddRepeatSearchResult(nexts);
+                                    repeatSearchResultDatabase.AddRepeatSearchResult(searchResult);
                                 }
                             }
                         }
@@ -417,7 +417,7 @@ namespace TorroTo
                     case 4:
                         // Only unexpected errors are logged. The log entry keeps the endpoint and
                         // the entered values.
-                        var ex = (Exception)exception;
+                        var ex = exception;
                         await App.SaveExceptionLogToLocal("https://status-api.example/api/patients/brarodex_repeat_patient.php param:  PatientID=" + PatientID + ", mobile_1=" + mobile_1 +", mobile_2="+ mobile_2 + ", mobile_3=" + mobile_3, ex.StackTrace, ex.Message);
                         exceptionLogsDatabase = new ExceptionLogsDatabase();
                         // Every log with SyncStatus 'S' is sent, not just the one saved here, so
@@ -453,79 +453,79 @@ namespace TorroTo
         {
             int fail = 0;
             Exception exception = null;
-            string Parm = "";
+            string requestJson = "";
             if (Connectivity.NetworkAccess == Xamarin.Essentials.NetworkAccess.Internet)
             {
                 try
                 {
 
-                    var PatientIDEncrypt = PatientID;
-                    var Mobile_NoEncrypt = mobile_1;
-                    var Mobile_NoEncrypt1 = mobile_2;
-                    var Mobile_NoEncrypt2 = mobile_3;
+                    var encPatientID = PatientID;
+                    var encMobile1 = mobile_1;
+                    var encMobile2 = mobile_2;
+                    var encMobile3 = mobile_3;
 
                     // A null or empty value always takes the placeholder, so App.Encrypt never
                     // receives an empty string here.
                     if (string.IsNullOrEmpty(PatientID))
                     {
-                        PatientIDEncrypt = "kSlKSntB0Oc7DH3CiSvoHA==";
+                        encPatientID = "kSlKSntB0Oc7DH3CiSvoHA==";
                     }
                     else
                     {
-                        PatientIDEncrypt = App.Encrypt(PatientID);
+                        encPatientID = App.Encrypt(PatientID);
                     }
 
                     if (string.IsNullOrEmpty(mobile_1))
                     {
-                        Mobile_NoEncrypt = "kSlKSntB0Oc7DH3CiSvoHA==";
+                        encMobile1 = "kSlKSntB0Oc7DH3CiSvoHA==";
                     }
                     else
                     {
-                        Mobile_NoEncrypt = App.Encrypt(mobile_1);
+                        encMobile1 = App.Encrypt(mobile_1);
                     }
 
                     if (string.IsNullOrEmpty(mobile_2))
                     {
-                        Mobile_NoEncrypt1 = "kSlKSntB0Oc7DH3CiSvoHA==";
+                        encMobile2 = "kSlKSntB0Oc7DH3CiSvoHA==";
                     }
                     else
                     {
-                        Mobile_NoEncrypt1 = App.Encrypt(mobile_2);
+                        encMobile2 = App.Encrypt(mobile_2);
                     }
 
                     if (string.IsNullOrEmpty(mobile_3))
                     {
-                        Mobile_NoEncrypt2 = "kSlKSntB0Oc7DH3CiSvoHA==";
+                        encMobile3 = "kSlKSntB0Oc7DH3CiSvoHA==";
                     }
                     else
                     {
-                        Mobile_NoEncrypt2 = App.Encrypt(mobile_3);
+                        encMobile3 = App.Encrypt(mobile_3);
                     }
                     // App.LoginValues.FirstOrDefault() is dereferenced directly. With no login row
                     // this throws, and the error is handled as case 4.
-                    Parm = JsonConvert.SerializeObject(new { PatUniqueID_N = PatientIDEncrypt, PatientName_N = "kSlKSntB0Oc7DH3CiSvoHA==" , FormID_N = "kSlKSntB0Oc7DH3CiSvoHA==" 
-            , Mobile_N = Mobile_NoEncrypt, Mobile_N1 = Mobile_NoEncrypt1, Mobile_N2 = Mobile_NoEncrypt2
+                    requestJson = JsonConvert.SerializeObject(new { PatUniqueID_N = encPatientID, PatientName_N = "kSlKSntB0Oc7DH3CiSvoHA==" , FormID_N = "kSlKSntB0Oc7DH3CiSvoHA==" 
+            , Mobile_N = encMobile1, Mobile_N1 = encMobile2, Mobile_N2 = encMobile3
             , AuthorizedUserMobile = App.Public_Encrypt(App.LoginValues.FirstOrDefault().LoginPhoneNo), deviceToken = App.Public_Encrypt(Preferences.Get("TokenID", "")), PublicEncryptionID = Preferences.Get("PublicEncryptionID", "") });
 
-                    using HttpClient _client = new HttpClient
+                    using HttpClient client = new HttpClient
                     {
                         Timeout = TimeSpan.FromSeconds(90),
                         DefaultRequestHeaders = { Accept = { new MediaTypeWithQualityHeaderValue("application/json") } }
                     , BaseAddress = new Uri(App.GetData + "/GetDataByNameStateDistrictjson")
                     };
 
-                    HttpContent _Content = new StringContent(Parm, Encoding.UTF8, "application/json");
-                    using HttpResponseMessage _response1 = await _client.PostAsync(_client.BaseAddress, _Content);
+                    HttpContent requestContent = new StringContent(requestJson, Encoding.UTF8, "application/json");
+                    using HttpResponseMessage response = await client.PostAsync(client.BaseAddress, requestContent);
 
                         // On an error status the alert is shown on the main page, and nothing is
                         // stored.
-                        if (!_response1.IsSuccessStatusCode)
+                        if (!response.IsSuccessStatusCode)
                         {
-                            await App.Current.MainPage.DisplayAlert("RT-PCR", $"[{_response1.StatusCode}] Something went wrong\nPlease try again!", "OK");
+                            await App.Current.MainPage.DisplayAlert("RT-PCR", $"[{response.StatusCode}] Something went wrong\nPlease try again!", "OK");
                         }
                         else
                         {
-                            var content = await _response1.Content.ReadAsStringAsync();
+                            var content = await response.Content.ReadAsStringAsync();
                             // A body containing "keyID" is handled as a key or session message in
                             // plain JSON. Any other body is treated as encrypted and passed
                             // through App.Decrypt before parsing.
@@ -556,86 +556,86 @@ namespace TorroTo
                                     // ends the loop in case 4 with the rows added so far kept.
                                     foreach (var Record in jRecords)
                                     {
-                                        var next = new RepeatSearchResult();
-                                        next.FormID = Record["FormID"].ToString();
-                                        next.DALRIVEXPatientID = Record["DALRIVEXPatientID_N"].ToString();
-                                        next.ICMRID = Record["ICMRID_N"].ToString();
-                                        next.PatientID = Record["PatUniqueID"].ToString();
-                                        next.PatientName = Record["PatientName"].ToString();
-                                        next.Mobile = Record["Mobile"].ToString();
-                                        next.MobileSelf = Record["MobileSelf"].ToString();
-                                        next.DistrictCode = Record["DistrictCode_N"].ToString();
-                                        next.StateCode = Record["StateCode"].ToString();
-                                        next.AgeMonths = Record["AgeMonths_N"].ToString();
-                                        next.AgeYear = Record["AgeYear_N"].ToString();
+                                        var searchResult = new RepeatSearchResult();
+                                        searchResult.FormID = Record["FormID"].ToString();
+                                        searchResult.DALRIVEXPatientID = Record["DALRIVEXPatientID_N"].ToString();
+                                        searchResult.ICMRID = Record["ICMRID_N"].ToString();
+                                        searchResult.PatientID = Record["PatUniqueID"].ToString();
+                                        searchResult.PatientName = Record["PatientName"].ToString();
+                                        searchResult.Mobile = Record["Mobile"].ToString();
+                                        searchResult.MobileSelf = Record["MobileSelf"].ToString();
+                                        searchResult.DistrictCode = Record["DistrictCode_N"].ToString();
+                                        searchResult.StateCode = Record["StateCode"].ToString();
+                                        searchResult.AgeMonths = Record["AgeMonths_N"].ToString();
+                                        searchResult.AgeYear = Record["AgeYear_N"].ToString();
                                         // AgeDays is optional in this response. It defaults to "0"
                                         // when absent.
                                         try
                                         {
-                                            next.AgeDays = Record["AgeDays_N"].ToString();
+                                            searchResult.AgeDays = Record["AgeDays_N"].ToString();
                                         }
                                         catch
                                         {
-                                            next.AgeDays = "0";
+                                            searchResult.AgeDays = "0";
                                         }
                                         
-                                        next.NationalityCountryCode = Record["NationalityCountryCode_N"].ToString();
-                                        next.PatientAddress = Record["PatientAddress_N"].ToString();
-                                        next.Gender = Record["Gender_N"].ToString();
-                                        next.PatientAadhaarNo = Record["PatientAadhaarNo_N"].ToString();
-                                        next.PatientPinCode = Record["PatientPinCode_N"].ToString();
-                                        next.SetuApp = Record["SetuApp_N"].ToString();
-                                        next.PatientPassportNo = Record["PatientPassportNo_N"].ToString();
-                                        next.CurrentStatus = "R";
-                                        next.RepeatedSample = "1";
+                                        searchResult.NationalityCountryCode = Record["NationalityCountryCode_N"].ToString();
+                                        searchResult.PatientAddress = Record["PatientAddress_N"].ToString();
+                                        searchResult.Gender = Record["Gender_N"].ToString();
+                                        searchResult.PatientAadhaarNo = Record["PatientAadhaarNo_N"].ToString();
+                                        searchResult.PatientPinCode = Record["PatientPinCode_N"].ToString();
+                                        searchResult.SetuApp = Record["SetuApp_N"].ToString();
+                                        searchResult.PatientPassportNo = Record["PatientPassportNo_N"].ToString();
+                                        searchResult.CurrentStatus = "R";
+                                        searchResult.RepeatedSample = "1";
                                         // If one vaccine key is missing, the combined try stops at
                                         // it. The separate tries below then fill each remaining
                                         // field on its own.
                                         try
                                         {
-                                            next.Extra1 = Record["receivedvaccine"].ToString();
-                                            next.Extra2 = Record["typeofvaccine"].ToString();
-                                            next.Extra3 = Record["dateofdose1"].ToString();
-                                            next.Extra4 = Record["dateofdose2"].ToString();
+                                            searchResult.Extra1 = Record["receivedvaccine"].ToString();
+                                            searchResult.Extra2 = Record["typeofvaccine"].ToString();
+                                            searchResult.Extra3 = Record["dateofdose1"].ToString();
+                                            searchResult.Extra4 = Record["dateofdose2"].ToString();
                                         }
                                         catch { }
                                         try
                                         {
-                                            next.Extra1 = Record["receivedvaccine"].ToString();
+                                            searchResult.Extra1 = Record["receivedvaccine"].ToString();
                                         }
                                         catch { }
                                         try
                                         {
-                                            next.Extra2 = Record["typeofvaccine"].ToString();
+                                            searchResult.Extra2 = Record["typeofvaccine"].ToString();
                                         }
                                         catch { }
                                         try
                                         {
-                                            next.Extra3 = Record["dateofdose1"].ToString();
+                                            searchResult.Extra3 = Record["dateofdose1"].ToString();
                                         }
                                         catch { }
                                         try
                                         {
-                                            next.Extra4 = Record["dateofdose2"].ToString();
+                                            searchResult.Extra4 = Record["dateofdose2"].ToString();
                                         }
                                         catch { }
                                         try
                                         {
-                                            next.Extra5 = Record["AreaType"].ToString();
+                                            searchResult.Extra5 = Record["AreaType"].ToString();
                                         }
                                         catch { }
                                         // Extra6 is set to "1" only when a non-empty VaccBenefID
                                         // is present. Otherwise it keeps its default.
                                         try
                                         {
-                                            next.Extra7 = Record["VaccBenefID"].ToString();
-                                            if(!string.IsNullOrEmpty(next.Extra7))
+                                            searchResult.Extra7 = Record["VaccBenefID"].ToString();
+                                            if(!string.IsNullOrEmpty(searchResult.Extra7))
                                             {
-                                                next.Extra6 = "1";
+                                                searchResult.Extra6 = "1";
                                             }
                                         }
                                         catch (Exception) { }
-                                        repeatSearchResultDatabase.AddRepeatSearchResult(next);
+                                        repeatSearchResultDatabase.AddRepeatSearchResult(searchResult);
                                     }
 
                                     // As with the registry search, the local table decides whether
@@ -704,7 +704,7 @@ namespace TorroTo
                     // Here the alert comes before the pending-log upload, so the user is not kept
                     // waiting on the sends. The uploads still finish before this method returns.
                     case 4:
-                        var ex = (Exception)exception;
+                        var ex = exception;
                         await App.SaveExceptionLogToLocal(App.GetData + "/GetDataByNameStateDistrictjson", ex.StackTrace, ex.Message);
                         exceptionLogsDatabase = new ExceptionLogsDatabase();
                         await DisplayAlert("Exception", "Something went wrong. Please try again!", "OK");
