@@ -104,7 +104,7 @@ namespace TorroTo
                 // The CASE returns the first non-empty label in this order: TS, NS, BAL, ETA, NPS.
                 // It is aliased as TSLabel so the result lands in that property whichever column
                 // supplied it.
-                var PatMasesterNew = patientMasterNewDatabase.GetPatientMasterNew("select  CASE  when length(TSLabel) <> 0 then TSLabel " +
+                var sampleLabelRows = patientMasterNewDatabase.GetPatientMasterNew("select  CASE  when length(TSLabel) <> 0 then TSLabel " +
            "when length(NSLabel) <>0 then NSLabel " +
            "when length(BALLabel) <>0 then BALLabel " +
            "when length(ETALabel) <>0 then ETALabel " +
@@ -114,7 +114,7 @@ namespace TorroTo
                 {
                     // If no row comes back, ElementAt throws, the catch swallows it, and the
                     // sample ID is left as it was.
-                    Entry_SampleID.Text = PatMasesterNew.ElementAt(0).TSLabel;
+                    Entry_SampleID.Text = sampleLabelRows.ElementAt(0).TSLabel;
                     if (!string.IsNullOrEmpty(Entry_SampleID.Text))
                     {
                         // A label already recorded on the form fixes the sample ID, so the entry
@@ -191,9 +191,9 @@ namespace TorroTo
 
         private async void RefreshLabsBtn_Clicked(object sender, EventArgs e)
         {
-            var RefreshAll = await DisplayAlert("RT-PCR", "Are you sure you want to update lab list?\n" +
+            var updateStateLabs = await DisplayAlert("RT-PCR", "Are you sure you want to update lab list?\n" +
                 "This may takes a few minutes", "Yes, Update Labs", "No, Cancel");
-            if (RefreshAll)
+            if (updateStateLabs)
             {
                 Labs_Loading_activity.IsVisible = true;
                 // First only the user's own state is downloaded. The whole country is downloaded
@@ -202,9 +202,9 @@ namespace TorroTo
                 App.Lab_List = labListDatabase.FillLabList(App.LoginValues.ElementAt(0).StateCode, LabType).ToList();
                 DetailedList.ItemsSource = App.Lab_List;
                 Labs_Loading_activity.IsVisible = false;
-                var refreshReply = await DisplayAlert("RT-PCR", "All Labs for your State has been updated successfully\n" +
+                var updateAllLabs = await DisplayAlert("RT-PCR", "All Labs for your State has been updated successfully\n" +
                     "Click 'Update All' to update list of Labs for the entire country", "Update All", "Don't Update Others");
-                if (refreshReply)
+                if (updateAllLabs)
                 {
                     Labs_Loading_activity.IsVisible = true;
                     await App.GetLabList("00");

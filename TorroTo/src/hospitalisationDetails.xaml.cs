@@ -116,8 +116,8 @@ namespace TorroTo
                     // Only the first update entry whose MasterName contains "TestTypes" is
                     // checked. If there is no such entry, ElementAt throws and the empty catch
                     // skips the refresh.
-                    var y = App.requiredUpdatesList.FindAll(x => x.MasterName.Contains("TestTypes")).ElementAt(0).UpdateY_N;
-                    if (y == "Y")
+                    var updateFlag = App.requiredUpdatesList.FindAll(x => x.MasterName.Contains("TestTypes")).ElementAt(0).UpdateY_N;
+                    if (updateFlag == "Y")
                     {
                         Loading_activity.IsVisible = true;
                         await App.GetTestTypes();
@@ -134,8 +134,8 @@ namespace TorroTo
                 }
                 try
                 {
-                    var y = App.requiredUpdatesList.FindAll(x => x.MasterName.Contains("RATKit")).ElementAt(0).UpdateY_N;
-                    if (y == "Y")
+                    var updateFlag = App.requiredUpdatesList.FindAll(x => x.MasterName.Contains("RATKit")).ElementAt(0).UpdateY_N;
+                    if (updateFlag == "Y")
                     {
                         Loading_activity.IsVisible = true;
                         await App.GetRATKitType();
@@ -150,8 +150,8 @@ namespace TorroTo
                 }
                 try
                 {
-                    var y = App.requiredUpdatesList.FindAll(x => x.MasterName.Contains("RATResult")).ElementAt(0).UpdateY_N;
-                    if (y == "Y")
+                    var updateFlag = App.requiredUpdatesList.FindAll(x => x.MasterName.Contains("RATResult")).ElementAt(0).UpdateY_N;
+                    if (updateFlag == "Y")
                     {
                         Loading_activity.IsVisible = true;
                         await App.GetRATResultType();
@@ -268,7 +268,7 @@ namespace TorroTo
                                             // length, which is never non-zero, so that label is
                                             // skipped. The quotes in FormID are doubled to escape
                                             // them in the SQL text.
-                                            var x = patientMasterNewDatabase.GetPatientMasterNew(@"select 
+                                            var sampleLabelRows = patientMasterNewDatabase.GetPatientMasterNew(@"select 
  CASE 
   when length(TSLabel) <> 0
    then TSLabel 
@@ -283,7 +283,7 @@ namespace TorroTo
   END TSLabel from PatientMasterNew where FormID = '" + App.FormID?.Replace("'", "''") + "'");
                                             try
                                             {
-                                                Entry_SampleID.Text = x.ElementAt(0).TSLabel;
+                                                Entry_SampleID.Text = sampleLabelRows.ElementAt(0).TSLabel;
                                                 if (!string.IsNullOrEmpty(Entry_SampleID.Text))
                                                 {
                                                     Entry_SampleID.IsEnabled = false;
@@ -363,7 +363,7 @@ namespace TorroTo
         /// </summary>
         private async void SaveBtn_Clicked(object sender, EventArgs e)
         {
-            var x = new PatientMasterNew();
+            var patientMasterNew = new PatientMasterNew();
 
             // The Yes/No choice is required only while the hospitalisation section is visible.
             if (Stack_HospitalisationYes.IsVisible && !Rdo_Hospatilized_Yes.IsChecked && !Rdo_Hospatilized_No.IsChecked)
@@ -374,14 +374,14 @@ namespace TorroTo
 
             if (Rdo_Hospatilized_Yes.IsChecked)
             {
-                x.Is_Hospitalized = "0";
+                patientMasterNew.Is_Hospitalized = "0";
                 if (string.IsNullOrEmpty(Entry_Date_of_Hospitalisation.Text))
                 {
                     await DisplayAlert("RT-PCR", "Please Select Date of Hospitalisation!", "OK");
                     Entry_Date_of_Hospitalisation.Focus();
                     return;
                 }
-                x.Hosp_Date = Entry_Date_of_Hospitalisation.Text;
+                patientMasterNew.Hosp_Date = Entry_Date_of_Hospitalisation.Text;
 
                 if (!string.IsNullOrEmpty(B5_HospitalAddress.Text))
                 {
@@ -391,39 +391,39 @@ namespace TorroTo
                         return;
                     }
                 }
-                x.Hosp_Name = B5_HospitalAddress.Text;
+                patientMasterNew.Hosp_Name = B5_HospitalAddress.Text;
                 // District and state are optional. If no index is selected, they stay null in the
                 // update.
                 if (B5_Picker_Hospital_District.SelectedIndex != -1)
                 {
-                    x.Hosp_DistrictCode = DistrictOfHospital.ElementAt(B5_Picker_Hospital_District.SelectedIndex).DistrictCode;
+                    patientMasterNew.Hosp_DistrictCode = DistrictOfHospital.ElementAt(B5_Picker_Hospital_District.SelectedIndex).DistrictCode;
                 }
                 if (B5_Picker_Hospital_State.SelectedIndex != -1)
                 {
                     try
                     {
-                        x.Hosp_StateCode = App.State_List.ElementAt(B5_Picker_Hospital_State.SelectedIndex).StateCode;
+                        patientMasterNew.Hosp_StateCode = App.State_List.ElementAt(B5_Picker_Hospital_State.SelectedIndex).StateCode;
                     }
                     catch
                     {
                         // If the state index is out of range, the login state is used instead.
-                        x.Hosp_StateCode = App.LoginValues.ElementAt(0).StateCode;
+                        patientMasterNew.Hosp_StateCode = App.LoginValues.ElementAt(0).StateCode;
                     }
                 }
             }
             else
             {
-                x.Is_Hospitalized = "1";
+                patientMasterNew.Is_Hospitalized = "1";
             }
 
             // The selected test type is taken from the local table, not from the list control. Row
             // taps are expected to set Call1 to 'true' on the chosen row. If more than one row is
             // marked, the first one returned is used.
-            var g = rT_PCR_TestTypeDatabase.GetRT_PCR_TestType(@$"select * from
+            var selectedTestTypes = rT_PCR_TestTypeDatabase.GetRT_PCR_TestType(@$"select * from
                                 RT_PCR_TestType where Call1 = 'true'").ToList();
-            if (g.Any())
+            if (selectedTestTypes.Any())
             {
-                x.TestTypeCode = g.ElementAt(0).TestTypeId.ToString();
+                patientMasterNew.TestTypeCode = selectedTestTypes.ElementAt(0).TestTypeId.ToString();
             }
             else
             {
@@ -434,7 +434,7 @@ namespace TorroTo
             // Rapid antigen details are needed when that section is shown or the type is "1". In
             // any other case they are cleared to null, so old values do not stay on the form
             // record.
-            if (Stack_RAT.IsVisible || x.TestTypeCode == "1")
+            if (Stack_RAT.IsVisible || patientMasterNew.TestTypeCode == "1")
             {
                 if (string.IsNullOrEmpty(Kitname.Text))
                 {
@@ -446,7 +446,7 @@ namespace TorroTo
                 {
                     // The kit is found by its description text. If no kit matches, ElementAt
                     // throws, which is treated as no selection.
-                    x.RAT_KitCode = App.rATKitTypes.FindAll(x => x.KitDesc == Kitname.Text).ElementAt(0).KitId;
+                    patientMasterNew.RAT_KitCode = App.rATKitTypes.FindAll(x => x.KitDesc == Kitname.Text).ElementAt(0).KitId;
                 }
                 catch
                 {
@@ -462,30 +462,30 @@ namespace TorroTo
                     return;
                 }
 
-                x.RAT_SampleID = Entry_SampleID.Text;
+                patientMasterNew.RAT_SampleID = Entry_SampleID.Text;
                 try
                 {
                     // The result is optional. Index -1 makes ElementAt throw, which saves null,
                     // and the popup then shows Pending.
-                    x.RAT_Result = App.rATResultTypes.ElementAt(Picker_Result.SelectedIndex).RATResultCode.ToString();
+                    patientMasterNew.RAT_Result = App.rATResultTypes.ElementAt(Picker_Result.SelectedIndex).RATResultCode.ToString();
                 }
                 catch
                 {
-                    x.RAT_Result = null;
+                    patientMasterNew.RAT_Result = null;
                 }
 
                 // Built as yyyy-MM-dd HH:mm:ss with two-digit parts. For example, 7:05:09 on 3 Feb
                 // 2021 gives "2021-02-03 07:05:09", which the restore step parses.
-                x.RAT_Date_Time = DatePicker_TestDate.Date.ToString("yyyy-MM-dd") + " " + TimePicker_TestTime.Time.Hours.ToString("00") + ":" + TimePicker_TestTime.Time.Minutes.ToString("00") + ":" + TimePicker_TestTime.Time.Seconds.ToString("00");
+                patientMasterNew.RAT_Date_Time = DatePicker_TestDate.Date.ToString("yyyy-MM-dd") + " " + TimePicker_TestTime.Time.Hours.ToString("00") + ":" + TimePicker_TestTime.Time.Minutes.ToString("00") + ":" + TimePicker_TestTime.Time.Seconds.ToString("00");
 
             }
             else
             {
-                x.RAT_Date_Time = null;
-                x.RAT_KitCode = null;
-                x.RAT_PatientID = null;
-                x.RAT_SampleID = null;
-                x.RAT_Result = null;
+                patientMasterNew.RAT_Date_Time = null;
+                patientMasterNew.RAT_KitCode = null;
+                patientMasterNew.RAT_PatientID = null;
+                patientMasterNew.RAT_SampleID = null;
+                patientMasterNew.RAT_Result = null;
             }
 
             if (string.IsNullOrEmpty(Labname.Text))
@@ -499,8 +499,8 @@ namespace TorroTo
             {
                 // The lab code is found by its display name, so two labs with the same name
                 // resolve to the first match.
-                x.LabCode = App.Lab_List.FindAll(p => p.LabName == Labname.Text).ElementAt(0).LabCode;
-                if (string.IsNullOrEmpty(x.LabCode))
+                patientMasterNew.LabCode = App.Lab_List.FindAll(p => p.LabName == Labname.Text).ElementAt(0).LabCode;
+                if (string.IsNullOrEmpty(patientMasterNew.LabCode))
                 {
                     await DisplayAlert("RT-PCR", "Please select a Lab!", "OK");
                     Labname.Focus();
@@ -515,35 +515,35 @@ namespace TorroTo
             }
 
             patientMasterNewDatabase.UpdateHospitalisationDetails
-               (x.Is_Hospitalized, x.Hosp_Date, x.Hosp_StateCode, x.Hosp_DistrictCode, x.Hosp_Name,
-                  x.TestTypeCode, x.RAT_KitCode, x.RAT_SampleID, x.RAT_PatientID, x.RAT_Result, x.RAT_Date_Time, x.LabCode, App.FormID);
+               (patientMasterNew.Is_Hospitalized, patientMasterNew.Hosp_Date, patientMasterNew.Hosp_StateCode, patientMasterNew.Hosp_DistrictCode, patientMasterNew.Hosp_Name,
+                  patientMasterNew.TestTypeCode, patientMasterNew.RAT_KitCode, patientMasterNew.RAT_SampleID, patientMasterNew.RAT_PatientID, patientMasterNew.RAT_Result, patientMasterNew.RAT_Date_Time, patientMasterNew.LabCode, App.FormID);
 
             // The popup for test type "1" shows the result. Its colour is orange when pending,
             // orange-red when the text contains "Positive", and green for any other result.
-            if (x.TestTypeCode == "1")
+            if (patientMasterNew.TestTypeCode == "1")
             {
                 Popup_Lbl_RAT_Name.Text = App.Patient_Master_List.ElementAt(0).PatientName.Trim().ToUpper();
                 Popup_Lbl_RAT_Mobile.Text = App.Patient_Master_List.ElementAt(0).Mobile;
                 // The popup's sample ID field shows the form ID, not the rapid antigen sample ID.
                 Popup_Lbl_RAT_SampleID.Text = App.FormID;
-                var s = "Pending";
+                var resultText = "Pending";
                 if (Picker_Result.SelectedIndex != -1)
                 {
                     try
                     {
-                        s = App.rATResultTypes.ElementAt(Picker_Result.SelectedIndex).RATResultDesc;
+                        resultText = App.rATResultTypes.ElementAt(Picker_Result.SelectedIndex).RATResultDesc;
                     }
                     catch
                     {
-                        s = "Pending";
+                        resultText = "Pending";
                     }
                 }
-                popup_Lbl_RAT_Result.Text = "Rapid Antigen Body Test Result : " + s;
+                popup_Lbl_RAT_Result.Text = "Rapid Antigen Body Test Result : " + resultText;
                 if (Picker_Result.SelectedIndex == -1)
                 {
                     popup_Lbl_RAT_Result.BackgroundColor = Color.Orange;
                 }
-                else if (s.Contains("Positive"))
+                else if (resultText.Contains("Positive"))
                 {
                     popup_Lbl_RAT_Result.BackgroundColor = Color.OrangeRed;
                 }
@@ -552,7 +552,7 @@ namespace TorroTo
                     popup_Lbl_RAT_Result.BackgroundColor = Color.Green;
                 }
                 popup_Lbl_RAT_KitType.Text = Kitname.Text;
-                popup_Lbl_RAT_labname.Text = x.LabCode + " - " + Labname.Text;
+                popup_Lbl_RAT_labname.Text = patientMasterNew.LabCode + " - " + Labname.Text;
                 popupRATDetails.IsVisible = true;
             }
             else
@@ -560,7 +560,7 @@ namespace TorroTo
                 Popup_Lbl_Name.Text = App.Patient_Master_List.ElementAt(0).PatientName.Trim().ToUpper();
                 Popup_Lbl_Mobile.Text = App.Patient_Master_List.ElementAt(0).Mobile;
                 Popup_Lbl_SampleID.Text = App.FormID;
-                popup_Lbl_labname.Text = x.LabCode + " - " + Labname.Text;
+                popup_Lbl_labname.Text = patientMasterNew.LabCode + " - " + Labname.Text;
                 popupDetails.IsVisible = true;
             }
 

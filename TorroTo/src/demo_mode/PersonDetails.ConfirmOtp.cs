@@ -41,11 +41,11 @@ namespace TorroTo.demo_mode
                         // Fallback when the fix fails: rows are sorted by FormID descending, so
                         // element 0 is the most recently saved record, and its coordinates are
                         // reused.
-                        List<PatientMasterNew> entryItemString = patientMasterNewDatabase.GetPatientMasterNew("Select * from PatientMasterNew order by FormID DESC").ToList();
-                        if (entryItemString.Any())
+                        List<PatientMasterNew> patientMasterNews = patientMasterNewDatabase.GetPatientMasterNew("Select * from PatientMasterNew order by FormID DESC").ToList();
+                        if (patientMasterNews.Any())
                         {
-                            App.Latitude = entryItemString.ElementAt(0).Latitude;
-                            App.Longitude = entryItemString.ElementAt(0).Longitude;
+                            App.Latitude = patientMasterNews.ElementAt(0).Latitude;
+                            App.Longitude = patientMasterNews.ElementAt(0).Longitude;
                         }
                         else
                         {
@@ -115,7 +115,7 @@ namespace TorroTo.demo_mode
                     await DisplayAlert("Exception", "Something went wrong. Please try again!", "OK");
                    
                     Loading_activity.IsVisible = false;
-                    List<ExceptionLogs> entryItemStringlog = exceptionLogsDatabase.GetLogs("Select ID from ExceptionLogs where SyncStatus = 'S'").ToList();
+                    exceptionLogsDatabase.GetLogs("Select ID from ExceptionLogs where SyncStatus = 'S'").ToList();
                     return;
                 }
 

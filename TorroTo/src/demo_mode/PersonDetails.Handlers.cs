@@ -44,8 +44,8 @@ namespace TorroTo.demo_mode
                             // With no earlier record to borrow from, the user gets one retry. If
                             // that retry also fails, or the user cancels, the whole step aborts
                             // and nothing below runs.
-                            var options = await DisplayAlert("RT-PCR", "Unable to continue since location not detected", "Retry", "Cancel");
-                            if (options)
+                            var retry = await DisplayAlert("RT-PCR", "Unable to continue since location not detected", "Retry", "Cancel");
+                            if (retry)
                             {
                                 Loading_activity.IsVisible = true;
                                 Lbl_PleaseWait.Text = "Getting Location.Please Wait ...";
@@ -140,7 +140,7 @@ namespace TorroTo.demo_mode
                         exceptionLogsDatabase = new ExceptionLogsDatabase();
                         await this.DisplayAlert("Exception", "Something went wrong. Please try again!", "OK");
                         Loading_activity.IsVisible = false;
-                        var getLogData = exceptionLogsDatabase.GetLogs("Select ID from ExceptionLogs where SyncStatus = 'S'").ToList();
+                        exceptionLogsDatabase.GetLogs("Select ID from ExceptionLogs where SyncStatus = 'S'").ToList();
                         return;
                     }
                     Loading_activity.IsVisible = false;

@@ -234,10 +234,10 @@ namespace TorroTo.demo_mode
                     }
                     try
                     {
-                        int num = App.State_List.FindIndex((StateMaster st) => st.StateCode == App.Patient_Master_List.ElementAt(0).StateCode);
-                        if (num != -1)
+                        int stateIndex = App.State_List.FindIndex((StateMaster st) => st.StateCode == App.Patient_Master_List.ElementAt(0).StateCode);
+                        if (stateIndex != -1)
                         {
-                            Picker_State.SelectedIndex = num;
+                            Picker_State.SelectedIndex = stateIndex;
                             State_Code = App.Patient_Master_List.ElementAt(0).StateCode;
                         }
                         else
