@@ -67,25 +67,25 @@ namespace TorroTo
 
                         try
                         {
-                            string final_split;
+                            string savedSymptomCodes;
                             try
                             {
                                 // A trailing comma would otherwise split into an empty last code.
                                 if (App.Patient_Master_List.ElementAt(0).ClinicalSymptoms.EndsWith(","))
                                 {
-                                    final_split = App.Patient_Master_List.ElementAt(0).ClinicalSymptoms.Remove(App.Patient_Master_List.ElementAt(0).ClinicalSymptoms.Length - 1, 1);
+                                    savedSymptomCodes = App.Patient_Master_List.ElementAt(0).ClinicalSymptoms.Remove(App.Patient_Master_List.ElementAt(0).ClinicalSymptoms.Length - 1, 1);
                                 }
                                 else
                                 {
-                                    final_split = App.Patient_Master_List.ElementAt(0).ClinicalSymptoms;
+                                    savedSymptomCodes = App.Patient_Master_List.ElementAt(0).ClinicalSymptoms;
                                 }
                             }
                             catch
                             {
-                                final_split = "";
+                                savedSymptomCodes = "";
                             }
 
-                            string[] symptom_codes = final_split.Split(',');
+                            string[] symptom_codes = savedSymptomCodes.Split(',');
                             // One "?" per code keeps the IN list parameterised; for example
                             // "C1,C2" becomes "in (?,?)" with both codes bound.
                             clinicalSymptomDatabase.CustomClinicalSymptom("update ClinicalSymptom set Extra1 = 'true' where SymptomCode in (" + string.Join(",", symptom_codes.Select(code => "?")) + ")", symptom_codes);
@@ -132,7 +132,6 @@ namespace TorroTo
         ClinicalSymptomDatabase clinicalSymptomDatabase;
         PatientMasterNewDatabase patientMasterNewDatabase;
 
-        string A3catagory;
         private async void DetailedList_ItemTapped(object sender, ItemTappedEventArgs e)
         {
             var item = e.Item as ClinicalSymptom;
@@ -146,29 +145,29 @@ namespace TorroTo
 
         private async void Next_Btn_Clicked(object sender, EventArgs e)
         {
-            string SymptomCode_string = "";
+            string symptomCodes = "";
 
             PatientMasterNew PatientData = new PatientMasterNew();
 
             // Only rows whose Extra1 is exactly 'true' count as selected.
-            var check_source = clinicalSymptomDatabase.GetClinicalSymptom("select SymptomCode,SymptomDesc,SeqNo,Extra1,Extra2,Extra3,Extra4 from ClinicalSymptom where Extra1 in ('true')").ToList();
+            var tickedSymptoms = clinicalSymptomDatabase.GetClinicalSymptom("select SymptomCode,SymptomDesc,SeqNo,Extra1,Extra2,Extra3,Extra4 from ClinicalSymptom where Extra1 in ('true')").ToList();
 
             // Ticked codes are joined in the order the query returns them, for example "C1,C3".
-            if (check_source.Any())
+            if (tickedSymptoms.Any())
             {
-                for (int i = 0; i < check_source.Count(); i++)
+                for (int i = 0; i < tickedSymptoms.Count(); i++)
                 {
-                    if (string.IsNullOrEmpty(SymptomCode_string))
+                    if (string.IsNullOrEmpty(symptomCodes))
                     {
-                        SymptomCode_string = check_source.ElementAt(i).SymptomCode;
+                        symptomCodes = tickedSymptoms.ElementAt(i).SymptomCode;
                     }
                     else
                     {
-                        SymptomCode_string = SymptomCode_string + "," + check_source.ElementAt(i).SymptomCode;
+                        symptomCodes = symptomCodes + "," + tickedSymptoms.ElementAt(i).SymptomCode;
                     }
                 }
 
-                PatientData.ClinicalSymptoms = SymptomCode_string;
+                PatientData.ClinicalSymptoms = symptomCodes;
             }
             else if (string.IsNullOrEmpty(Entry_Other.Text))
             {

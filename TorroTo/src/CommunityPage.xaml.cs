@@ -101,23 +101,23 @@ namespace TorroTo
                     {
                         Lbl_FormID.Text = App.Patient_Master_List.ElementAt(0).PatientName?.ToUpper() + " - " + App.Patient_Master_List.ElementAt(0).FormID;
 
-                        var samplecollectedfrom = App.Patient_Master_List.ElementAt(0);
+                        var savedPatient = App.Patient_Master_List.ElementAt(0);
                         try
                         {
                             // FindIndex returns -1 when the saved code is not in the list, which
                             // leaves the picker with no selection.
-                            if (!string.IsNullOrEmpty(samplecollectedfrom.SampleCollectedFromCode))
+                            if (!string.IsNullOrEmpty(savedPatient.SampleCollectedFromCode))
                             {
-                                Picker_SampleCollectedFrom.SelectedIndex = ListSammpleCollectedFrom.FindIndex(x => x.CollectionPointCode == samplecollectedfrom.SampleCollectedFromCode);
+                                Picker_SampleCollectedFrom.SelectedIndex = ListSammpleCollectedFrom.FindIndex(x => x.CollectionPointCode == savedPatient.SampleCollectedFromCode);
                             }
 
-                            var patcat = App.Patient_Master_List.ElementAt(0).PatientCategory;
-                            if (!string.IsNullOrEmpty(patcat))
+                            var savedCategoryCode = App.Patient_Master_List.ElementAt(0).PatientCategory;
+                            if (!string.IsNullOrEmpty(savedCategoryCode))
                             {
                                 // Single quotes are doubled so the code can sit inside the SQL
                                 // string literal. For example, a'b becomes a''b.
                                 this.categoryMasterDatabase.customCategoryMaster("update CategoryMaster set Extra4 = 'true' " +
-                                    "where PatCatCode = '" + patcat.Replace("'", "''") + "'");
+                                    "where PatCatCode = '" + savedCategoryCode.Replace("'", "''") + "'");
                             }
                             listitems = this.categoryMasterDatabase.GetCategoryMaster("select *," +
                                 "(case ifnull(Extra4,'false') when 'false' then 'false' else 'true' end)Extra4 " +
@@ -174,12 +174,12 @@ namespace TorroTo
             }
             // The selection is read from the database flag rather than the ListView, because a tap
             // writes straight to Extra4. If more than one row is flagged, the first one is used.
-            var selectedcatpat = categoryMasterDatabase.GetCategoryMaster("Select * from CategoryMaster where Extra4 = 'true' and Extra1 = '0'").ToList();
-            if (selectedcatpat.Any())
+            var selectedCategories = categoryMasterDatabase.GetCategoryMaster("Select * from CategoryMaster where Extra4 = 'true' and Extra1 = '0'").ToList();
+            if (selectedCategories.Any())
             {
                 try
                 {
-                    p.PatientCategory = selectedcatpat.ElementAt(0).PatCatCode;
+                    p.PatientCategory = selectedCategories.ElementAt(0).PatCatCode;
                 }
                 catch
                 {
@@ -207,12 +207,12 @@ namespace TorroTo
 
         private void CatDetailsList_ItemTapped(object sender, ItemTappedEventArgs e)
         {
-            var data = e.Item as CategoryMaster;
+            var tappedCategory = e.Item as CategoryMaster;
             // A single UPDATE sets the tapped category to 'true' and every other row to 'false',
             // so only one category stays selected. If PatCatCode is null, the literal becomes an
             // empty string.
             this.categoryMasterDatabase.customCategoryMaster("update CategoryMaster set Extra4 = case " +
-                "when PatCatCode = '" + data.PatCatCode?.Replace("'", "''") + "' then 'true' else 'false' END");
+                "when PatCatCode = '" + tappedCategory.PatCatCode?.Replace("'", "''") + "' then 'true' else 'false' END");
             CatDetailsList.ItemsSource = this.categoryMasterDatabase.GetCategoryMaster("select *," +
                                 "(case ifnull(Extra4,'false') when 'false' then 'false' else 'true' end)Extra4 " +
                                 "from CategoryMaster where Extra1 = '0'").ToList();

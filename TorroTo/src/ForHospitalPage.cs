@@ -57,15 +57,15 @@ namespace TorroTo
 
             try
             {
-                List<RequiredUpdate> requiredUpdate = App.requiredUpdatesList.FindAll(x => x.MasterName.Contains("RTPCRPatientCategory"));
+                List<RequiredUpdate> categoryUpdateEntries = App.requiredUpdatesList.FindAll(x => x.MasterName.Contains("RTPCRPatientCategory"));
 
                 // Uses only the first matching update entry; if none match, ElementAt throws and
                 // the empty catch skips the refresh.
-                List<RequiredUpdate> unitypeData = requiredUpdate.ElementAt(0).UpdateY_N == "Y" ? requiredUpdate : new List<RequiredUpdate>();
+                List<RequiredUpdate> dueCategoryUpdates = categoryUpdateEntries.ElementAt(0).UpdateY_N == "Y" ? categoryUpdateEntries : new List<RequiredUpdate>();
 
                 //----------------------------------Get CategoryMaster----------------------------------------
 
-                if (unitypeData.Any())
+                if (dueCategoryUpdates.Any())
                 {
                     // Refreshes and rebinds categories when the update list flags this master with
                     // "Y"; this can run on top of the fetch above.
@@ -128,11 +128,11 @@ namespace TorroTo
         /// </summary>
         private void CatDetailsList_ItemTapped(object sender, ItemTappedEventArgs e)
         {
-            CategoryMaster ss = e.Item as CategoryMaster;
+            CategoryMaster tappedCategory = e.Item as CategoryMaster;
 
             // A null code is turned into an empty string, so the CASE matches no real code and
             // every row is set to 'false'.
-            categoryMasterDatabase.customCategoryMaster("update CategoryMaster set Extra4 = case when PatCatCode = '" + (ss.PatCatCode ?? string.Empty).Replace("'", "''") + "' then 'true' else 'false' END");
+            categoryMasterDatabase.customCategoryMaster("update CategoryMaster set Extra4 = case when PatCatCode = '" + (tappedCategory.PatCatCode ?? string.Empty).Replace("'", "''") + "' then 'true' else 'false' END");
 
             CatDetailsList.ItemsSource = categoryMasterDatabase.GetCategoryMaster("select *,(case ifnull(Extra4,'false') when 'false' then 'false' else 'true' end)Extra4 from CategoryMaster where Extra1 = '1'").ToList();
         }

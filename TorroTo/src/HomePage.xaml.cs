@@ -214,8 +214,8 @@ namespace TorroTo
             try
             {
                 //RTPCROccupationMaster
-                var OccupationMaster = App.requiredUpdatesList.FindAll(x => x.MasterName.Contains("RTPCROccupationMaster")).ElementAt(0);
-                if (OccupationMaster.UpdateY_N == "Y")
+                var getOccupationMaster = App.requiredUpdatesList.FindAll(x => x.MasterName.Contains("RTPCROccupationMaster")).ElementAt(0);
+                if (getOccupationMaster.UpdateY_N == "Y")
                 {
                     Device.BeginInvokeOnMainThread(async () =>
                     {
@@ -473,8 +473,6 @@ namespace TorroTo
         /// </summary>
         public async Task PostRequest(string FrmDate)
         {
-            Exception exception = new Exception();
-
             // Clears earlier results before the request, so an offline or failed search leaves the
             // table empty.
             viewFormDateWiseDatabase.DeleteViewFormDateWise();
@@ -508,15 +506,15 @@ namespace TorroTo
                     }
                     else
                     {
-                        var result2 = await responce.Content.ReadAsStringAsync();
+                        var responseBody = await responce.Content.ReadAsStringAsync();
                         // An error object is returned unencrypted with a keyID field. Any other
                         // body is an encrypted array.
-                        if (result2.Contains("keyID"))
+                        if (responseBody.Contains("keyID"))
                         {
                             // The body is a JSON string that holds JSON, so it is decoded once to
                             // a string and then parsed as an object.
-                            result2 = JsonConvert.DeserializeObject(result2).ToString();
-                            JObject KeyError = JObject.Parse(result2);
+                            responseBody = JsonConvert.DeserializeObject(responseBody).ToString();
+                            JObject KeyError = JObject.Parse(responseBody);
                             await Xamarin.Forms.Application.Current.MainPage.DisplayAlert("RT-PCR", KeyError["KeyMessage"].ToString() ?? "", "OK");
 
                             // Key ids "000" and "202" replace the whole navigation stack with the
@@ -532,7 +530,7 @@ namespace TorroTo
                             // The result and message are read from the first array element. An
                             // empty array makes jarray[0] throw, and the general catch below
                             // handles it.
-                            JArray jarray = JArray.Parse(App.Decrypt(result2));
+                            JArray jarray = JArray.Parse(App.Decrypt(responseBody));
 
                             // Every element is stored only when the first element reports "200".
                             if (jarray[0]["statusCode"].ToString() == "200")
@@ -567,19 +565,16 @@ namespace TorroTo
                 {
                     // Each catch hides the overlay itself, because the caller's hide runs only
                     // after this method returns.
-                    exception = ex;
                     await DisplayAlert("Request Timeout", "Could not connect to server. Please try again later", "OK");
                     Loading_activity.IsVisible = false;
                 }
                 catch (TimeoutException ex)
                 {
-                    exception = ex;
                     await DisplayAlert("Request Timeout", "Could not connect to server. Please try again later", "OK");
                     Loading_activity.IsVisible = false;
                 }
                 catch (System.Net.Sockets.SocketException ex)
                 {
-                    exception = ex;
                     await DisplayAlert("Socket Closed", "Could not connect to server. Please try again later", "OK");
                     Loading_activity.IsVisible = false;
                 }
@@ -587,7 +582,6 @@ namespace TorroTo
                 {
                     // Unexpected errors are saved locally first, so they survive if the upload
                     // that follows fails.
-                    exception = ex;
                     //Save Exception LOG
                     await App.SaveExceptionLogToLocal(App.GetData + "/GetDataBySenderMobileDate with param " + FrmDate, ex.StackTrace, ex.Message);
                     exceptionLogsDatabase = new ExceptionLogsDatabase();

@@ -53,8 +53,8 @@ namespace TorroTo
                 else if (action == "Delete Entry")
                 {
 
-                    var Del = await this.DisplayAlert("RT-PCR", "Are you sure you want to delete this form?", "Yes", "No");
-                    if (Del == true)
+                    var deleteConfirm = await this.DisplayAlert("RT-PCR", "Are you sure you want to delete this form?", "Yes", "No");
+                    if (deleteConfirm == true)
                     {
                         App.FormID = CurrentRecord.FormID;
                         // A delete marks the row rather than removing it: IsSync becomes 'S' and
@@ -93,14 +93,14 @@ namespace TorroTo
                     bool Submit = await this.DisplayAlert("RT-PCR", "Sure want to submit this form? \n\nOnce Submitted you cannot change/delete the BRARODEX", "Submit", "Cancel");
                     if (Submit == true)
                     {
-                        List<PatientMasterNew> plist = patientMasterNewDatabase.GetDataByFormID(CurrentRecord.FormID).ToList();
+                        List<PatientMasterNew> formRows = patientMasterNewDatabase.GetDataByFormID(CurrentRecord.FormID).ToList();
                         // A non-empty string returned here holds the invalid fields to show. Only
                         // an empty or null string lets the form be submitted.
-                        string validateValue = await App.ValidateDetails(plist);
-                        if (!string.IsNullOrEmpty(validateValue))
+                        string invalidFields = await App.ValidateDetails(formRows);
+                        if (!string.IsNullOrEmpty(invalidFields))
                         {
                             
-                            await this.DisplayAlert("RT-PCR", "Sorry, Following fields have invalid values. Please edit the form and try again!\n\n"+ validateValue, "OK");
+                            await this.DisplayAlert("RT-PCR", "Sorry, Following fields have invalid values. Please edit the form and try again!\n\n"+ invalidFields, "OK");
                             // App.FormID still holds this form, so PersonDetails opens on it.
                             // Setting it as root drops the navigation history.
                             Application.Current.MainPage = new NavigationPage(new PersonDetails());
@@ -133,8 +133,8 @@ namespace TorroTo
                 else if (action == "Delete Entry")
                 {
                     App.FormID = CurrentRecord.FormID;
-                    var Del = await this.DisplayAlert("RT-PCR", "Are you sure you want to delete this form?", "Yes", "No");
-                    if (Del == true)
+                    var deleteConfirm = await this.DisplayAlert("RT-PCR", "Are you sure you want to delete this form?", "Yes", "No");
+                    if (deleteConfirm == true)
                     {
                         App.FormID = CurrentRecord.FormID;
                         patientMasterNewDatabase.UpdateFormID("update patientMasterNew set isSync =?,FormStatus =?,CurrentStatus=? where FormID = ?", "S", "R", "R", App.FormID);

@@ -73,11 +73,11 @@ namespace TorroTo
                     {
                         // Shows the patient name in upper case next to the form ID in the header.
                         Lbl_FormID.Text = App.Patient_Master_List.ElementAt(0).PatientName?.ToUpper() + " - " + App.Patient_Master_List.ElementAt(0).FormID;
-                        var x = App.Patient_Master_List.ElementAt(0).PatientCategory;
+                        var savedCategoryCode = App.Patient_Master_List.ElementAt(0).PatientCategory;
                         // Passes the saved category three times so the checkbox, the enabled state
                         // and the visibility of the "other" entry all follow the stored choice,
                         // and the stored other text is pulled in only when that choice is code 8.
-                        DetailedList.ItemsSource = categoryMasterDatabase.GetCategoryMaster("select *,case PatCatCode when  ? then 'true' else 'false' end Extra1, case WHEN PatCatCode = 8 and ? = '8' then 'True' else 'False' end Extra2," + "case WHEN PatCatCode = 8 and ? = '8' then (SELECT  OTHSpecimanLabelNo from PatientMaster where FormID = ?) end Extra3 from categoryMaster order by SeqNo",new[] {x, x, x, App.FormID }).ToList();
+                        DetailedList.ItemsSource = categoryMasterDatabase.GetCategoryMaster("select *,case PatCatCode when  ? then 'true' else 'false' end Extra1, case WHEN PatCatCode = 8 and ? = '8' then 'True' else 'False' end Extra2," + "case WHEN PatCatCode = 8 and ? = '8' then (SELECT  OTHSpecimanLabelNo from PatientMaster where FormID = ?) end Extra3 from categoryMaster order by SeqNo",new[] {savedCategoryCode, savedCategoryCode, savedCategoryCode, App.FormID }).ToList();
                     }
                     catch
                     {

@@ -161,8 +161,8 @@ namespace TorroTo
         private async void SaveDraftBtn(object sender, EventArgs e)
         {
             // A draft stays editable, and only Submit finalises it.
-            var EditConfirm = await DisplayAlert("RT-PCR", "BRARODEX as Draft will be saved. You need to use SUBMIT option/button to finally submit the sample.\nSure want to save this form?", "Save", "Cancel");
-            if (EditConfirm)
+            var saveConfirm = await DisplayAlert("RT-PCR", "BRARODEX as Draft will be saved. You need to use SUBMIT option/button to finally submit the sample.\nSure want to save this form?", "Save", "Cancel");
+            if (saveConfirm)
             {
                 patientMasterNewDatabase.UpdateFormID("update patientMasterNew set isSync =?,FormStatus =?,CurrentStatus=? where FormID = ?", "S", "D", "I", App.FormID);
                 Application.Current.MainPage = new NavigationPage(new TabViewPage());
@@ -174,8 +174,8 @@ namespace TorroTo
         /// </summary>
         private async void Btn_Sync_Clicked(object sender, EventArgs e)
         {
-            var EditConfirm = await DisplayAlert("RT-PCR", "The BRARODEX form will be available under Saved/Incomplete option on home screen. Need to use SUBMIT option/button to finally Submit the BRARODEX sample.\nSure Want to leave this screen? ", "Yes", "No");
-            if (EditConfirm)
+            var leaveConfirm = await DisplayAlert("RT-PCR", "The BRARODEX form will be available under Saved/Incomplete option on home screen. Need to use SUBMIT option/button to finally Submit the BRARODEX sample.\nSure Want to leave this screen? ", "Yes", "No");
+            if (leaveConfirm)
             {
                 Application.Current.MainPage = new NavigationPage(new TabViewPage());
             }
@@ -189,8 +189,8 @@ namespace TorroTo
         }
         private async void DeleteBtn_Clicked(object sender, EventArgs e)
         {
-            var EditConfirm = await DisplayAlert("RT-PCR", "Are you sure you want to delete this form?", "Yes", "No");
-            if (EditConfirm)
+            var deleteConfirm = await DisplayAlert("RT-PCR", "Are you sure you want to delete this form?", "Yes", "No");
+            if (deleteConfirm)
             {
                 // Deletion is a status update on the row, not a row removal.
                 patientMasterNewDatabase.UpdateFormID("update patientMasterNew set isSync =?,FormStatus =?,CurrentStatus=? where FormID = ?", "S", "R", "R", App.FormID);

@@ -323,7 +323,7 @@ namespace TorroTo
             // Builds a comma-joined list of the ticked codes, for example "1,3". It runs a
             // SpecimenMaster query through the patient database and reads the result into the
             // SpecimenCode field.
-            string Code = patientMasterNewDatabase.GetPatientMasterNew("select group_concat(SpecimenCode)SpecimenCode from SpecimenMaster where Extra4 = 'true'").ToList().ElementAt(0).SpecimenCode;
+            string specimenCodes = patientMasterNewDatabase.GetPatientMasterNew("select group_concat(SpecimenCode)SpecimenCode from SpecimenMaster where Extra4 = 'true'").ToList().ElementAt(0).SpecimenCode;
             // Single quotes are doubled so the FormID can sit inside the quoted SQL literals
             // below.
             string safeFormID = Convert.ToString(App.FormID)?.Replace("'", "''");
@@ -352,7 +352,7 @@ namespace TorroTo
             
             // Travel mode, zone and contact fields are passed straight from the new, unfilled
             // item, so whatever UpdateSpecimenInfo does with them uses their default values.
-            patientMasterNewDatabase.UpdateSpecimenInfo(Code, item.TSDate, item.TSLabel, item.NSDate, item.NSLabel, item.BALDate, item.BALLabel, item.ETADate, item.ETALabel, item.NPSDate, item.NPSLabel,
+            patientMasterNewDatabase.UpdateSpecimenInfo(specimenCodes, item.TSDate, item.TSLabel, item.NSDate, item.NSLabel, item.BALDate, item.BALLabel, item.ETADate, item.ETALabel, item.NPSDate, item.NPSLabel,
                 item.ModeOfTravelCode, item.SelectedModeOfTravelCode, item.PatientSampleZone, item.PatientSignCode, item.ContactLabPositivePatient, App.FormID);
             // SampleCollectedFromCode is reset whenever this step is saved.
             patientMasterNewDatabase.Custom("update patientMasterNew set SampleCollectedFromCode = null where formid = '" + safeFormID + "'");

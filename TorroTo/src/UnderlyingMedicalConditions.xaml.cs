@@ -71,8 +71,8 @@ namespace TorroTo
 
                         // The list is reloaded so the ticks restored into the table show on
                         // screen.
-                        List<MedicalConditions> medicalconditionlist2 = medicalConditionsDatabase.FillMedicalConditions();
-                        DetailedList.ItemsSource = medicalconditionlist2;
+                        List<MedicalConditions> medicalConditions = medicalConditionsDatabase.FillMedicalConditions();
+                        DetailedList.ItemsSource = medicalConditions;
                     }
                     catch
                     {
@@ -104,22 +104,22 @@ namespace TorroTo
 
             // The ticked rows are read back from the table, not from the ListView, since every tap
             // writes straight to the database.
-            List<MedicalConditions> medicalconditionlist2 = medicalConditionsDatabase.GetMedicalConditions("select MedicalConditionCode,MedicalConditionDesc,SeqNo,Extra1,Extra2,Extra3,Extra4 " +
+            List<MedicalConditions> tickedConditions = medicalConditionsDatabase.GetMedicalConditions("select MedicalConditionCode,MedicalConditionDesc,SeqNo,Extra1,Extra2,Extra3,Extra4 " +
                                                                                           "from MedicalConditions where Extra1 in ('true')").ToList();
 
             // With nothing ticked, PreExistingConditions stays at its default, and that is what
             // gets saved.
-            if (medicalconditionlist2.Any())
+            if (tickedConditions.Any())
             {
-                for (int i = 0; i < medicalconditionlist2.Count(); i++)
+                for (int i = 0; i < tickedConditions.Count(); i++)
                 {
                     if (string.IsNullOrEmpty(PCMC_Text))
                     {
-                        PCMC_Text = medicalconditionlist2.ElementAt(i).MedicalConditionCode;
+                        PCMC_Text = tickedConditions.ElementAt(i).MedicalConditionCode;
                     }
                     else
                     {
-                        PCMC_Text = PCMC_Text + "," + medicalconditionlist2.ElementAt(i).MedicalConditionCode;
+                        PCMC_Text = PCMC_Text + "," + tickedConditions.ElementAt(i).MedicalConditionCode;
                     }
                 }
                 model.PreExistingConditions = PCMC_Text;

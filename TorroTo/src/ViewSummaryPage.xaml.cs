@@ -44,7 +44,6 @@ namespace TorroTo
             else if (Device.RuntimePlatform == "iOS")
             {
                 Loading_activity.IsVisible = true;
-                string iOSURL = App.PDFService + "/SpecimenFefForm.aspx?FormID=" + HttpUtility.UrlEncode(App.Encrypt(vFormDateWise.FormID));
                 await DownloadPDF(App.PDFService + "/SpecimenFefForm.aspx?FormID=" + HttpUtility.UrlEncode(App.Encrypt(vFormDateWise.FormID)), vFormDateWise.FormID);
                 Loading_activity.IsVisible = false;
             }
