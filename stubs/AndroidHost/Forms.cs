@@ -98,7 +98,7 @@ namespace AndroidHost
     {
         public PhoneDeviceInfo() => CurrentOrientation = DeviceOrientation.Portrait;
         public override Size PixelScreenSize => new Size(1080, 1920);
-        public override Size ScaledScreenSize => new Size(1080 / ScalingFactor, 1920 / ScalingFactor);
+        public override Size ScaledScreenSize => new Size(PixelScreenSize.Width / ScalingFactor, PixelScreenSize.Height / ScalingFactor);
         public override double ScalingFactor => 2.625;
     }
 

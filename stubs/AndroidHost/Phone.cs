@@ -425,13 +425,13 @@ namespace AndroidHost
             Loop.RunUntilIdle();
         }
 
-        static void Usable(object target, string target_, bool mustBeShown)
+        static void Usable(object view, string target, bool mustBeShown)
         {
-            if (target is Element e)
+            if (view is Element e)
             {
-                if (mustBeShown && !IsShown(e)) throw new InvalidOperationException($"\"{target_}\" ({e.GetType().Name}) is not visible.");
-                if (!IsEnabled(e)) throw new InvalidOperationException($"\"{target_}\" ({e.GetType().Name}) is disabled.");
-                if (e is InputView i && i.IsReadOnly) throw new InvalidOperationException($"\"{target_}\" ({e.GetType().Name}) is read-only.");
+                if (mustBeShown && !IsShown(e)) throw new InvalidOperationException($"\"{target}\" ({e.GetType().Name}) is not visible.");
+                if (!IsEnabled(e)) throw new InvalidOperationException($"\"{target}\" ({e.GetType().Name}) is disabled.");
+                if (e is InputView i && i.IsReadOnly) throw new InvalidOperationException($"\"{target}\" ({e.GetType().Name}) is read-only.");
             }
         }
 

@@ -1,5 +1,5 @@
 // Stand-in for the crypto of the app's servers (key service, SMS, data, save and PDF services),
-// as notes/protocol.md fixes it, with System.Security.Cryptography only:
+// with System.Security.Cryptography only:
 //   E/D   = AES-256-CBC/PKCS7, key SHA256(secret), IV MD5(secret), Base64; D gives "" on bad input.
 //   PE    = RSA-OAEP-SHA256 with the public key of one GetPublicKey call (opened here by its KID).
 //   Seal  = Base64(IV || AES-256-CBC(x, key SHA256(public key XML as sent), IV)), the reply of

@@ -2,7 +2,7 @@
 // (/GetDataBySenderMobilejson), submitted forms by date (/GetDataBySenderMobileDate), the
 // repeat-sample search over stored forms (/GetDataByNameStateDistrictjson), the session check
 // (/CheckValidUser), the masters (/GetMasterData) and the version check (/GetVersionNo).
-// JSON requests; replies are raw E(json) or a plain key error (notes/protocol.md).
+// JSON requests; replies are raw E(json) or a plain key error.
 using System.Globalization;
 using System.Text.Json.Nodes;
 
@@ -183,9 +183,9 @@ internal static class GetDataService
 
         string Value(string name)
         {
-            var c = Wire.Field(body!, name);
-            if (c == null || c == TorroCrypto.EmptyPlaceholder) return "";
-            return TorroCrypto.Decrypt(c, store.SharedSecret).Trim();
+            var cipher = Wire.Field(body!, name);
+            if (cipher == null || cipher == TorroCrypto.EmptyPlaceholder) return "";
+            return TorroCrypto.Decrypt(cipher, store.SharedSecret).Trim();
         }
         var patientId = Value("PatUniqueID_N");
         var formId = Value("FormID_N");
@@ -309,9 +309,9 @@ internal static class GetDataService
         lock (store.Sync)
         {
             var current = store.Version;
-            var a = Full(theirs);
-            var b = Full(current.AppVersion);
-            var older = a != null && b != null && a < b;
+            var theirVersion = Full(theirs);
+            var currentVersion = Full(current.AppVersion);
+            var older = theirVersion != null && currentVersion != null && theirVersion < currentVersion;
             return Results.Json(new
             {
                 current.AppVersion,

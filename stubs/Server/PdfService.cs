@@ -65,7 +65,7 @@ internal static class PdfService
     public static byte[] BuildPdf(Store store, StoredForm f)
     {
         var collector = store.FindCollector(f.CollectorMobile);
-        string L(string master, string keyProp, string? key, string valueProp)
+        string NameAndCode(string master, string keyProp, string? key, string valueProp)
         {
             var name = store.Lookup(master, keyProp, key, valueProp);
             return string.IsNullOrEmpty(key) ? "" : name == "" ? key : $"{name} ({key})";
@@ -98,13 +98,13 @@ internal static class PdfService
                 ("Mobile belongs to", f.MobileSelf switch { "1" => "Patient", "0" => "Relative", _ => "" }),
                 ("Gender", gender),
                 ("Age", age),
-                ("Nationality", L("Country", "code", f.NationalityCountryCode, "name")),
+                ("Nationality", NameAndCode("Country", "code", f.NationalityCountryCode, "name")),
                 ("Address", f.PatientAddress ?? ""),
                 ("Pin code", f.PatientPinCode ?? ""),
-                ("State", L("State", "StateCode", f.StateCode, "StateName")),
-                ("District", L("District", "DistrictCode", f.DistrictCode, "DistrictName")),
+                ("State", NameAndCode("State", "StateCode", f.StateCode, "StateName")),
+                ("District", NameAndCode("District", "DistrictCode", f.DistrictCode, "DistrictName")),
                 ("Aadhaar / Passport", string.Join(" / ", new[] { f.PatientAadhaarNo, f.PatientPassportNo }.Where(x => !string.IsNullOrEmpty(x)))),
-                ("Occupation", L("RTPCROccupationMaster", "OccupationCode", f.OccupationCode, "OccupationDesc")),
+                ("Occupation", NameAndCode("RTPCROccupationMaster", "OccupationCode", f.OccupationCode, "OccupationDesc")),
             }),
             ("Specimen", Specimens
                 .Where(s => !string.IsNullOrEmpty(s.Date(f)) || Rules.CodeList(f.SpecimenCode).Contains(s.Code.ToString(CultureInfo.InvariantCulture)))
@@ -112,9 +112,9 @@ internal static class PdfService
                 .DefaultIfEmpty(("Specimen", "not entered")).ToList()),
             ("Clinical", new()
             {
-                ("Patient category", L("RTPCRPatientCategory", "PatCatCode", f.PatientCategory, "PatCatDesc")),
-                ("Sample zone", L("RTPCRSampleZoneMaster", "SampleZoneCode", f.PatientSampleZone, "SampleZoneDesc")),
-                ("Collected from", L("RTPCRSampleCollectedFrom", "CollectionPointCode", f.SampleCollectedFromCode, "CollectionPointDesc")),
+                ("Patient category", NameAndCode("RTPCRPatientCategory", "PatCatCode", f.PatientCategory, "PatCatDesc")),
+                ("Sample zone", NameAndCode("RTPCRSampleZoneMaster", "SampleZoneCode", f.PatientSampleZone, "SampleZoneDesc")),
+                ("Collected from", NameAndCode("RTPCRSampleCollectedFrom", "CollectionPointCode", f.SampleCollectedFromCode, "CollectionPointDesc")),
                 ("Symptomatic", f.PatientSignCode switch { "1" => "Yes", "0" => "No", _ => f.PatientSignCode ?? "" }),
                 ("Symptoms", Codes("RTPCRClinicalSymptoms", "SymptomCode", f.ClinicalSymptoms, "SymptomDesc")),
                 ("Onset date", f.ClinicalSymptoms_Onset_Date ?? ""),
@@ -125,10 +125,10 @@ internal static class PdfService
             }),
             ("Test", new()
             {
-                ("Test type", L("TestTypes", "TestTypeId", f.TestTypeCode, "TestTypeName")),
-                ("Lab", L("LabList", "LabCode", f.LabCode, "LabName")),
-                ("RAT kit", L("RATKit", "KitId", f.RAT_KitCode, "KitDesc")),
-                ("RAT result", L("RATResult", "RATResultCode", f.RAT_Result, "RATResultDesc")),
+                ("Test type", NameAndCode("TestTypes", "TestTypeId", f.TestTypeCode, "TestTypeName")),
+                ("Lab", NameAndCode("LabList", "LabCode", f.LabCode, "LabName")),
+                ("RAT kit", NameAndCode("RATKit", "KitId", f.RAT_KitCode, "KitDesc")),
+                ("RAT result", NameAndCode("RATResult", "RATResultCode", f.RAT_Result, "RATResultDesc")),
                 ("RAT date and time", f.RAT_Date_Time ?? ""),
             }),
             ("Collection centre", new()

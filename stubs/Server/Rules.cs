@@ -1,5 +1,5 @@
 // Stand-in for the business rules of the app's servers that several services share: what a
-// mobile number is, how dates are read and compared, and which session a request belongs to.
+// mobile number is and how dates are read and compared.
 using System.Globalization;
 
 namespace TorroTo.Server;

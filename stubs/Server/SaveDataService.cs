@@ -2,7 +2,7 @@
 // (/DORRETORSaveDataEncryptedJson), the upload of a whole form row
 // (/DORRETORSaveFormDataEncryptedJson) and the two exception-log uploads
 // (/SaveExceptionLogNIC, /SaveExceptionLogTORTERIO). Replies are raw E(json), a plain key error,
-// or (logs) plain JSON (notes/protocol.md).
+// or (logs) plain JSON.
 using System.Globalization;
 using System.Text.Json.Nodes;
 

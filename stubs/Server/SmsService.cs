@@ -1,7 +1,7 @@
 // Stand-in for the app's SMS service (App.SMSService: /Login, /SendOTPPatient, /ValidateOTP,
 // /Logout) and for the SMS gateway behind it: OTPs are random, kept with an expiry, and "sent" by
 // printing `SMS to <mobile>: <otp>` on the console (and keeping them in Store.SentSms).
-// Form-encoded requests, tempuri XML replies (notes/protocol.md).
+// Form-encoded requests, tempuri XML replies.
 namespace TorroTo.Server;
 
 internal static class SmsService
@@ -114,12 +114,11 @@ internal static class SmsService
         if (key == null) return Wire.XmlKeyErr("202");
 
         var mobile = key.TryOpen(Wire.FormField(form, "MobileNo"))?.Trim();
-        var secret = store.SharedSecret;
-        string? E(string name) => Wire.FormField(form, name) is { } c ? TorroCrypto.Decrypt(c, secret) : null;
-        var otpId = E("OTPID");
-        var code = E("OTP")?.Trim();
-        var category = E("Category");
-        var mode = E("Mode");
+        string? D(string name) => Wire.FormField(form, name) is { } cipher ? TorroCrypto.Decrypt(cipher, store.SharedSecret) : null;
+        var otpId = D("OTPID");
+        var code = D("OTP")?.Trim();
+        var category = D("Category");
+        var mode = D("Mode");
         if (mobile == null || otpId == null || code == null) return Wire.BadRequest("OTPID/MobileNo/OTP");
         if (category != "C" && category != "P") return Wire.BadRequest("Category must be E(\"C\") or E(\"P\")");
         var now = store.Now;

@@ -1,4 +1,4 @@
-// Stand-in for the wire conventions of the app's servers (notes/protocol.md): tempuri-wrapped XML
+// Stand-in for the wire conventions of the app's servers: tempuri-wrapped XML
 // replies of the SMS service, raw encrypted JSON replies of the data and save services, and the
 // plain {keyID, KeyMessage} key/session errors; plus reading the app's JSON and form requests.
 using System.Text;

@@ -15,7 +15,7 @@ namespace TorroTo.Tests
             LogIn(remember: true);
             Start();
 
-            var tabs = Assert.IsType<TabViewPage>(Phone.Chain().OfType<TabViewPage>().Single());
+            var tabs = Phone.Chain().OfType<TabViewPage>().Single();
             Assert.Equal(new[] { typeof(HomePage), typeof(HelpPage), typeof(AboutusPage) }, tabs.Children.Select(c => c.GetType()));
             Assert.Empty(Phone.Errors);
         }

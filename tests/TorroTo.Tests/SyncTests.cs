@@ -7,7 +7,6 @@ using Xunit;
 
 namespace TorroTo.Tests
 {
-    // One queued form at a time: HomePage's upload loop is being mended elsewhere.
     public class SyncTests : PhoneTest
     {
         static List<PatientMasterNew> Listed() => ((IEnumerable<PatientMasterNew>)Phone.Find<ListView>("DetailedList").ItemsSource).ToList();
